@@ -1,0 +1,7 @@
+namespace ZalsaRen
+{
+    class BeepConst
+    {
+        public const int VOLUME_DEF = 10;
+    }
+}

@@ -1,0 +1,29 @@
+using System.Windows.Forms;
+using System.Net.Sockets;
+namespace ZalsaRen
+{
+    class Global
+    {
+        public static IniFile theIniFile;
+        public static SupportKeyFile theRestoreRemoteSupportKeyFile;
+
+        public static clsConnectionSetup theConnectionSetup = new clsConnectionSetup();
+
+        public static GlobalEvent WellavioEvent = new GlobalEvent();
+        public static Control ActivePopup
+        {
+            get;
+            set;
+        }
+        public static Control MicGainPopup
+        {
+            get;
+            set;
+        }
+        public static Control ActiveDropdown
+        {
+            get;
+            set;
+        }
+    }
+}
