@@ -12,6 +12,21 @@ class ModeConverter
     }
     static public ModeConverter Table = new ModeConverter();
 
+    /* DispOrderItems の表示順インデックス */
+    public const int MODE_LSB = 0;
+    public const int MODE_USB = 1;
+    public const int MODE_CQ_CW_R = 2;
+    public const int MODE_CQ_CW = 3;
+    public const int MODE_AM = 4;
+    public const int MODE_AM_NAR = 5;
+    public const int MODE_FM = 6;
+    public const int MODE_FM_NAR = 7;
+    public const int MODE_DATA = 8;
+    public const int MODE_DATA_REV = 9;
+    public const int MODE_RTTY = 12;
+    public const int MODE_RTTY_REV = 13;
+    public const int MODE_DIG = 14;
+
     public string[] TextList
     {
         get

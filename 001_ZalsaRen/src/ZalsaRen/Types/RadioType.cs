@@ -1,0 +1,43 @@
+namespace ZalsaRen
+{
+    /* 接続先の無線機 */
+    enum RadioType
+    {
+        FTDX10,
+        FT710,
+        FTDX101,
+        FTDX3000,
+        FT857,
+    }
+
+    /* モード (表示順: ModeConverter の DispOrderItems と同じ並び) */
+    enum Mode
+    {
+        LSB,
+        USB,
+        CW_L,
+        CW_U,
+        AM_WIDE,
+        AM_N,
+        FM_WIDE,
+        FM_N,
+        DATA_L,
+        DATA_U,
+        DATA_FM,
+        D_FM_N,
+        RTTY_L,
+        RTTY_U,
+        PSK,
+        NONE,
+    }
+}
+
+namespace ZalsaRen
+{
+    /* スコープの M1～M3 色設定 (MColorCh) */
+    struct MColor
+    {
+        public int color;
+        public int narrow_color;
+    }
+}
