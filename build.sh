@@ -10,6 +10,15 @@ dotnet build build/ZalsaRen/ZalsaRen.csproj -nologo -v q
 dotnet build build/LanUnitSetting/LanUnitSetting.csproj -nologo -v q
 dotnet build tests/Tests.csproj -nologo -v q
 
+# Stand-ins for Windows DLLs (stubs/*.c, see README.md): Mono loads Foo.dll as libFoo.so beside the .exe.
+# A stub names the libraries it links with on a line "// LIBS: ...".
+for out in build/ZalsaRen/bin/Debug/net48 build/LanUnitSetting/bin/Debug/net48 tests/bin/Debug/net48; do
+  for c in stubs/*.c; do
+    [ -e "$c" ] || continue
+    gcc -shared -fPIC -O2 -o "$out/lib$(basename "$c" .c).so" "$c" $(sed -n 's#^// LIBS: ##p' "$c") -lpthread
+  done
+done
+
 [ "${1:-}" = "--no-test" ] && exit 0
 
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -n 1)
