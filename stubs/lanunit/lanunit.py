@@ -25,6 +25,7 @@ Wire protocol (every UDP datagram, both ways; little-endian):
   09 UNIT_CMD text (control)                        89 UNIT_TEXT   text ("Ready", "Receive", "Error")
   0A UNIT_PAGE u16 page, u8 type, u8 ack, bytes                    8A PK_DATA     scope frame (scope path)
  Results (C# CmdError): 0 SUCCESS, 1 AUTH (user/password), 2 SESSION (bad sid), 3 DEVICE (port/device not open).
+ UNIT_CMD "state" (any sid) answers UNIT_TEXT with the radio's whole state ("FA=014250000 FB=… MD0=2 …").
  HCHK is answered only for the session's sid. CAT_WRITE with the packet id and text of the one before it
  (the program sends each twice) is dropped.
 Audio data: u32 rate, u8 channels, u8 format (0 PCM 16-bit LE, 1 u-law), u8 resend, u8 0, u16 play latency,
@@ -87,11 +88,46 @@ class Radio:
         self.rate_fixed = cat_rate
         self.vals = {}
         self.mem_len = 10674 if model == 'FT710' else 10573
-        self.mem = bytes(self.mem_len - 3)
+        self.bank = self.new_bank()
         self.ex = {'030101': str(RATES.index(cat_rate) if cat_rate in RATES else 3), '040101': '0'}
         self.mic_frames = 0
         self.last_mic = 0.0
         self.vt = {'0': [0, 0], '1': [0, 0]}
+
+    # -- memory bank (E8 / E9): decoded AH068H (FTDX10) / AH080H (FT-710) layout --
+    # byte 0 random key, user data from 1; SUM (last byte) = sum of bytes 5..-2; channel i at CH0 + 90 i:
+    # mode = low nibble of its byte 0, frequency = big-endian u32 at +74
+    def ch_offset(self, i):
+        return (1 + 6 + 117 + 16 if self.model == 'FT710' else 1 + 38) + 90 * i
+
+    def ch_used(self, i):
+        if self.model == 'FT710':
+            return self.bank[1 + 6 + i] == 1
+        return bool(self.bank[1 + 6 + i // 8] & (1 << i % 8)) and bool(self.bank[1 + 22 + i // 8] & (1 << i % 8))
+
+    def new_bank(self):
+        b = bytearray(self.mem_len - 3)
+        for i, (f, m) in enumerate([(7074000, 1), (14074000, 1), (21074000, 1), (50313000, 1)]):
+            o = self.ch_offset(i)
+            b[o] = m
+            b[o + 74:o + 78] = struct.pack('>I', f)
+            if self.model == 'FT710':
+                b[1 + 6 + i] = 1
+            else:
+                b[1 + 6 + i // 8] |= 1 << i % 8
+                b[1 + 22 + i // 8] |= 1 << i % 8
+        b[-1] = sum(b[5:-1]) & 0xFF
+        return b
+
+    def mem_read(self, ch):
+        i = ch - 1
+        if not 0 <= i < 99 or not self.ch_used(i):
+            return '?;'
+        o = self.ch_offset(i)
+        f = struct.unpack('>I', bytes(self.bank[o + 74:o + 78]))[0]
+        modes = '12375D4B8CAF69E' if self.model == 'FT710' else '12375469C8CA'
+        m = self.bank[o] & 0x0F
+        return 'MR%03d%09d+000000%s000000;' % (ch, f, modes[m] if m < len(modes) else '2')
 
     # -- the band: carriers at fixed pseudo-random places (a few a 10 kHz) --
     @staticmethod
@@ -199,10 +235,17 @@ class Radio:
                 ans.append(b + bcc(b) + b';')
             return ans, rep
         if c == 'E9' and len(cmd) == self.mem_len:
-            self.mem = cmd[2:-1]
+            enc = cmd[2:-1]
+            dec = bytearray([enc[0]] + [(x - enc[0]) & 0xFF for x in enc[1:]])
+            if sum(dec[5:-1]) & 0xFF != dec[-1]:
+                return [b'?;'], []
+            self.bank = dec
             return [], []
         if c == 'E8' and not arg:
-            return [b'E8' + self.mem + b';'], []
+            key = random.randint(1, 255)
+            return [b'E8' + bytes([key] + [(x + key) & 0xFF for x in self.bank[1:]]) + b';'], []
+        if c == 'MR' and arg.isdigit():
+            return [self.mem_read(int(arg)).encode()], []
         if c == 'E0' and not arg:
             return [b'E0' + bytes(226) + b';'], []
         if c in ('FA', 'FB'):
@@ -306,6 +349,14 @@ class Radio:
                 return [], rep
         return [b'?;'], []
 
+    def state(self):
+        """the whole state as text: FA=.. FB=.. MD0=.. MD1=.. PS=.. TX=.. AI=.. and each value set"""
+        items = [('FA', '%09d' % self.fa), ('FB', '%09d' % self.fb), ('MD0', self.md['0']), ('MD1', self.md['1']),
+                 ('PS', str(int(self.power))), ('TX', str(self.tx)), ('AI', str(int(self.ai))),
+                 ('MIC', str(self.mic_frames))]
+        items += sorted(self.vals.items()) + [('EX' + k, v) for k, v in sorted(self.ex.items())]
+        return ' '.join('%s=%s' % kv for kv in items)
+
     def set_freq(self, sub, f, rep):
         f = max(30000, min(75000000, f))
         if f != self.freq(sub):
@@ -388,7 +439,7 @@ class Unit:
         self.audio_fmt = None  # (rate, ulaw)
         self.audio_seq = 0
         self.phase = 0.0
-        self.mic_seqs = set()
+        self.mic_count = 0
         self.last_mic_seq = None
 
     def send(self, name, addr, typ, dev=0, data=b'', seq=0, sid=None):
@@ -416,6 +467,9 @@ class Unit:
                 print('login refused', flush=True)
             self.send('control', addr, A_LOGIN, 0, struct.pack('<i', 0 if ok else 1), sid=self.sid if ok else 0)
             return
+        if typ == T_UCMD and data == b'state':
+            self.send('control', addr, A_TEXT, 0, self.radio.state().encode(), sid=0)
+            return
         if sid != self.sid or not self.sid:
             if typ in (T_LOGOUT, T_OPEN):
                 self.send('control', addr, A_LOGOUT if typ == T_LOGOUT else A_OPEN, dev, struct.pack('<i', 2))
@@ -424,7 +478,7 @@ class Unit:
             self.send('control', addr, A_HCHK, dev)
         elif typ == T_LOGOUT:
             self.send('control', addr, A_LOGOUT, 0, struct.pack('<i', 0))
-            print('logout sid=%08x mic frames=%d' % (self.sid, len(self.mic_seqs)), flush=True)
+            print('logout sid=%08x mic frames=%d' % (self.sid, self.mic_count), flush=True)
             self.close()
         elif typ == T_OPEN:
             port, bps = struct.unpack_from('<HI', data)
@@ -442,11 +496,6 @@ class Unit:
         elif typ == T_UPAGE:
             page, ptype, ack = struct.unpack_from('<HBB', data)
             self.table = data[4:].decode('latin-1')
-            for line in self.table.splitlines():
-                f = line.split(',')
-                if len(f) == 3 and f[2] == 'E8':
-                    self.radio.mem_len = int(f[0])
-                    self.radio.mem = self.radio.mem[:int(f[0]) - 3].ljust(int(f[0]) - 3, b'\0')
             if ack:
                 self.send('control', addr, A_TEXT, 0, b'Receive')
 
@@ -483,6 +532,8 @@ class Unit:
         out = []
         for cmd in self.radio.split(data[2:]):
             ans, rep = self.radio.cat(cmd)
+            if not cmd.startswith((b'SP', b'E8', b'E9')):
+                print('CAT %s -> %s' % (cmd.decode('latin-1'), b''.join(ans + rep).decode('latin-1')), flush=True)
             out += ans + (rep if self.radio.ai else [])
         self.send_cat(out)
 
@@ -508,8 +559,8 @@ class Unit:
         if self.audio_fmt is None or (len(data) == 12 and seq != self.last_mic_seq):
             self.audio_fmt = (rate or 16000, fmt)
         if len(data) > 12 and seq != self.last_mic_seq:
-            self.mic_seqs.add(seq)
-            self.radio.mic_frames = len(self.mic_seqs)
+            self.mic_count += 1
+            self.radio.mic_frames = self.mic_count
             self.radio.last_mic = time.time()
         self.last_mic_seq = seq
 
