@@ -11,8 +11,11 @@
  *   uint GetCatCurrentRate()                        the unit's CAT rate from its last open/rate answer
  *   uint GetFrameSid(byte[] buff)                   session id of a received frame (LOGIN_ANS gives it)
  */
+// LIBS: -ldl
+#define _GNU_SOURCE
 #include <stdint.h>
 #include <stdlib.h>
+#include <dlfcn.h>
 #include <string.h>
 #include <unistd.h>
 #include <pthread.h>
@@ -406,12 +409,33 @@ int SendLanUnitPage(void *hPath, uint32_t sid, const uint8_t *src, int len, int 
 }
 
 /* ---- receiving (never blocks) ---- */
+/* As the maker's library reads through Winsock, a read goes through the Ws2_32 stand-in's recv when the
+   program has loaded it (libWs2_32.so beside this library), so that its WSAAsyncSelect posts FD_READ again. */
+typedef int (*recv_fn)(intptr_t s, void *buf, int len, int flags);
+static recv_fn ws2_recv(void)
+{
+	static recv_fn fn;
+	if (!fn) {
+		Dl_info info;
+		char path[4096];
+		if (dladdr((void *)ws2_recv, &info) && info.dli_fname && strlen(info.dli_fname) < sizeof path - 16) {
+			strcpy(path, info.dli_fname);
+			char *slash = strrchr(path, '/');
+			strcpy(slash ? slash + 1 : path, "libWs2_32.so");
+			void *h = dlopen(path, RTLD_LAZY | RTLD_NOLOAD);
+			if (h) fn = (recv_fn)dlsym(h, "recv");
+		}
+	}
+	return fn;
+}
+
 /* one datagram into buff; its length, or -1 when none is waiting */
 int RecvRaw(void *hPath, uint8_t *buff, int len)
 {
 	path_t *p = hPath;
 	if (!p || p->sock < 0) return -1;
-	int n = recv(p->sock, buff, len, MSG_DONTWAIT);
+	recv_fn fn = ws2_recv();
+	int n = fn ? fn(p->sock, buff, len, MSG_DONTWAIT) : recv(p->sock, buff, len, MSG_DONTWAIT);
 	return n < 0 ? -1 : n;
 }
 
