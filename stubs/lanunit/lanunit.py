@@ -2,7 +2,7 @@
 """Stand-in LAN unit (SCU-LAN10) with its radio (FTDX10 / FT-710), for the ZalsaRen remote program.
 
 Start:  python3 stubs/lanunit/lanunit.py --user USER --password PASS
-        [--control 50000 --cat 50001 --audio 50002 --scope 50003] [--model FTDX10|FT710] [--cat-rate BPS]
+        [--control 50000 --cat 50001 --audio 50002 --scope 50003] [--model FTDX10|FT710] [--cat-rate BPS] [--log]
 Listens on 127.0.0.1 only (UDP). The program's library side is stubs/RemoteShare.c.
 
 Wire protocol (every UDP datagram, both ways; little-endian):
@@ -532,7 +532,7 @@ class Unit:
         out = []
         for cmd in self.radio.split(data[2:]):
             ans, rep = self.radio.cat(cmd)
-            if not cmd.startswith((b'SP', b'E8', b'E9')):
+            if self.a.log and not cmd.startswith((b'SP', b'E8', b'E9')):
                 print('CAT %s -> %s' % (cmd.decode('latin-1'), b''.join(ans + rep).decode('latin-1')), flush=True)
             out += ans + (rep if self.radio.ai else [])
         self.send_cat(out)
@@ -631,6 +631,7 @@ def main():
     p.add_argument('--audio', type=int, default=50002)
     p.add_argument('--scope', type=int, default=50003)
     p.add_argument('--model', choices=['FTDX10', 'FT710'], default='FTDX10')
+    p.add_argument('--log', action='store_true', help='print each CAT command and its answer')
     p.add_argument('--cat-rate', type=int, default=0, choices=[0] + RATES, help="the radio's CAT rate (default: the unit's)")
     Unit(p.parse_args()).run()
 
