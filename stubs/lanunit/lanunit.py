@@ -50,7 +50,7 @@ import time
 T_LOGIN, T_LOGOUT, T_HCHK, T_OPEN, T_CONNECT, T_CAT, T_RATE, T_AUDIO, T_UCMD, T_UPAGE = range(1, 11)
 A_LOGIN, A_LOGOUT, A_HCHK, A_OPEN, A_CONNECT, A_CAT, A_RATE, A_AUDIO, A_TEXT, A_SCOPE = range(0x81, 0x8B)
 USB_CAT, USB_AUDIO, DIN_SPI_IN = 1, 2, 6
-RATES = [4800, 9600, 19200, 38400]
+RATES = [4800, 9600, 19200, 38400, 115200]
 NPTS = 1024
 SPANS = [1000, 2000, 5000, 10000, 20000, 50000, 100000, 200000, 500000, 1000000]
 LOWER = set('178')   # LSB, CW-L, DATA-L: the audio tone is below the dial
@@ -526,7 +526,7 @@ class Unit:
         if typ != T_CAT or (seq, data) == self.last_cat:
             return
         self.last_cat = (seq, data)
-        radio_rate = RATES[int(self.radio.ex['030101']) % 4] if self.radio.rate_fixed else self.rate
+        radio_rate = RATES[int(self.radio.ex['030101']) % len(RATES)] if self.radio.rate_fixed else self.rate
         if radio_rate != self.rate:
             return  # the radio hears noise at another rate
         out = []
