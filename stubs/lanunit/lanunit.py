@@ -80,7 +80,7 @@ class Radio:
 
     def __init__(self, model, cat_rate):
         self.model = model
-        self.fa, self.fb = 14250000, 7100000
+        self.fa, self.fb = 14245000, 7100000   # VFO-A hears the carrier at 14.245621 MHz
         self.md = {'0': '2', '1': '1'}
         self.power = True
         self.tx = 0
