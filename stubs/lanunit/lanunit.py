@@ -36,7 +36,14 @@ Scope frame (PK_DATA data, at most 4096 bytes; what ScopeRead returns and MUST_F
   0 u8 ch (0 VFO-A, 1 VFO-B)  1 u8 span index (SS x5, 0=1k .. 9=1M)  2 u8 display mode (SS x6)  3 u8 hold (SS x8)
   4 u32 start frequency Hz    8 u32 span Hz    12 u16 N spectrum points (1024)   14 u8 ref level + 30 (SS x4, dB)
   15 u8 0    16 u8[N] spectrum (0 floor .. 255)    16+N u8[256] AF FFT (0..4 kHz)    16+N+256 u8[256] AF scope
-  (oscilloscope, 128 = zero)
+  (oscilloscope, 128 = zero). Sent for both VFOs every 100 ms while the radio is on.
+UNIT_CMD "putfile catcmd_table" answers "Ready"; the UNIT_PAGE that follows (the binary CAT table) "Receive".
+Radio: every CAT command sets or reads its state (VFO A/B, modes, power PS, TX, AI and each "command +
+  selector" value); with AI1 each change is reported (FA/FB with IF/OI, MD with IF/OI, every other value as its
+  answer). SPMT2+BCC answers an SPM meter frame with its BCC (S from the band's carriers, PO/ALC/COMP... in TX).
+  E8 answers the memory bank (encoded with a random key, AH068H / AH080H layout by model), E9 replaces it when
+  its SUM checks, MRnnn reads a channel. Powered off (PS0) it answers only PS. With --cat-rate the radio only
+  hears CAT sent at that rate (EX030101); without it, it follows the unit's rate.
 """
 import argparse
 import math
