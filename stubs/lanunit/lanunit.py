@@ -75,7 +75,7 @@ GENERIC = {
     'AC': (0, '000'), 'MN': (0, '000'),
 }
 DEFAULTS = {'SS04': '+00.0', 'SS14': '+00.0', 'SS05': '50000', 'SS15': '50000', 'CF001': '+0000', 'CF101': '+0000',
-            'FD100': '007000000'}
+            'FD100': '007000000', 'FD102': '007000000'}
 
 
 def bcc(b):
@@ -392,8 +392,8 @@ class Radio:
         span_i = int(self.get('SS', sub + '5')[0])
         span = SPANS[span_i]
         disp = int(self.get('SS', sub + '6')[0], 16)
-        if disp in (2, 9, 10, 11):
-            start = int(self.get('FD', sub + '00'))
+        if disp in (2, 9, 10, 11):   # fix: from the fix-start frequency (FD x02)
+            start = int(self.get('FD', sub + '02'))
         else:
             start = self.freq(sub) - span // 2
         try:
@@ -409,7 +409,9 @@ class Radio:
                 pts[x] += a * math.exp(-((x - x0) * span / NPTS / width) ** 2)
         spec = bytes(max(0, min(255, int((p + ref) * 2.5))) for p in pts)
         tf, ta = self.tone(sub)
-        fft = bytes(min(255, int(20 + ta * 200 * math.exp(-((i * 4000 / 256 - tf) / 40) ** 2))) for i in range(256))
+        att = int(self.get('SS', sub + '7')[0]) * 20   # AF FFT attenuator (SS x7)
+        fft = bytes(max(0, min(255, int(20 + ta * 200 * math.exp(-((i * 4000 / 256 - tf) / 40) ** 2) - att)))
+                    for i in range(256))
         osc = bytes(int(128 + 100 * ta * math.sin(2 * math.pi * tf * i / 16000)) for i in range(256))
         hold = int(self.get('SS', sub + '8')[0])
         head = struct.pack('<BBBBIIHBB', ch, span_i, disp, hold, max(0, start), span, NPTS, int(ref) + 30, 0)
