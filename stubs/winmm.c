@@ -236,7 +236,7 @@ static dev_t_ *find(void *h)
 
 static uint32_t open_dev(void **ph, uintptr_t id, const WAVEFORMATEX *f, uintptr_t cb, uintptr_t inst, uint32_t flags, int input)
 {
-	if (id != 0 && (uint32_t)id != WAVE_MAPPER) return MMSYSERR_BADDEVICEID;
+	if ((uint32_t)id != 0 && (uint32_t)id != WAVE_MAPPER) /* an int or an IntPtr: the low 32 bits */ return MMSYSERR_BADDEVICEID;
 	if (!f || !f->nChannels || !f->nSamplesPerSec) return MMSYSERR_INVALPARAM;
 	if (flags & WAVE_FORMAT_QUERY) return MMSYSERR_NOERROR;
 	dev_t_ *d = calloc(1, sizeof *d);
@@ -350,7 +350,7 @@ static uint32_t position(void *h, MMTIME *t)
 static uint32_t caps(uintptr_t id, uint8_t *c, uint32_t size, const char *name, int input, int wide)
 {
 	uint32_t need = input ? (wide ? 80 : 48) : (wide ? 84 : 52);
-	if (id != 0 && (uint32_t)id != WAVE_MAPPER) return MMSYSERR_BADDEVICEID;
+	if ((uint32_t)id != 0 && (uint32_t)id != WAVE_MAPPER) /* an int or an IntPtr: the low 32 bits */ return MMSYSERR_BADDEVICEID;
 	if (!c || size < need) return MMSYSERR_INVALPARAM;
 	memset(c, 0, need);
 	c[0] = 1; /* wMid */
