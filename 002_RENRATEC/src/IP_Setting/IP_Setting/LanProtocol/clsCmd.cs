@@ -157,7 +157,7 @@ namespace LanUnitSetting
                 }
                 if (astr.IndexOf("PSOC") >= 0)
                 {
-                    var tmpps = Kit.SplitTokenFix(astr.Replace("PSOC", "").Trim(), " ", 2);
+                    var tmpps = Kit.SplitTokenFix(astr.Replace("PSOC1", "").Trim(), " ", 2);
                     PSOC_ver = tmpps[0].Trim();
                     PSOC_ActInfo = tmpps[1].Trim();
                 }
