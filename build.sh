@@ -9,10 +9,11 @@ export MONO_IOMAP=all
 dotnet build build/ZalsaRen/ZalsaRen.csproj -nologo -v q
 dotnet build build/LanUnitSetting/LanUnitSetting.csproj -nologo -v q
 dotnet build tests/Tests.csproj -nologo -v q
+dotnet build tests/LanUnitSetting.Tests/LanUnitSetting.Tests.csproj -nologo -v q
 
 # Stand-ins for Windows DLLs (stubs/*.c, see README.md): Mono loads Foo.dll as libFoo.so beside the .exe.
 # A stub names the libraries it links with on a line "// LIBS: ...".
-for out in build/ZalsaRen/bin/Debug/net48 build/LanUnitSetting/bin/Debug/net48 tests/bin/Debug/net48; do
+for out in build/ZalsaRen/bin/Debug/net48 build/LanUnitSetting/bin/Debug/net48 tests/bin/Debug/net48 tests/LanUnitSetting.Tests/bin/Debug/net48; do
   for c in stubs/*.c; do
     [ -e "$c" ] || continue
     gcc -shared -fPIC -O2 -o "$out/lib$(basename "$c" .c).so" "$c" $(sed -n 's#^// LIBS: ##p' "$c") -lpthread
@@ -23,3 +24,5 @@ done
 
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -n 1)
 xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll
+# -noshadow: the stand-ins (lib*.so) are found beside the tested assembly; the test starts stubs/lanunit_shell.py
+xvfb-run -a mono "$runner" tests/LanUnitSetting.Tests/bin/Debug/net48/LanUnitSetting.Tests.dll -noshadow

@@ -53,6 +53,13 @@ uint16_t ws_htons(uint16_t) __asm__("htons");
 
 static __thread int last_error;
 
+/* sockets made here; a closed SOCKET is invalid (WSAENOTSOCK) as in Winsock, even when Linux has
+   given its fd number to a file since */
+#define MAX_FD 65536
+static unsigned char owned[MAX_FD];
+#define NOT_OURS(s) ((s) < 0 || (s) >= MAX_FD || !owned[(s)])
+#define CHECK(s) if (NOT_OURS(s)) return set_error(ENOTSOCK)
+
 static int set_error(int e)
 {
     int i;
@@ -186,6 +193,7 @@ int WSACancelBlockingCall(void) { return 0; }
 
 int WSAAsyncSelect(SOCKET s, void *hwnd, int msg, unsigned int events)
 {
+    CHECK(s);
     sel_t *e;
     int i, fl = fcntl((int)s, F_GETFL);
     if (fl < 0) return set_error(ENOTSOCK);
@@ -217,11 +225,13 @@ SOCKET ws_socket(int af, int type, int protocol)
 {
     int fd = (int)sys_socket(af, type, protocol);
     if (fd < 0) { set_error(errno); return -1; }
+    if (fd < MAX_FD) owned[fd] = 1;
     return fd;
 }
 
 int ws_connect(SOCKET s, const struct sockaddr *addr, int len)
 {
+    CHECK(s);
     sel_t *e;
     if (sys_connect((int)s, addr, (socklen_t)len) == 0) {
         pthread_mutex_lock(&lock);
@@ -256,6 +266,7 @@ static void reenable_read(SOCKET s)
 
 int ws_recv(SOCKET s, char *buf, int len, int flags)
 {
+    CHECK(s);
     ssize_t r = sys_recvfrom((int)s, buf, (size_t)len, flags, NULL, NULL);
     int e = errno;
     reenable_read(s);
@@ -265,6 +276,7 @@ int ws_recv(SOCKET s, char *buf, int len, int flags)
 
 int ws_recvfrom(SOCKET s, char *buf, int len, int flags, struct sockaddr *from, int *fromlen)
 {
+    CHECK(s);
     socklen_t fl = fromlen ? (socklen_t)*fromlen : 0;
     ssize_t r = sys_recvfrom((int)s, buf, (size_t)len, flags, from, fromlen ? &fl : NULL);
     int e = errno;
@@ -276,6 +288,7 @@ int ws_recvfrom(SOCKET s, char *buf, int len, int flags, struct sockaddr *from, 
 
 int ws_send(SOCKET s, const char *buf, int len, int flags)
 {
+    CHECK(s);
     ssize_t r = sys_sendto((int)s, buf, (size_t)len, flags | MSG_NOSIGNAL, NULL, 0);
     if (r < 0) return set_error(errno);
     return (int)r;
@@ -283,6 +296,7 @@ int ws_send(SOCKET s, const char *buf, int len, int flags)
 
 int ws_sendto(SOCKET s, const char *buf, int len, int flags, const struct sockaddr *to, int tolen)
 {
+    CHECK(s);
     ssize_t r = sys_sendto((int)s, buf, (size_t)len, flags | MSG_NOSIGNAL, to, (socklen_t)tolen);
     if (r < 0) return set_error(errno);
     return (int)r;
@@ -290,36 +304,43 @@ int ws_sendto(SOCKET s, const char *buf, int len, int flags, const struct sockad
 
 int ws_bind(SOCKET s, const struct sockaddr *addr, int len)
 {
+    CHECK(s);
     if (sys_bind((int)s, addr, (socklen_t)len) < 0) return set_error(errno);
     return 0;
 }
 
 int ws_listen(SOCKET s, int backlog)
 {
+    CHECK(s);
     if (sys_listen((int)s, backlog) < 0) return set_error(errno);
     return 0;
 }
 
 SOCKET ws_accept(SOCKET s, struct sockaddr *addr, int *addrlen)
 {
+    CHECK(s);
     socklen_t l = addrlen ? (socklen_t)*addrlen : 0;
     int fd = (int)sys_accept((int)s, addr, addrlen ? &l : NULL);
     if (fd < 0) { set_error(errno); return -1; }
+    if (fd < MAX_FD) owned[fd] = 1;
     if (addrlen) *addrlen = (int)l;
     return fd;
 }
 
 int ws_shutdown(SOCKET s, int how)
 {
+    CHECK(s);
     if (sys_shutdown((int)s, how) < 0) return set_error(errno);
     return 0;
 }
 
 int closesocket(SOCKET s)
 {
+    CHECK(s);
     sel_t *e;
     pthread_mutex_lock(&lock);
     if ((e = find_sel((int)s))) e->used = 0;
+    owned[s] = 0;
     pthread_mutex_unlock(&lock);
     if (close((int)s) < 0) return set_error(errno);
     return 0;
