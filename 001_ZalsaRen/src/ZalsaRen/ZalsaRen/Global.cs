@@ -10,6 +10,7 @@ namespace ZalsaRen
         public static clsConnectionSetup theConnectionSetup = new clsConnectionSetup();
 
         public static GlobalEvent WellavioEvent = new GlobalEvent();
+        public static GlobalEvent KameEvent { get { return WellavioEvent; } }
         public static Control ActivePopup
         {
             get;

@@ -1,0 +1,7 @@
+// 旧名 Kame* は同じクラスを指す
+global using KamePanel = ZalsaRen.WellavioPanel;
+global using KameBasicBox = ZalsaRen.WellavioBasicBox;
+global using KamePanelNoDraw = ZalsaRen.WellavioPanelNoDraw;
+global using KameFillImageBox = ZalsaRen.WellavioFillImageBox;
+global using KameMutiImageL1 = ZalsaRen.WellavioMutiImageL1;
+global using KameImageListBox = ZalsaRen.WellavioImageListBox;
