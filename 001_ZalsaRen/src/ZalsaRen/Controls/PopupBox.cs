@@ -1,0 +1,43 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ZalsaRen
+{
+	/* コントロールを載せるポップアップ: Show(基準, 位置) で開き、フォーカスが外へ移ると閉じる */
+	class PopupBox : ToolStripDropDown
+	{
+		ToolStripControlHost _Host;
+
+		public PopupBox(Control content)
+		{
+			AutoSize = false;
+			AutoClose = true;
+			DropShadowEnabled = false;
+			Margin = Padding.Empty;
+			Padding = Padding.Empty;
+			_Host = new ToolStripControlHost(content) {
+				AutoSize = false,
+				Margin = Padding.Empty,
+				Padding = Padding.Empty,
+			};
+			Items.Add(_Host);
+			Size = content.Size;
+			content.SizeChanged += (so, ea) => { Size = _Host.Size = content.Size; };
+		}
+	}
+
+	/* メモリータグ入力用テキストボックス: CAT で送れる文字 (ASCII、';' 以外) だけを受け付ける */
+	class TextBoxForTag : TextBox
+	{
+		protected override void OnKeyPress(KeyPressEventArgs e)
+		{
+			char c = e.KeyChar;
+			if (!char.IsControl(c) && (c < 0x20 || c > 0x7e || c == ';')) {
+				e.Handled = true;
+				return;
+			}
+			base.OnKeyPress(e);
+		}
+	}
+}
