@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using NAudio.Wave;
 
-using WellavioLib;
 
 namespace ZalsaRen {
     //----------------------------------------------------------

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-using WellavioLib;
 using NAudio.Wave;
 
 namespace ZalsaRen {

@@ -332,8 +332,8 @@ namespace ZalsaRen
                 if (More_Visible)
                 {
                     // Mask
-                    if (NOTCH_visible) HookImage.EraseRect(bmp, layout.rect_NOTCH.Location, Shapes.NOTCH_Mask);
-                    if (CONT_visible) HookImage.EraseRect(bmp, layout.rect_CONT.Location, Shapes.CONT_Mask);
+                    if (NOTCH_visible) HookImage.EraseRect(bmp, layout.rect_NOTCH.Location, (Bitmap)Shapes.NOTCH_Mask);
+                    if (CONT_visible) HookImage.EraseRect(bmp, layout.rect_CONT.Location, (Bitmap)Shapes.CONT_Mask);
 
                     using (Graphics g = Graphics.FromImage(bmp))
                     {

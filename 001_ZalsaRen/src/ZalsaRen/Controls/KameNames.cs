@@ -5,3 +5,4 @@ global using KamePanelNoDraw = ZalsaRen.WellavioPanelNoDraw;
 global using KameFillImageBox = ZalsaRen.WellavioFillImageBox;
 global using KameMutiImageL1 = ZalsaRen.WellavioMutiImageL1;
 global using KameImageListBox = ZalsaRen.WellavioImageListBox;
+global using KameFrame = ZalsaRen.WellavioFrame;
