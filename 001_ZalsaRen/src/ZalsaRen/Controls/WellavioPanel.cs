@@ -70,10 +70,8 @@ namespace ZalsaRen
 		public static void DockFree(Control ctrl, int top)
 		{
 			int left = ctrl.Left;
-			int width = ctrl.Width;
 			ctrl.Dock = DockStyle.None;
 			ctrl.Location = new Point(left, top);
-			ctrl.Width = width;
 		}
 
 		/* 子孫すべてにマウスの出入りイベントをつける */
