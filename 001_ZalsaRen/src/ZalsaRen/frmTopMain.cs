@@ -9,6 +9,7 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Management;
 using NAudio.Wave;
+using StoppedEventArgs = NAudio.Wave.StoppedEventArgs;
 using System.Runtime.CompilerServices;
 using System.IO;
 using System.Security.Cryptography;

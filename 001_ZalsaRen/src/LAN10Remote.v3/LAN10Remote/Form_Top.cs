@@ -6,7 +6,6 @@ namespace ZalsaRen
 {
     partial class frmTopMain : Form
     {
-        private AppToolButtonsClass AppToolButtons;
         private Action<int>[][] memChList_VM_Click_ActionTable;
         private Action<int>[][] memChList_V_M_Click_ActionTable;
         private Action<int>[][] memChList_M_V_Click_ActionTable;
@@ -21,7 +20,6 @@ namespace ZalsaRen
         private Action<int>[][] memChList_M_V_FT710_MouseDown_ActionTable;
         public OperationMode[] mode;
         private MyOpeButtons[] OpeButtons;
-        private ModelParam modelParam;
 
         private void setup_MemListAction()
         {

@@ -6,30 +6,19 @@ using NAudio.Wave;
 
 namespace ZalsaRen {
 	internal partial class frmTopMain : Form {
-	private double[] _volumeList;
-	private AH068H_MemCatData _MemCatData;
-	private MemoryChListWindow memchListWindow;
-	private frmMemoryChList memchListFrm;
-	private MemoryChListView memchListView;
 
-	private SubFreqWindow _SubFreqWindow;
 
 	//#region VariableSet
 	//#region Constant
-	private const int METER_TIMER = 100;
-	private AppToolButtonsClass AppToolButtons;
-	private ChWindow[] ChWindow_G2_3;
 
 	//#endregion Constant
 
 	//#region ClassVariable
-	private float[] Audio_Volume;
 	private LastMChItem lastMChItem;
 
 	//#endregion ClassVariable
 
 	//#region Variable
-	public OperationMode[] mode;
 	public BandDataItem[] vfoBandData;
 	private VfoAB _vfoAB;
 	private System.Windows.Forms.Timer[] filterviewpopup_timer;
@@ -40,9 +29,6 @@ namespace ZalsaRen {
 
 	// Class
 	private FreqFormat2[] theFreq;
-	private ModelParam modelParam;
-	private ChParam[] chParam;
-	private CatWriteParam _catWriteParam;
 	//#endregion Variable
 
 	//#endregion VariableSet

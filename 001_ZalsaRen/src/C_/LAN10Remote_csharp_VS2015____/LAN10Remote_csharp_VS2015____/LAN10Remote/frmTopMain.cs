@@ -12,15 +12,8 @@ namespace ZalsaRen
 {
 	partial class frmTopMain : Form
 	{
-		double _AmpGain;
-		double[] _volumeList;
-		frmAudioSetup _frmAudioSetup;
-		AudioSetupWindow _AudioSetupWindow;
-		bool _UsePreSetting;
 
-		private KamePanelNoDraw TopLevel_Ground;
 
-		private ChWindow[] ChWindow_G2_3;
 
 		private float[] Audio_Volume = new float[Define.CH_MAX];
 		private float Rec_Volume;
@@ -31,7 +24,6 @@ namespace ZalsaRen
 		private AudioParam _AudioParam;
 
 		Control[] RFIL_Callout = new Control[2];
-		MyOpeButtons[] OpeButtons;
 
 
 		private ModelParam modelParam = new ModelParam();
