@@ -27,6 +27,12 @@ namespace ZalsaRen
 			_Length = length;
 		}
 
+		/* バーの長さ (ピクセル) */
+		public int Length {
+			get { return _Length; }
+			set { _Length = Math.Max(1, value); }
+		}
+
 		public int MaxValue {
 			get { return _MaxValue; }
 			set { _MaxValue = Math.Max(1, value); Current = _Current; }
@@ -57,7 +63,7 @@ namespace ZalsaRen
 			return Math.Max(0, Math.Min(_MaxValue, v));
 		}
 
-		void SetByMouse(int x)
+		protected virtual void SetByMouse(int x)
 		{
 			int v = XToValue(x);
 			if (v == _Current) return;
