@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 
-using Ini = IniUtil.Y6IniFile.Section;
-using Message = ZalsaRen.SendRx_Message.Message;
 
 
 
