@@ -183,12 +183,12 @@ namespace ZalsaRen
 
                 AmcOutContent.Controls.Add(AmcOutSlider);
 
-                Image img = TextImages.NumValue.GetTextImage(AmcOutSlider.MaxValue, 0);
+                Image valueImg = TextImages.NumValue.GetTextImage(AmcOutSlider.MaxValue, 0);
 
                 AmcOutValue = new WellavioPanel("AmcOutValue");
                 AmcOutValue.BackColor = ColorStore.AreaBlack;
                 AmcOutValue.Location = new Point(205, 3);
-                AmcOutValue.Size = img.Size;
+                AmcOutValue.Size = valueImg.Size;
 
                 AmcOutLevelTitle.Controls.Add(AmcOutValue);
             }
@@ -248,12 +248,12 @@ namespace ZalsaRen
 
                     ProcLevelContent.Controls.Add(ProcLevelSlider);
 
-                    Image img2 = TextImages.NumValue.GetTextImage(ProcLevelSlider.MaxValue, 0);
+                    Image valueImg = TextImages.NumValue.GetTextImage(ProcLevelSlider.MaxValue, 0);
 
                     ProcLevelValue = new WellavioPanel("ProcLevelValue");
                     ProcLevelValue.BackColor = ColorStore.AreaBlack;
                     ProcLevelValue.Location = new Point(205, 3);
-                    ProcLevelValue.Size = img2.Size;
+                    ProcLevelValue.Size = valueImg.Size;
 
                     ProcLevelTitle.Controls.Add(ProcLevelValue);
                 }
