@@ -9,7 +9,7 @@ namespace ZalsaRen
     {
         public static Image Load(string relative_path)
         {
-            var image = Image.FromFile(VBX.App.Path + @"\img_res" + relative_path);
+            var image = Image.FromStream(new MemoryStream(File.ReadAllBytes(VBX.App.Path + @"\img_res" + relative_path)));
             return image;
         }
 
