@@ -143,8 +143,8 @@ namespace ZalsaRen
                 }
             }
 
-            this.ButtonStore.GetChButtons(0).Mono_Button.ACT = mono;
-            this.ButtonStore.GetChButtons(1).Mono_Button.ACT = mono;
+            ButtonStore.GetChButtons(0).Mono_Button.ACT = mono;
+            ButtonStore.GetChButtons(1).Mono_Button.ACT = mono;
         }
 
         private void Change_Multi_WindowLayout(int ch, int multi)
@@ -625,9 +625,9 @@ namespace ZalsaRen
             // PTTボタンの配置制御 ----------
             for (int ch = 0; ch < 2; ch++)
             {
-                Y6TxRxButton Rx_Button = this.ButtonStore.GetChButtons(ch).RX_Button;
-                Y6TxRxButton Tx_Button = this.ButtonStore.GetChButtons(ch).TX_Button;
-                Y6ActPttButton Ptt_Button = this.ButtonStore.GetPttButtons(ch).PTT_Button;
+                Y6TxRxButton Rx_Button = ButtonStore.GetChButtons(ch).RX_Button;
+                Y6TxRxButton Tx_Button = ButtonStore.GetChButtons(ch).TX_Button;
+                Y6ActPttButton Ptt_Button = ButtonStore.GetPttButtons(ch).PTT_Button;
 
                 int Ptt_Left = (ChWindow_G2_3[ch].ChOpeWindow_G1.PttArea_G5.Width / 2) - 79;
                 int Ptt_Top = 5;
