@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Text;
 using ZalsaRen;
 
-class CatFormat
+partial class CatFormat
 {
     List<byte[]> _recvDataList = new List<byte[]>(0x100);
 

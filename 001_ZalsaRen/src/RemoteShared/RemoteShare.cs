@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-class RemoteShare
+partial class RemoteShare
 {
     public enum MID_NAME
     {

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace ZalsaRen
 {
-    class tclsBase
+    partial class tclsBase
     {
         public bool WaitRecv(IWaitDlg WaitDlg, Shared<clsNetworking> shareNetworking)
         {
@@ -36,7 +36,9 @@ namespace ZalsaRen
             m_WaitDlg.Beat();
             if (RecvEvent != null)
             {
-                result = RecvEvent();
+                var rb = new tagRecvMessage(m_shareNetworking.T.share_Dgram.T.Sock);
+                RecvEvent(this, rb);
+                result = rb.end_flg;
             }
             if (result)
             {
@@ -51,7 +53,7 @@ namespace ZalsaRen
                 m_shareNetworking.T.BlockingRelease();
             }
         }
-        public delegate bool RecvEventHandlerT();
+        public delegate void RecvEventHandlerT(object sender, tagRecvMessage rb);
 
         private Shared<clsNetworking> m_shareNetworking;
         private IWaitDlg m_WaitDlg;

@@ -7,7 +7,7 @@ namespace ZalsaRen
     {
         public IntPtr Handle;
         public IntPtr Sock;
-        public ZalsaRen.WS2.VSockAsync AsyncSock;
+        public WS2.VSockAsync AsyncSock;
         public SessionPath(string addr, int port)
         {
             IntPtr work = RemoteShare.CreatePath(addr, port);

@@ -100,6 +100,10 @@ namespace WS2
 			get { return m_ExistData; }
 			set { m_ExistData = value; }
 		}
+		public IntPtr Sock
+		{
+			get { return m_hSock; }
+		}
 
 		#region event
 
