@@ -504,7 +504,7 @@ namespace ZalsaRen
                             if (read_buff_s == "")
                                 break;
                             Console.WriteLine("Cat RES = " + read_buff_s);
-                            if (read_buff_s == String.Format("{0};", send_ex_id))
+                            if (read_buff_s.StartsWith(System.Text.Encoding.ASCII.GetString(cat_m1e).TrimEnd(';')))
                             {
                                 int rate_count = 0;
                                 for(int i = 0; i < theApplication.cat_rate_list.Length; ++i)
@@ -520,6 +520,7 @@ namespace ZalsaRen
                                     send_timer.Enabled = false;
                                     wait_timer.Enabled = false;
                                     cat_nego_ok = true;
+                                    rb_arg.end_flg = true;
 
                                     theApplication._yLog.WriteLineLevStat(0, YLOG_STATUS.ERROR, "CAT Negotiation done {0} bps", (int)current_rate);
                                 }
@@ -540,6 +541,7 @@ namespace ZalsaRen
                         RemoteShare.SendCatWrite(theApplication._usbcat_path.Handle, theApplication._session.sid, theApplication._CatDev.Dev, cat_ps1, cat_ps1.Length, ++packet_id, 0);
                         RemoteShare.SendCatWrite(theApplication._usbcat_path.Handle, theApplication._session.sid, theApplication._CatDev.Dev, cat_ai0, cat_ai0.Length, ++packet_id, 0);
                         RemoteShare.SendCatWrite(theApplication._usbcat_path.Handle, theApplication._session.sid, theApplication._CatDev.Dev, cat_ai_read, cat_ai_read.Length, ++packet_id, 0);
+                        RemoteShare.SendCatWrite(theApplication._usbcat_path.Handle, theApplication._session.sid, theApplication._CatDev.Dev, cat_m1e, cat_m1e.Length, ++packet_id, 0);
                     };
 
                     wait_timer_handler = delegate(object tso, EventArgs tea)

@@ -40,6 +40,10 @@ namespace ZalsaRen
 
 		public void Set()
 		{
+			if (evobj < 0)
+			{
+				return;
+			}
 			FdNative.write(evobj, BitConverter.GetBytes(1L), (IntPtr)8);
 		}
 
