@@ -440,3 +440,14 @@ uint32_t GetFrameSid(const uint8_t *buff)
 {
 	return r32(buff + 4);
 }
+
+/* session additions */
+/* UNIT_TEXT frame: its text into text; its length, -1 when not a text frame */
+int ParseText(const uint8_t *buff, int len, uint8_t *text, int text_len)
+{
+	if (!frame_ok(buff, len) || buff[2] != T_UNIT_TEXT) return -1;
+	int n = r16(buff + 10);
+	if (n > text_len) n = text_len;
+	memcpy(text, buff + HDR_LEN, n);
+	return n;
+}

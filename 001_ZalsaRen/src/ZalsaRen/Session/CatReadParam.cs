@@ -8,7 +8,7 @@ namespace ZalsaRen
 	{
 		public AutoResetEvent wup_event = new AutoResetEvent(false);
 		public bool terminate;
-		// ParseCat / CatPop のバッファ (0 = RemoteShare の CAT バッファ)
+		// ParseCat のバッファ (0 = RemoteShare の CAT バッファ、CatRead で取り出す)
 		public IntPtr HINST = IntPtr.Zero;
 	}
 }

@@ -41,37 +41,32 @@ partial class RemoteShare
         MID_RS232C_CAT_DATA = MID_NAME.MID_Rs232cCat_ReadData,
     }
 
-    // 制御ポートの受信コード
+    // 制御ポートの受信コード (RecvFrameValidation の戻り値)
     public enum CTRL_CODE
     {
-        LOGIN_ANS = MID_NAME.MID_LoginAns,
-        HCHK_ANSWER = MID_NAME.MID_Login_HealthAns,
-        LOGOUT_ANS = MID_NAME.MID_LogoutAns,
+        HCHK_ANSWER = 0x83,
     }
 
     // スコープポートの受信コード (HCHK は SendHchk のデバイス番号)
     public enum SCOPE_CODE
     {
         HCHK = device_index_n.DIN_SPI_IN,
-        HCHK_ANSWER = MID_NAME.MID_DinSpi_HealthAns,
-        PK_DATA = MID_NAME.MID_DinSpi_ScopeData,
+        HCHK_ANSWER = 0x83,
+        PK_DATA = 0x8A,
     }
 
-    // Open/Connect 応答の解析: CmdError を返す
+    // 応答フレーム (Login/Open/Connect) の解析: CmdError、応答でなければ -1
     [DllImport("RemoteShare.dll")]
     public static extern Int32 ParseOpen(byte[] buff, Int32 len);
-    // Login 応答の解析: CmdError を返し、成功なら rs.sid を入れる
+    // フレームのセッションID (Login 応答が与える)
     [DllImport("RemoteShare.dll")]
-    public static extern Int32 ParseLogin(byte[] buff, Int32 len, ref SESSION_RS rs);
+    public static extern UInt32 GetFrameSid(byte[] buff);
     // LanUnitCmd/LanUnitPage 応答の文字列: 長さ、文字列応答でなければ -1
     [DllImport("RemoteShare.dll")]
     public static extern Int32 ParseText(byte[] buff, Int32 len, byte[] text, Int32 text_len);
-    // CAT データの解析: CAT 文字列をバッファ hinst に溜め、その長さを返す
+    // CAT データの解析: 応答をバッファ hinst に溜め、その数を返す
     [DllImport("RemoteShare.dll")]
     public unsafe static extern Int32 ParseCat(byte* buff, Int32 len, IntPtr hinst);
-    // バッファ hinst から応答を一つ (';' まで) 取り出す
-    [DllImport("RemoteShare.dll")]
-    public static extern Int32 CatPop(IntPtr hinst, byte[] dst, Int32 len);
     [DllImport("RemoteShare.dll")]
     public static extern Int32 CatSupportedRate(UInt32 bps);
     [DllImport("RemoteShare.dll")]
@@ -83,18 +78,18 @@ partial class RemoteShare
     }
 }
 
-// ParseOpen / ParseLogin の結果
+// ParseOpen の結果
 static class CmdError
 {
     public const int SUCCESS = 0;
-    public const int FAILED = 1;        // ユニットが拒否 (パスワード違い等)
-    public const int OTHER = -1;        // 別のフレーム
+    public const int AUTH = 1;          // ユーザ名/パスワード違い
+    public const int SESSION = 2;       // セッションIDが違う
+    public const int DEVICE = 3;        // ポート/デバイスが開いていない
 }
 
 namespace ZalsaRen
 {
-    // ログイン応答
-    [StructLayout(LayoutKind.Sequential)]
+    // ログインで得たセッション
     struct SESSION_RS
     {
         public uint sid;
@@ -144,7 +139,7 @@ partial class CatFormat
     public void pop_cat_response(System.IntPtr hinst)
     {
         var buff = new byte[RemoteShare.CAT_LEN];
-        int n = RemoteShare.CatPop(hinst, buff, buff.Length);
+        int n = RemoteShare.CatRead(buff, buff.Length);
         packet = (n > 0) ? Encoding.ASCII.GetString(buff, 0, n) : "";
     }
 }

@@ -70,20 +70,21 @@ namespace ZalsaRen
 			// ログイン応答
 			public void recv_login(object so, tclsBase.tagRecvMessage rb)
 			{
-				int code = RemoteShare.ParseLogin(rb.bytes, rb.Length, ref acr._session);
+				int code = RemoteShare.ParseOpen(rb.bytes, rb.Length);
 				if (code < 0)
 				{
-					return;     // ログイン応答ではない (HCHK 応答など)
+					return;     // ログイン応答ではない
 				}
 				rb.end_flg = true;
 				was_login = (code == CmdError.SUCCESS);
 				if (was_login)
 				{
+					acr._session.sid = RemoteShare.GetFrameSid(rb.bytes);
 					Console.WriteLine("LOGIN sid={0}", acr._session.sid);
 				}
 				else
 				{
-					acr._yLog.WriteLineLevStat(0, YLOG_STATUS.ERROR, "LOGIN REJECTED");
+					acr._yLog.WriteLineLevStat(0, YLOG_STATUS.ERROR, "LOGIN REJECTED ({0})", code);
 					acr._yDetailLog.WriteLine("");
 					acr._yDetailLog.WriteLine("Check entered User Name: {0}", user);
 					acr._yDetailLog.WriteLine("Check entered Password");
