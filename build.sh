@@ -22,4 +22,4 @@ done
 [ "${1:-}" = "--no-test" ] && exit 0
 
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -n 1)
-xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll
+xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll -noshadow

@@ -1,0 +1,152 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using WS2;
+using Xunit;
+using ZalsaRen;
+
+// The session with the LAN unit: the control path's receive wait (SessionPath, VSockAsync with the
+// Ws2_32 stand-in's window message, clsNetworking, tclsBase, WaitCancel) against the stand-in unit,
+// and the FD waits the CAT and scope threads rest on.
+public class SessionTests
+{
+	// the stand-in unit (stubs/lanunit/lanunit.py) on free ports of 127.0.0.1
+	internal sealed class Unit : IDisposable
+	{
+		public readonly int Control, Cat, Audio, Scope;
+		readonly Process _p;
+
+		public Unit(string user, string password)
+		{
+			int[] ports = new int[4];
+			var socks = new Socket[4];
+			for (int i = 0; i < 4; i++)
+			{
+				socks[i] = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+				socks[i].Bind(new IPEndPoint(IPAddress.Loopback, 0));
+				ports[i] = ((IPEndPoint)socks[i].LocalEndPoint).Port;
+			}
+			foreach (var s in socks) s.Close();
+			Control = ports[0]; Cat = ports[1]; Audio = ports[2]; Scope = ports[3];
+
+			var dir = AppDomain.CurrentDomain.BaseDirectory;
+			while (!Directory.Exists(Path.Combine(dir, "stubs", "lanunit"))) dir = Path.GetDirectoryName(dir);
+			var psi = new ProcessStartInfo("python3", string.Format(
+				"\"{0}\" --user {1} --password {2} --control {3} --cat {4} --audio {5} --scope {6}",
+				Path.Combine(dir, "stubs", "lanunit", "lanunit.py"), user, password, Control, Cat, Audio, Scope));
+			psi.UseShellExecute = false;
+			psi.RedirectStandardOutput = true;
+			_p = Process.Start(psi);
+			_p.StandardOutput.ReadLine();   // "lanunit: 127.0.0.1 control ..." once it listens
+		}
+
+		public void Dispose()
+		{
+			if (!_p.HasExited) _p.Kill();
+			_p.Dispose();
+		}
+	}
+
+	// one receive wait on the path as frmTop.cs does it: a handler per frame, a timer that aborts
+	static bool WaitFrame(SessionPath path, Action send, Func<tclsBase.tagRecvMessage, bool> handler)
+	{
+		using (var btn = new Button())
+		using (var cs = new clsNetworking(new Shared<VSockAsync>(path.AsyncSock)))
+		{
+			var wait = new WaitCancel(btn);
+			var rb = new tclsBase();
+			rb.RecvEvent += (so, m) => { m.end_flg = handler(m); };
+			var timer = new System.Windows.Forms.Timer();
+			timer.Interval = 3000;
+			timer.Tick += (so, ea) => { timer.Stop(); wait.Abort(); };
+			timer.Start();
+			send();
+			bool result = rb.WaitRecv(wait, new Shared<clsNetworking>(cs));
+			timer.Stop();
+			return result;
+		}
+	}
+
+	[Fact]
+	public void LoginKeepAliveAndLogoutOnTheControlPath()
+	{
+		using (var unit = new Unit("user1", "pw1"))
+		{
+			var path = new SessionPath("127.0.0.1", unit.Control);
+			Assert.NotEqual(IntPtr.Zero, path.Handle);
+			try
+			{
+				int code = -1;
+				uint sid = 0;
+				Assert.True(WaitFrame(path, () => RemoteShare.SendLogin(path.Handle, "user1", "pw1"), m =>
+				{
+					code = RemoteShare.ParseOpen(m.bytes, m.Length);
+					sid = RemoteShare.GetFrameSid(m.bytes);
+					return code >= 0;
+				}));
+				Assert.Equal(CmdError.SUCCESS, code);
+				Assert.NotEqual(0u, sid);
+
+				// keep-alive: the answer arrives as the window message asyncSock_DataArrivalEvent reads
+				int hchk = -1;
+				VSockAsync.DataArrivalEventHandlerT watch = () => hchk = RemoteShare.RecvFrameValidation(path.Handle, new byte[256], 256);
+				path.AsyncSock.DataArrivalEvent += watch;
+				RemoteShare.SendHchk(path.Handle, sid, 0);
+				var until = DateTime.Now.AddSeconds(3);
+				while (hchk < 0 && DateTime.Now < until) { Application.DoEvents(); Thread.Sleep(5); }
+				path.AsyncSock.DataArrivalEvent -= watch;
+				Assert.Equal((int)RemoteShare.CTRL_CODE.HCHK_ANSWER, hchk);
+
+				code = -1;
+				Assert.True(WaitFrame(path, () => RemoteShare.SendLogout(path.Handle, sid, 0), m =>
+				{
+					code = RemoteShare.ParseOpen(m.bytes, m.Length);
+					return code >= 0;
+				}));
+				Assert.Equal(CmdError.SUCCESS, code);
+			}
+			finally
+			{
+				path.Release();
+			}
+		}
+	}
+
+	[Fact]
+	public void SessionThreadWaitsWakeOnDieEventTimerAndSocket()
+	{
+		var die = new EventFD();
+		die.Create();
+		var timer = new TimerFD(100);
+		using (var rx = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+		using (var tx = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+		{
+			rx.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+			var sock = new SockFD(rx.Handle);
+			sock.Create(1);
+			var multi = new MultiEvent();
+			multi.Add(die);
+			multi.Add(sock);
+			multi.Add(timer);
+
+			var t0 = DateTime.Now;
+			timer.StartOnce();
+			Assert.Same(timer, multi.Wait());
+			Assert.True((DateTime.Now - t0).TotalMilliseconds >= 90);
+
+			tx.SendTo(new byte[] { 1 }, rx.LocalEndPoint);
+			Assert.Same(sock, multi.Wait());
+			rx.Receive(new byte[4]);
+
+			die.Set();
+			Assert.Same(die, multi.Wait());     // consumed: it does not wake again
+			timer.StartOnce();
+			Assert.Same(timer, multi.Wait());
+			multi.Release();
+		}
+	}
+}
