@@ -116,6 +116,14 @@ public class SessionTests
 		}
 	}
 
+	// as the session threads loop: Wait gives null when interrupted
+	static FDBase Next(MultiEvent m)
+	{
+		FDBase e;
+		while ((e = m.Wait()) == null) { }
+		return e;
+	}
+
 	[Fact]
 	public void SessionThreadWaitsWakeOnDieEventTimerAndSocket()
 	{
@@ -135,17 +143,17 @@ public class SessionTests
 
 			var t0 = DateTime.Now;
 			timer.StartOnce();
-			Assert.Same(timer, multi.Wait());
+			Assert.Same(timer, Next(multi));
 			Assert.True((DateTime.Now - t0).TotalMilliseconds >= 90);
 
 			tx.SendTo(new byte[] { 1 }, rx.LocalEndPoint);
-			Assert.Same(sock, multi.Wait());
+			Assert.Same(sock, Next(multi));
 			rx.Receive(new byte[4]);
 
 			die.Set();
-			Assert.Same(die, multi.Wait());     // consumed: it does not wake again
+			Assert.Same(die, Next(multi));     // consumed: it does not wake again
 			timer.StartOnce();
-			Assert.Same(timer, multi.Wait());
+			Assert.Same(timer, Next(multi));
 			multi.Release();
 		}
 	}
