@@ -71,6 +71,20 @@ public class SessionTests
 		}
 	}
 
+	static uint Login(SessionPath path, string user, string password, out int code)
+	{
+		int c = -1;
+		uint sid = 0;
+		Assert.True(WaitFrame(path, () => RemoteShare.SendLogin(path.Handle, user, password), m =>
+		{
+			c = RemoteShare.ParseOpen(m.bytes, m.Length);
+			sid = RemoteShare.GetFrameSid(m.bytes);
+			return c >= 0;
+		}));
+		code = c;
+		return sid;
+	}
+
 	[Fact]
 	public void LoginKeepAliveAndLogoutOnTheControlPath()
 	{
@@ -80,16 +94,17 @@ public class SessionTests
 			Assert.NotEqual(IntPtr.Zero, path.Handle);
 			try
 			{
-				int code = -1;
-				uint sid = 0;
-				Assert.True(WaitFrame(path, () => RemoteShare.SendLogin(path.Handle, "user1", "pw1"), m =>
-				{
-					code = RemoteShare.ParseOpen(m.bytes, m.Length);
-					sid = RemoteShare.GetFrameSid(m.bytes);
-					return code >= 0;
-				}));
+				int code;
+				Login(path, "user1", "wrong", out code);
+				Assert.Equal(CmdError.AUTH, code);
+				uint sid = Login(path, "user1", "pw1", out code);
 				Assert.Equal(CmdError.SUCCESS, code);
 				Assert.NotEqual(0u, sid);
+
+				// the unit's text answer (putfile catcmd_table)
+				string text = null;
+				Assert.True(WaitFrame(path, () => RemoteShare.SendLanUnitCmd(path.Handle, sid, "putfile catcmd_table"), m => (text = m.s) != null));
+				Assert.Equal("Ready", text);
 
 				// keep-alive: the answer arrives as the window message asyncSock_DataArrivalEvent reads
 				int hchk = -1;
@@ -122,6 +137,55 @@ public class SessionTests
 		FDBase e;
 		while ((e = m.Wait()) == null) { }
 		return e;
+	}
+
+	// the CAT path as the login opens it, and the rate check's reply through CatFormat
+	[Fact]
+	public void CatPathOpensAndAnswersTheRateCheck()
+	{
+		using (var unit = new Unit("user1", "pw1"))
+		{
+			var ctrl = new SessionPath("127.0.0.1", unit.Control);
+			var cat = new SessionPath("127.0.0.1", unit.Cat);
+			try
+			{
+				int code;
+				uint sid = Login(ctrl, "user1", "pw1", out code);
+				int dev = (int)RemoteShare.device_index_n.USB_CAT;
+				Assert.True(WaitFrame(ctrl, () => RemoteShare.SendCatOpen(ctrl.Handle, sid, unit.Cat, 38400, dev),
+					m => (code = RemoteShare.ParseOpen(m.bytes, m.Length)) >= 0));
+				Assert.Equal(CmdError.SUCCESS, code);
+				Assert.Equal(38400u, RemoteShare.CatCurrentRate);
+				Assert.True(RemoteShare.CatSupportedRate(19200) > 0);
+				Assert.True(WaitFrame(cat, () => RemoteShare.SendDevPortConnect(cat.Handle, sid, dev),
+					m => (code = RemoteShare.ParseOpen(m.bytes, m.Length)) >= 0));
+				Assert.Equal(CmdError.SUCCESS, code);
+
+				RemoteShare.CatClear();
+				var format = new CatFormat();
+				var rate_read = CatDataEx.CreateRead(30101);
+				var replies = new System.Collections.Generic.List<string>();
+				Assert.True(WaitFrame(cat, () => RemoteShare.SendCatWrite(cat.Handle, sid, dev, rate_read, rate_read.Length, 1, 0), m =>
+				{
+					unsafe
+					{
+						fixed (byte* p = m.bytes)
+							RemoteShare.ParseCat(p, m.Length, IntPtr.Zero);
+					}
+					for (format.pop_cat_response(IntPtr.Zero); format.packet != ""; format.pop_cat_response(IntPtr.Zero))
+						replies.Add(format.packet);
+					return replies.Count > 0;
+				}));
+				Assert.Single(replies);
+				Assert.StartsWith("EX030101", replies[0]);
+				Assert.EndsWith(";", replies[0]);
+			}
+			finally
+			{
+				cat.Release();
+				ctrl.Release();
+			}
+		}
 	}
 
 	[Fact]
