@@ -20,6 +20,11 @@ public class ControlsTests
         public void Press(int x) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, 5, 0)); }
     }
 
+    class TypeBox : TextBoxForTag
+    {
+        public bool Type(char c) { var e = new KeyPressEventArgs(c); OnKeyPress(e); return !e.Handled; }
+    }
+
     [Fact]
     public void PopupClosesWhenFocusMovesOutsideButNotInside()
     {
@@ -93,5 +98,15 @@ public class ControlsTests
 
         Assert.Equal(AFreqCtrl.FiledID.HZ3, freq.GetAFreqCtrlMouseEventStatus(new Point(300, 5)).Filed);
         Assert.Null(freq.GetAFreqCtrlMouseEventStatus(new Point(329, 5)));  // right of the last digit
+    }
+
+    [Fact]
+    public void MemoryTagTakesOnlyAsciiAsTheRadioStoresIt()
+    {
+        var box = new TypeBox();
+        Assert.True(box.Type('A'));
+        Assert.True(box.Type(' '));
+        Assert.True(box.Type('\b'));   // editing keys pass
+        Assert.False(box.Type('あ'));   // not ASCII: AH068.O_TAG would store '?'
     }
 }

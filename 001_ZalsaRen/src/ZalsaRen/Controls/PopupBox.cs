@@ -27,13 +27,13 @@ namespace ZalsaRen
 		}
 	}
 
-	/* メモリータグ入力用テキストボックス: CAT で送れる文字 (ASCII、';' 以外) だけを受け付ける */
+	/* メモリータグ入力用テキストボックス: 無線機のメモリーに ASCII で書くので、ASCII の表示文字だけを受け付ける */
 	class TextBoxForTag : TextBox
 	{
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
 			char c = e.KeyChar;
-			if (!char.IsControl(c) && (c < 0x20 || c > 0x7e || c == ';')) {
+			if (!char.IsControl(c) && (c < 0x20 || c > 0x7e)) {
 				e.Handled = true;
 				return;
 			}
