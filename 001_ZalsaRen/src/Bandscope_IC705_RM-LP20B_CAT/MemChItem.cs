@@ -42,6 +42,13 @@ namespace ZalsaRen
         public clsEle_ENUM.ScanType scan { get; set; }
         public clsEle_ENUM.DisplayType display { get; set; }
 
+        // 表示の種類 (M: 周波数, MTag: タグ名)
+        public static class disENUM
+        {
+            public const clsEle_ENUM.DisplayType M = clsEle_ENUM.DisplayType.FREQ;
+            public const clsEle_ENUM.DisplayType MTag = clsEle_ENUM.DisplayType.NAME;
+        }
+
         public MemChItem(int _index, clsEle_ENUM.MemChDataStatus _status)
         {
             this.index = _index;

@@ -387,6 +387,11 @@ namespace ZalsaRen
       HZ1 = 4,
       HZ2 = 5,
       HZ3 = 6,
+      None = -1,
+      MHZ3 = MHZ_2,       // MHz 桁 (バンド選択)
+      BAND = MHZ_2,
+      khz_digit = KHZ3,   // ホイール: 選局ステップ
+      sec_digit = KHZ2,   // Shift+ホイール: CH ステップ
     }
 
     #endregion
