@@ -6,3 +6,8 @@ global using KameFillImageBox = ZalsaRen.WellavioFillImageBox;
 global using KameMutiImageL1 = ZalsaRen.WellavioMutiImageL1;
 global using KameImageListBox = ZalsaRen.WellavioImageListBox;
 global using KameFrame = ZalsaRen.WellavioFrame;
+global using KameScopeLayer2D = ZalsaRen.WellavioScopeLayer2D;
+global using KameScopeLayer3D = ZalsaRen.WellavioScopeLayer3D;
+global using KameScopeFooter = ZalsaRen.WellavioScopeFooter;
+// WellavioScopeLayer2D/3D の基底は RemoteHead/ScopeWindow.cs の KameScopeLayer
+global using WellavioScopeLayer = ZalsaRen.KameScopeLayer;
