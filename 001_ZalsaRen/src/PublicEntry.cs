@@ -8,7 +8,6 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using Microsoft.Win32.SafeHandles;
 using ZalsaRen;
-using EasyExtUtil;
 
 #pragma warning disable CS3006
 

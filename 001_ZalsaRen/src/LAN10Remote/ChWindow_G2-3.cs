@@ -4,9 +4,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using ZalsaRen;
-using ZalsaRen.Face;
-using ZalsaRen.UsbCat;
-using ZalsaRen.Face.Debug;
 
 #endregion
 

@@ -11,11 +11,8 @@ using System.Drawing;
 using System.Management;
 using WS2;
 using NAudio.Wave;
-using MyDataBuf;
-using MyMessageBox;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using ImitationADIF;
 
 namespace ZalsaRen {
 	// TopLevel Form

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using LAN10remote.Class;
-using LAN10remote.Forms;
 
 namespace ZalsaRen
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Irc = System.Drawing.Icon;
-using Yk4Layout;
 using System.Management;
 namespace ZalsaRen
 {

@@ -15,7 +15,6 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.Win32;
-using WellavioControl; using WellavioMenu;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 

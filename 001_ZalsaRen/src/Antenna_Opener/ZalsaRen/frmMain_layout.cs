@@ -8,7 +8,6 @@ using System.Timers;
 using System.Windows.Forms;
 using System.Diagnostics;
 using ZalsaRen;
-using ArticSound;
 
 namespace ZalsaRen {
     internal partial class frmTopMain : Form {

@@ -8,14 +8,10 @@ using System.Text.RegularExpressions;
 using System.IO.Ports;
 using System.Timers;
 
-using SPE_FAST_UI;
 using NAudio.CoreAudioApi;
 using NAudio.Wave;
 
-using NIKE2_2;
-using WebOut2;
 
-using TRACE__;
 using Timer = System.Timers.Timer;
 
 namespace ZalsaRen {

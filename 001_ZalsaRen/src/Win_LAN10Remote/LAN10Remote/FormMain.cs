@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Net.Sockets;
-using Y6Wellavio.CommLib;
-using WellavioComponent;
-using Y6Wellavio;
 
 namespace ZalsaRen
 {

@@ -2,18 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Net.Sockets;
 
-using ShapeControls;
-using com.welrolia;
-using com.welrolia.dx;
-using com.welrolia.legacy;
-using com.welrolia.net;
 using NAudio.Wave;
-using Pulseaudio;
-using ZalsaRen.Audio;
-using ZalsaRen.Constant;
-using ZalsaRen.Interface;
-using ZalsaRen.Properties;
-using ZalsaRen.Service;
 
 namespace ZalsaRen {
     partial class frmTopMain

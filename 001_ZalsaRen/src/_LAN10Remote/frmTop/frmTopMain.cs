@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
-using KameLib;
 
 namespace ZalsaRen
 {

@@ -1,4 +1,3 @@
-using KameInterface;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

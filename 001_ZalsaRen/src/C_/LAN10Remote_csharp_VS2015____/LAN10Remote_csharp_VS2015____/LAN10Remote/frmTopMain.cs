@@ -1,4 +1,3 @@
-using Kamertonaudioquickoperator;
 using NAudio.CoreAudioApi;
 using System;
 using System.Collections.Generic;
