@@ -38,8 +38,9 @@ namespace ZalsaRen
 			filterviewpopup_timer = new Timer[2];
 			FilterPopup_calloutWindow = new WellavioBasicBox[2];
 			AppToolButtons = ButtonStore.GetAppToolButtons();
-			updateTimer = new Timer(this.components);
-			FpsTimer = new Timer(this.components);
+			updateTimer = new Timer(this.components) { Interval = POLLING_DEFAULT };
+			updateTimer.Tick += updateTimer_Tick;
+			FpsTimer = new Timer(this.components) { Interval = 1000 };
 
 			// 画面の骨格
 			setup_TopLevel();
