@@ -172,7 +172,7 @@ namespace ZalsaRen
 		private CatBurst CreateCatDataReadAll()
 		{
 			var cmds = new List<string>() {
-				"ID;", "IF;", "OI;", "MD0;", "MD1;", "FD00;", "FD01;", "FD10;", "FD11;",
+				"ID;", "IF;", "OI;", "MD0;", "MD1;", "FD000;", "FD001;", "FD100;", "FD101;",
 				"VS;", "ST;", "SY;", "FT;", "FR;", "TX;", "PC;",
 				"AN0;", "RA0;", "RA1;", "PA0;", "PA1;", "RF0;", "RF1;", "GT0;", "GT1;",
 				"NB0;", "NB1;", "NR0;", "NR1;", "BC0;", "BC1;", "IS0;", "IS1;", "SH0;", "SH1;",
@@ -228,11 +228,8 @@ namespace ZalsaRen
 					}
 					else if (e.evobj == hchktimerfd.evobj)
 					{
-						if (sendCount == _UsbCatSendCount)
-						{
-							RemoteShare.SendHchk(pHandle, _session.sid, _CatDev.Dev);
-						}
-						sendCount = _UsbCatSendCount;
+						// 書き込みには応答が無いこともあるので毎回 HCHK を送る
+						RemoteShare.SendHchk(pHandle, _session.sid, _CatDev.Dev);
 						hchktimerfd.StartOnce();
 
 						if (packetRecvCount == _CatPacketRecvCount)
@@ -243,8 +240,10 @@ namespace ZalsaRen
 						else
 						{
 							AlertSetSafe(AlertID.CatPort, false);
-							AlertSetSafe(AlertID.CatData, _PowerOn && (dataRecvCount == _CatDataRecvCount));
+							// 書いたのに CAT データが返らない
+							AlertSetSafe(AlertID.CatData, _PowerOn && (sendCount != _UsbCatSendCount) && (dataRecvCount == _CatDataRecvCount));
 						}
+						sendCount = _UsbCatSendCount;
 						packetRecvCount = _CatPacketRecvCount;
 						dataRecvCount = _CatDataRecvCount;
 					}
