@@ -9,12 +9,12 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Management;
 using NAudio.Wave;
+using StoppedEventArgs = NAudio.Wave.StoppedEventArgs;
 using System.Runtime.CompilerServices;
 using System.IO;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.Win32;
-using WellavioControl; using WellavioMenu;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 
