@@ -2,7 +2,7 @@
 """Stand-in LAN unit (SCU-LAN10) with its radio (FTDX10 / FT-710), for the ZalsaRen remote program.
 
 Start:  python3 stubs/lanunit/lanunit.py --user USER --password PASS
-        [--control 50000 --cat 50001 --audio 50002 --scope 50003] [--model FTDX10|FT710] [--cat-rate BPS]
+        [--control 50000 --cat 50001 --audio 50002 --scope 50003] [--model FTDX10|FT710] [--cat-rate BPS] [--log]
 Listens on 127.0.0.1 only (UDP). The program's library side is stubs/RemoteShare.c.
 
 Wire protocol (every UDP datagram, both ways; little-endian):
@@ -50,7 +50,7 @@ import time
 T_LOGIN, T_LOGOUT, T_HCHK, T_OPEN, T_CONNECT, T_CAT, T_RATE, T_AUDIO, T_UCMD, T_UPAGE = range(1, 11)
 A_LOGIN, A_LOGOUT, A_HCHK, A_OPEN, A_CONNECT, A_CAT, A_RATE, A_AUDIO, A_TEXT, A_SCOPE = range(0x81, 0x8B)
 USB_CAT, USB_AUDIO, DIN_SPI_IN = 1, 2, 6
-RATES = [4800, 9600, 19200, 38400]
+RATES = [4800, 9600, 19200, 38400, 115200]
 NPTS = 1024
 SPANS = [1000, 2000, 5000, 10000, 20000, 50000, 100000, 200000, 500000, 1000000]
 LOWER = set('178')   # LSB, CW-L, DATA-L: the audio tone is below the dial
@@ -80,7 +80,7 @@ class Radio:
 
     def __init__(self, model, cat_rate):
         self.model = model
-        self.fa, self.fb = 14250000, 7100000
+        self.fa, self.fb = 14245000, 7100000   # VFO-A hears the carrier at 14.245621 MHz
         self.md = {'0': '2', '1': '1'}
         self.power = True
         self.tx = 0
@@ -526,13 +526,13 @@ class Unit:
         if typ != T_CAT or (seq, data) == self.last_cat:
             return
         self.last_cat = (seq, data)
-        radio_rate = RATES[int(self.radio.ex['030101']) % 4] if self.radio.rate_fixed else self.rate
+        radio_rate = RATES[int(self.radio.ex['030101']) % len(RATES)] if self.radio.rate_fixed else self.rate
         if radio_rate != self.rate:
             return  # the radio hears noise at another rate
         out = []
         for cmd in self.radio.split(data[2:]):
             ans, rep = self.radio.cat(cmd)
-            if not cmd.startswith((b'SP', b'E8', b'E9')):
+            if self.a.log and not cmd.startswith((b'SP', b'E8', b'E9')):
                 print('CAT %s -> %s' % (cmd.decode('latin-1'), b''.join(ans + rep).decode('latin-1')), flush=True)
             out += ans + (rep if self.radio.ai else [])
         self.send_cat(out)
@@ -631,6 +631,7 @@ def main():
     p.add_argument('--audio', type=int, default=50002)
     p.add_argument('--scope', type=int, default=50003)
     p.add_argument('--model', choices=['FTDX10', 'FT710'], default='FTDX10')
+    p.add_argument('--log', action='store_true', help='print each CAT command and its answer')
     p.add_argument('--cat-rate', type=int, default=0, choices=[0] + RATES, help="the radio's CAT rate (default: the unit's)")
     Unit(p.parse_args()).run()
 
