@@ -53,12 +53,11 @@ uint16_t ws_htons(uint16_t) __asm__("htons");
 
 static __thread int last_error;
 
-/* sockets made here; a closed SOCKET is invalid (WSAENOTSOCK) as in Winsock, even when Linux has
-   given its fd number to a file since */
+/* a SOCKET closed here stays invalid (WSAENOTSOCK) as in Winsock, even when Linux has given its fd
+   number to a file since; sockets made elsewhere in the process (RemoteShare stand-in) are taken as they are */
 #define MAX_FD 65536
-static unsigned char owned[MAX_FD];
-#define NOT_OURS(s) ((s) < 0 || (s) >= MAX_FD || !owned[(s)])
-#define CHECK(s) if (NOT_OURS(s)) return set_error(ENOTSOCK)
+static unsigned char closed[MAX_FD];
+#define CHECK(s) if ((s) < 0 || (s) >= MAX_FD || closed[(s)]) return set_error(ENOTSOCK)
 
 static int set_error(int e)
 {
@@ -225,7 +224,7 @@ SOCKET ws_socket(int af, int type, int protocol)
 {
     int fd = (int)sys_socket(af, type, protocol);
     if (fd < 0) { set_error(errno); return -1; }
-    if (fd < MAX_FD) owned[fd] = 1;
+    if (fd < MAX_FD) closed[fd] = 0;
     return fd;
 }
 
@@ -322,7 +321,7 @@ SOCKET ws_accept(SOCKET s, struct sockaddr *addr, int *addrlen)
     socklen_t l = addrlen ? (socklen_t)*addrlen : 0;
     int fd = (int)sys_accept((int)s, addr, addrlen ? &l : NULL);
     if (fd < 0) { set_error(errno); return -1; }
-    if (fd < MAX_FD) owned[fd] = 1;
+    if (fd < MAX_FD) closed[fd] = 0;
     if (addrlen) *addrlen = (int)l;
     return fd;
 }
@@ -340,7 +339,7 @@ int closesocket(SOCKET s)
     sel_t *e;
     pthread_mutex_lock(&lock);
     if ((e = find_sel((int)s))) e->used = 0;
-    owned[s] = 0;
+    closed[s] = 1;
     pthread_mutex_unlock(&lock);
     if (close((int)s) < 0) return set_error(errno);
     return 0;

@@ -1,4 +1,3 @@
-using Kamertonaudioquickoperator;
 using NAudio.CoreAudioApi;
 using System;
 using System.Collections.Generic;
@@ -12,15 +11,8 @@ namespace ZalsaRen
 {
 	partial class frmTopMain : Form
 	{
-		double _AmpGain;
-		double[] _volumeList;
-		frmAudioSetup _frmAudioSetup;
-		AudioSetupWindow _AudioSetupWindow;
-		bool _UsePreSetting;
 
-		private KamePanelNoDraw TopLevel_Ground;
 
-		private ChWindow[] ChWindow_G2_3;
 
 		private float[] Audio_Volume = new float[Define.CH_MAX];
 		private float Rec_Volume;
@@ -31,7 +23,6 @@ namespace ZalsaRen
 		private AudioParam _AudioParam;
 
 		Control[] RFIL_Callout = new Control[2];
-		MyOpeButtons[] OpeButtons;
 
 
 		private ModelParam modelParam = new ModelParam();

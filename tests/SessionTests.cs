@@ -1,0 +1,224 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using WS2;
+using Xunit;
+using ZalsaRen;
+
+// The session with the LAN unit: the control path's receive wait (SessionPath, VSockAsync with the
+// Ws2_32 stand-in's window message, clsNetworking, tclsBase, WaitCancel) against the stand-in unit,
+// and the FD waits the CAT and scope threads rest on.
+public class SessionTests
+{
+	// the stand-in unit (stubs/lanunit/lanunit.py) on free ports of 127.0.0.1
+	internal sealed class Unit : IDisposable
+	{
+		public readonly int Control, Cat, Audio, Scope;
+		readonly Process _p;
+
+		public Unit(string user, string password)
+		{
+			int[] ports = new int[4];
+			var socks = new Socket[4];
+			for (int i = 0; i < 4; i++)
+			{
+				socks[i] = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+				socks[i].Bind(new IPEndPoint(IPAddress.Loopback, 0));
+				ports[i] = ((IPEndPoint)socks[i].LocalEndPoint).Port;
+			}
+			foreach (var s in socks) s.Close();
+			Control = ports[0]; Cat = ports[1]; Audio = ports[2]; Scope = ports[3];
+
+			var dir = AppDomain.CurrentDomain.BaseDirectory;
+			while (!Directory.Exists(Path.Combine(dir, "stubs", "lanunit"))) dir = Path.GetDirectoryName(dir);
+			var psi = new ProcessStartInfo("python3", string.Format(
+				"\"{0}\" --user {1} --password {2} --control {3} --cat {4} --audio {5} --scope {6}",
+				Path.Combine(dir, "stubs", "lanunit", "lanunit.py"), user, password, Control, Cat, Audio, Scope));
+			psi.UseShellExecute = false;
+			psi.RedirectStandardOutput = true;
+			_p = Process.Start(psi);
+			_p.StandardOutput.ReadLine();   // "lanunit: 127.0.0.1 control ..." once it listens
+		}
+
+		public void Dispose()
+		{
+			if (!_p.HasExited) _p.Kill();
+			_p.Dispose();
+		}
+	}
+
+	// one receive wait on the path as frmTop.cs does it: a handler per frame, a timer that aborts
+	static bool WaitFrame(SessionPath path, Action send, Func<tclsBase.tagRecvMessage, bool> handler)
+	{
+		using (var btn = new Button())
+		using (var cs = new clsNetworking(new Shared<VSockAsync>(path.AsyncSock)))
+		{
+			var wait = new WaitCancel(btn);
+			var rb = new tclsBase();
+			rb.RecvEvent += (so, m) => { m.end_flg = handler(m); };
+			var timer = new System.Windows.Forms.Timer();
+			timer.Interval = 3000;
+			timer.Tick += (so, ea) => { timer.Stop(); wait.Abort(); };
+			timer.Start();
+			send();
+			bool result = rb.WaitRecv(wait, new Shared<clsNetworking>(cs));
+			timer.Stop();
+			return result;
+		}
+	}
+
+	static uint Login(SessionPath path, string user, string password, out int code)
+	{
+		int c = -1;
+		uint sid = 0;
+		Assert.True(WaitFrame(path, () => RemoteShare.SendLogin(path.Handle, user, password), m =>
+		{
+			c = RemoteShare.ParseOpen(m.bytes, m.Length);
+			sid = RemoteShare.GetFrameSid(m.bytes);
+			return c >= 0;
+		}));
+		code = c;
+		return sid;
+	}
+
+	[Fact]
+	public void LoginKeepAliveAndLogoutOnTheControlPath()
+	{
+		using (var unit = new Unit("user1", "pw1"))
+		{
+			var path = new SessionPath("127.0.0.1", unit.Control);
+			Assert.NotEqual(IntPtr.Zero, path.Handle);
+			try
+			{
+				int code;
+				Login(path, "user1", "wrong", out code);
+				Assert.Equal(CmdError.AUTH, code);
+				uint sid = Login(path, "user1", "pw1", out code);
+				Assert.Equal(CmdError.SUCCESS, code);
+				Assert.NotEqual(0u, sid);
+
+				// the unit's text answer (putfile catcmd_table)
+				string text = null;
+				Assert.True(WaitFrame(path, () => RemoteShare.SendLanUnitCmd(path.Handle, sid, "putfile catcmd_table"), m => (text = m.s) != null));
+				Assert.Equal("Ready", text);
+
+				// keep-alive: the answer arrives as the window message asyncSock_DataArrivalEvent reads
+				int hchk = -1;
+				VSockAsync.DataArrivalEventHandlerT watch = () => hchk = RemoteShare.RecvFrameValidation(path.Handle, new byte[256], 256);
+				path.AsyncSock.DataArrivalEvent += watch;
+				RemoteShare.SendHchk(path.Handle, sid, 0);
+				var until = DateTime.Now.AddSeconds(3);
+				while (hchk < 0 && DateTime.Now < until) { Application.DoEvents(); Thread.Sleep(5); }
+				path.AsyncSock.DataArrivalEvent -= watch;
+				Assert.Equal((int)RemoteShare.CTRL_CODE.HCHK_ANSWER, hchk);
+
+				code = -1;
+				Assert.True(WaitFrame(path, () => RemoteShare.SendLogout(path.Handle, sid, 0), m =>
+				{
+					code = RemoteShare.ParseOpen(m.bytes, m.Length);
+					return code >= 0;
+				}));
+				Assert.Equal(CmdError.SUCCESS, code);
+			}
+			finally
+			{
+				path.Release();
+			}
+		}
+	}
+
+	// as the session threads loop: Wait gives null when interrupted
+	static FDBase Next(MultiEvent m)
+	{
+		FDBase e;
+		while ((e = m.Wait()) == null) { }
+		return e;
+	}
+
+	// the CAT path as the login opens it, and the rate check's reply through CatFormat
+	[Fact]
+	public void CatPathOpensAndAnswersTheRateCheck()
+	{
+		using (var unit = new Unit("user1", "pw1"))
+		{
+			var ctrl = new SessionPath("127.0.0.1", unit.Control);
+			var cat = new SessionPath("127.0.0.1", unit.Cat);
+			try
+			{
+				int code;
+				uint sid = Login(ctrl, "user1", "pw1", out code);
+				int dev = (int)RemoteShare.device_index_n.USB_CAT;
+				Assert.True(WaitFrame(ctrl, () => RemoteShare.SendCatOpen(ctrl.Handle, sid, unit.Cat, 38400, dev),
+					m => (code = RemoteShare.ParseOpen(m.bytes, m.Length)) >= 0));
+				Assert.Equal(CmdError.SUCCESS, code);
+				Assert.Equal(38400u, RemoteShare.CatCurrentRate);
+				Assert.True(RemoteShare.CatSupportedRate(19200) > 0);
+				Assert.True(WaitFrame(cat, () => RemoteShare.SendDevPortConnect(cat.Handle, sid, dev),
+					m => (code = RemoteShare.ParseOpen(m.bytes, m.Length)) >= 0));
+				Assert.Equal(CmdError.SUCCESS, code);
+
+				RemoteShare.CatClear();
+				var format = new CatFormat();
+				var rate_read = CatDataEx.CreateRead(30101);
+				var replies = new System.Collections.Generic.List<string>();
+				Assert.True(WaitFrame(cat, () => RemoteShare.SendCatWrite(cat.Handle, sid, dev, rate_read, rate_read.Length, 1, 0), m =>
+				{
+					unsafe
+					{
+						fixed (byte* p = m.bytes)
+							RemoteShare.ParseCat(p, m.Length, IntPtr.Zero);
+					}
+					for (format.pop_cat_response(IntPtr.Zero); format.packet != ""; format.pop_cat_response(IntPtr.Zero))
+						replies.Add(format.packet);
+					return replies.Count > 0;
+				}));
+				Assert.Single(replies);
+				Assert.StartsWith("EX030101", replies[0]);
+				Assert.EndsWith(";", replies[0]);
+			}
+			finally
+			{
+				cat.Release();
+				ctrl.Release();
+			}
+		}
+	}
+
+	[Fact]
+	public void SessionThreadWaitsWakeOnDieEventTimerAndSocket()
+	{
+		var die = new EventFD();
+		die.Create();
+		var timer = new TimerFD(100);
+		using (var rx = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+		using (var tx = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+		{
+			rx.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+			var sock = new SockFD(rx.Handle);
+			sock.Create(1);
+			var multi = new MultiEvent();
+			multi.Add(die);
+			multi.Add(sock);
+			multi.Add(timer);
+
+			var t0 = DateTime.Now;
+			timer.StartOnce();
+			Assert.Same(timer, Next(multi));
+			Assert.True((DateTime.Now - t0).TotalMilliseconds >= 90);
+
+			tx.SendTo(new byte[] { 1 }, rx.LocalEndPoint);
+			Assert.Same(sock, Next(multi));
+			rx.Receive(new byte[4]);
+
+			die.Set();
+			Assert.Same(die, Next(multi));     // consumed: it does not wake again
+			timer.StartOnce();
+			Assert.Same(timer, Next(multi));
+			multi.Release();
+		}
+	}
+}
