@@ -7,10 +7,11 @@ State: address, mask and gateway, remote port, users, filter list (the list in u
 file that `updatefil` loads); versions and MAC are fixed values.  `reboot` answers, closes the
 connection and restarts the shell after a second (the state stays).
 
-    python3 stubs/lanunit_shell.py --port 50023 [--filters FILE]
+    python3 stubs/lanunit_shell.py --port 50023 [--filters FILE]   (FILE: stubs/lanunit_filters.txt)
 """
 import argparse
 import ipaddress
+import os
 import socket
 import threading
 import time
@@ -147,7 +148,8 @@ def serve_client(unit, conn):
 def main():
     ap = argparse.ArgumentParser(description="LAN unit text shell stand-in (127.0.0.1 only)")
     ap.add_argument("--port", type=int, default=50023)
-    ap.add_argument("--filters", default="lanunit_filters.txt", help="the filter list file that updatefil loads")
+    ap.add_argument("--filters", default=os.path.join(os.path.dirname(os.path.abspath(__file__)), "lanunit_filters.txt"),
+                    help="the filter list file that updatefil loads (one IPv4 address or address/bits a line)")
     opt = ap.parse_args()
     unit = Unit(opt.filters)
     while True:

@@ -128,7 +128,8 @@ namespace LanUnitSetting
 
         private void m_Sock_CloseEvent()
         {
-            Disconnected("Closed by the unit");
+            Put("Connection closed by the unit");
+            Disconnected("Not connected");
         }
 
         private void m_Sock_ErrorEvent(SocketError Number, string Description, int Scode, string Source, string HelpFile, int HelpContext, ref bool CancelDisplay)
