@@ -76,6 +76,7 @@ typedef struct {
     int connect_err;    /* connect() failed at once: FD_CONNECT with this error */
     int read_posted;    /* FD_READ posted, not re-enabled by recv yet */
     int closed;         /* FD_CLOSE posted (or end of stream seen) */
+    int dgram;          /* UDP: no end of stream; an error (ICMP) is read by the next recv */
 } sel_t;
 
 static sel_t sels[MAX_SEL];
@@ -160,7 +161,7 @@ static void *watch(void *arg)
             } else {
                 char c;
                 ssize_t r = sys_recvfrom(s->fd, &c, 1, MSG_PEEK | MSG_DONTWAIT, NULL, NULL);
-                if (r > 0) {
+                if (r > 0 || s->dgram) {
                     if ((s->events & FD_READ) && !s->read_posted) { s->read_posted = 1; post(s, FD_READ, 0); }
                 } else if (r == 0 || (errno != EAGAIN && errno != EWOULDBLOCK)) {
                     s->closed = 1;
@@ -194,7 +195,8 @@ int WSAAsyncSelect(SOCKET s, void *hwnd, int msg, unsigned int events)
 {
     CHECK(s);
     sel_t *e;
-    int i, fl = fcntl((int)s, F_GETFL);
+    int i, type, fl = fcntl((int)s, F_GETFL);
+    socklen_t len;
     if (fl < 0) return set_error(ENOTSOCK);
     fcntl((int)s, F_SETFL, fl | O_NONBLOCK);
     pthread_mutex_lock(&lock);
@@ -206,6 +208,8 @@ int WSAAsyncSelect(SOCKET s, void *hwnd, int msg, unsigned int events)
         memset(e, 0, sizeof(*e));
         e->used = 1;
         e->fd = (int)s;
+        len = sizeof(type);
+        e->dgram = getsockopt((int)s, SOL_SOCKET, SO_TYPE, &type, &len) == 0 && type == SOCK_DGRAM;
     }
     if (e) {
         /* a new call replaces the previous one; events == 0 ends the notification */
