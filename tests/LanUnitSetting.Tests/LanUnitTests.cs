@@ -19,6 +19,7 @@ namespace LanUnitSetting.Tests
     {
         static readonly string LogDir = Path.Combine(Path.GetTempPath(), "lanunit_tests_log");
         Process shell;
+        int shellPort;
         string filterFile = Path.GetTempFileName();
         VSock sock;
         Shared<clsNetworking> net;
@@ -53,7 +54,7 @@ namespace LanUnitSetting.Tests
                 $"\"{RepoRoot()}/stubs/lanunit_shell.py\" --port {port} --filters \"{filterFile}\"")
             { UseShellExecute = false, RedirectStandardOutput = true });
             shell.StandardOutput.ReadLine(); // "LAN unit shell on ..."
-            return port;
+            return shellPort = port;
         }
 
         bool Connect(int port)
@@ -207,14 +208,9 @@ namespace LanUnitSetting.Tests
 
             // the shell is back after the restart
             Thread.Sleep(1500);
-            Assert.True(Connect(PortOf()));
+            Assert.True(Connect(shellPort));
             var log = File.ReadAllText(App.theWellavioLog.GetPath());
             Assert.Contains("FD_CLOSE", log);
-        }
-
-        int PortOf()
-        {
-            return int.Parse(shell.StartInfo.Arguments.Split(new[] { "--port " }, StringSplitOptions.None)[1].Split(' ')[0]);
         }
 
         // a reply that comes in pieces: the command ends at the prompt, not at the first packet
