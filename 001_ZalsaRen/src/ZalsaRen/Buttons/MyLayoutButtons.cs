@@ -37,7 +37,7 @@ namespace ZalsaRen
     /// </summary>
     class MyLayoutMenuButtons
     {
-        public Y6Button[] Layout_Buttons;
+        public Y6EnaButton[] Layout_Buttons;
 
         public static readonly string[] LAYOUT_TEXT = {
             "STD", "PRT", "PRT-R", "VRT", "HRZ", "HRZ-R", "P-1", "H-1",
@@ -45,7 +45,14 @@ namespace ZalsaRen
 
         public void cre_LayoutBtn()
         {
-            Layout_Buttons = MyButtonImages.cre_SelectButtons("Layout_Buttons", LAYOUT_TEXT, null);
+            Layout_Buttons = new Y6EnaButton[LAYOUT_TEXT.Length];
+            for (int i = 0; i < LAYOUT_TEXT.Length; i++)
+            {
+                Y6EnaButton btn = new Y6EnaButton(string.Format("Layout_Buttons({0})", i));
+                btn.ButtonImages = MyButtonImages.Ope<Y6Ena_Images>(LAYOUT_TEXT[i]);
+                btn.Size = btn.ButtonImages.OffNormal.Size;
+                Layout_Buttons[i] = btn;
+            }
         }
 
         static readonly Size POPUP_SIZE = new Size(31, 24);
