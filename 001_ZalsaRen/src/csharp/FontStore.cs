@@ -134,7 +134,7 @@ namespace ZalsaRen
 
         private FontFamily FindMyFont(string name)
         {
-            FontFamily family = Array.Find<FontFamily>(this.my_pfc.Families, ff => ff.Name == name);
+            FontFamily family = Array.Find<FontFamily>(FontFamily.Families, ff => ff.Name == name) ?? Array.Find<FontFamily>(this.my_pfc.Families, ff => ff.Name == name);
             return family;
         }
 

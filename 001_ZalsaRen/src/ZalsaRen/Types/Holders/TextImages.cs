@@ -42,8 +42,8 @@ namespace ZalsaRen
                 {
                     g.Clear(ColorStore.AreaBlack);
                     g.TextRenderingHint = TextRenderingHint.AntiAlias;
-                    StringFormat sf = new StringFormat(StringFormat.GenericTypographic) { Alignment = StringAlignment.Center };
-                    g.DrawString(c.ToString(), _Font, brush, new RectangleF(0, 0, _Cell.Width, _Cell.Height), sf);
+                    SizeF size = g.MeasureString(c.ToString(), _Font, PointF.Empty, StringFormat.GenericTypographic);
+                    g.DrawString(c.ToString(), _Font, brush, new PointF((_Cell.Width - size.Width) / 2, 0), StringFormat.GenericTypographic);
                 }
                 _CharImages[key] = img;
             }
