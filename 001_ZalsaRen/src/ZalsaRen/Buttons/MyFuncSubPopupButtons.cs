@@ -7,9 +7,9 @@ namespace ZalsaRen
     /// </summary>
     class MyFuncSubPopupButtons
     {
-        // [0] SIMP, [1] -, [2] +
+        // レピータシフト (CAT の値の順): [0] SIMP, [1] +, [2] -
         public Y6Button[] Rpt_Buttons;
-        // [0] ENC, [1] OFF, [2] TSQ
+        // トーン (CAT の値の順): [0] OFF, [1] ENC, [2] TSQ
         public Y6Button[] EncDec_Buttons;
         // [0] OFF, [1] ON
         public Y6Button[] Group_Buttons;
@@ -22,12 +22,12 @@ namespace ZalsaRen
 
         public void cre_RptBtn(MyFuncSubPopupButtons share)
         {
-            Rpt_Buttons = MyButtonImages.cre_SelectButtons("Rpt_Buttons", new string[] { "SIMP", "-", "+" }, share?.Rpt_Buttons);
+            Rpt_Buttons = MyButtonImages.cre_SelectButtons("Rpt_Buttons", new string[] { "SIMP", "+", "-" }, share?.Rpt_Buttons);
         }
 
         public void cre_EncDecBtn(MyFuncSubPopupButtons share)
         {
-            EncDec_Buttons = MyButtonImages.cre_SelectButtons("EncDec_Buttons", new string[] { "ENC", "OFF", "TSQ" }, share?.EncDec_Buttons);
+            EncDec_Buttons = MyButtonImages.cre_SelectButtons("EncDec_Buttons", new string[] { "OFF", "ENC", "TSQ" }, share?.EncDec_Buttons);
         }
 
         public void cre_GroupBtn(MyFuncSubPopupButtons share)

@@ -66,9 +66,9 @@ namespace ZalsaRen
     {
         public Image TitleBar_Gray77_276x16_R3;
         public Y6Button Close_Button;
-        // [0] - , [1] +
+        // クイックスプリット入力 (CAT の値の順): [0] OFF, [1] ON
         public Y6Button[] QS_Input_Buttons;
-        // [0] OFF, [1] ON
+        // スプリット周波数表示: [0] 通常, [1] シンプレックス表示 (WSJT-X)
         public Y6Button[] SplitFreqDisp_Buttons;
 
         public void cre_TitleBar()
@@ -83,12 +83,12 @@ namespace ZalsaRen
 
         public void cre_QSInputBtn()
         {
-            QS_Input_Buttons = MyButtonImages.cre_SelectButtons("QS_Input_Buttons", new string[] { "-", "+" }, null);
+            QS_Input_Buttons = MyButtonImages.cre_SelectButtons("QS_Input_Buttons", new string[] { "OFF", "ON" }, null);
         }
 
         public void cre_SplitFreqDispBtn()
         {
-            SplitFreqDisp_Buttons = MyButtonImages.cre_SelectButtons("SplitFreqDisp_Buttons", new string[] { "OFF", "ON" }, null);
+            SplitFreqDisp_Buttons = MyButtonImages.cre_SelectButtons("SplitFreqDisp_Buttons", new string[] { "NORMAL", "SIMPLEX" }, null);
         }
     }
 
