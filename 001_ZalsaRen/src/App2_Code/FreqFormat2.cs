@@ -240,7 +240,7 @@ namespace ZalsaRen
             max_bak = -1;
             min_bak = -1;
         }
-        public void ResetLimit(bool doBackup)
+        public void ResetLimit(bool doBackup = false)
         {
             if (doBackup)
             {

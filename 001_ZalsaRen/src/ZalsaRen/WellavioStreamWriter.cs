@@ -9,7 +9,7 @@ namespace ZalsaRen
     {
         static WellavioStreamWriter _kswriter;
 
-        WellavioLog _WellavioLog;
+        KameLog _WellavioLog;
         private Encoding _Encoding;
 
         public WellavioStreamWriter()
@@ -69,7 +69,7 @@ namespace ZalsaRen
             string writepath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\YAESU\SCU-LAN10";
 
             // ログファイル出力
-            _WellavioLog = new WellavioLog();
+            _WellavioLog = new KameLog();
             _WellavioLog.LogCreateMB(writepath + "\\Log", "Console_", 10, 100000, 100, false);
 
             string version = string.Format("{0}.{1}.{2}", Assembly.GetExecutingAssembly().GetName().Version.Major, Assembly.GetExecutingAssembly().GetName().Version.Minor, Assembly.GetExecutingAssembly().GetName().Version.Build);

@@ -248,6 +248,60 @@ namespace ZalsaRen
 			};
 		}
 
+		// DSP フィルタ波形 (SHARP/MEDIUM/SOFT) の選択ポップアップ
+		// 波形表示あり/なし (is_filter_waveon) で 2 種類、フィルター形状の右クリックで開く
+		private void setup_filterDspPopup(int ch)
+		{
+			Y6Button[][] sets = new Y6Button[][] {
+				ButtonStore.GetSelect_DspWaveButtons(ch).DspWave_Buttons,
+				ButtonStore.GetSelect_DspWaveNashiButtons(ch).DspWaveNashi_Buttons };
+			KameBasicBox[] popups = new KameBasicBox[2];
+			for (int n = 0; n < 2; n++) {
+				var layout_box = new WellavioBasicBox("filterDspPopup_box");
+				layout_box.BackColor = ColorStore.AreaGray128;
+				int x = 2;
+				foreach (Y6Button b in sets[n]) {
+					b.Location = new Point(x, 2);
+					x += b.Width + 2;
+					layout_box.Controls.Add(b);
+				}
+				layout_box.Size = new Size(x, sets[n][0].Height + 4);
+				popups[n] = CalloutHelper.GenNew(layout_box, (layout_box.Width + 2) / 2 - 5, ArrowDirection.Up);
+				KameBasicBox popup = popups[n];
+				popup.LostFocus += (so, ea) => { popup.Parent = null; };
+				popup.KeyDown += (so, ea) => { if (ea.KeyCode == Keys.Escape) popup.Parent = null; };
+			}
+			for (int i = 0; i < sets[0].Length; i++) {
+				int sel = i;
+				MouseEventHandler select = (so, ea) => {
+					if (ea.Button != MouseButtons.Left) return;
+					for (int n = 0; n < 2; n++) {
+						for (int k = 0; k < sets[n].Length; k++) {
+							sets[n][k].ON = (k == sel);
+							sets[n][k].DoDraw();
+						}
+						popups[n].Parent = null;
+					}
+					PlaySoundAsync(Beep.Normal);
+				};
+				sets[0][i].MouseDown += select;
+				sets[1][i].MouseDown += select;
+			}
+			FilterShapeArea2 shape = ChWindow_G2_3[ch].ChOpeWindow_G1.FilterArea_G4.ShapeArea_G2_1_2;
+			shape.MouseDown += (so, ea) => {
+				if (ea.Button != MouseButtons.Right) return;
+				KameBasicBox popup = popups[chParam[ch].is_filter_waveon ? 0 : 1];
+				var top = TopLevel_Ground.GetTopLevelLayer();
+				Point obp = top.PointToScreen(Point.Empty);
+				Point pt = shape.PointToScreen(new Point(ea.X - obp.X, ea.Y - obp.Y));
+				top.Controls.Add(popup);
+				popup.BringToFront();
+				Global.ActivePopup = popup;
+				popup.Location = new Point(pt.X - popup.Width / 2, pt.Y);
+				popup.Focus();
+			};
+		}
+
 		// フィルター形状の上に値を表示する (一定時間で閉じる)
 		private void ShowFilterViewPopup(int ch, Control shape, WellavioBasicBox calloutWindow, Timer local_Timer)
 		{
@@ -381,6 +435,7 @@ namespace ZalsaRen
 		private Point[] FuncSubPopup_UndoPoint = new Point[2];
 		private Timer[] FuncSubPopup_local_Timer = new Timer[2];
 		private Size FuncSubPopupSizeBackup;
+		private Size FuncSubPopupGroupSize = new Size(190, 42);
 		private ChTuningPopupWindow[] ChTuningPopup = new ChTuningPopupWindow[2];
 		private bool[] isChTuningPopupClosedByLostFocus = new bool[2];
 		private FixStartFreqInputPopupWindow[] FixStartFreqNumericKeyBoardPopup = new FixStartFreqInputPopupWindow[2];

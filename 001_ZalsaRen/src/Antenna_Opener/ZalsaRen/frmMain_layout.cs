@@ -756,12 +756,12 @@ namespace ZalsaRen {
             btns.VFO_Button.Interval = 500;
             btns.VFO_Button.PressTimerTickEvent = (so) => {
 
-                if (IsVsoAction(ch) == false) {
+                if (IsVsoAction(ch) == VfoAction.None) {
                     return;
                 }
 
                 VfoControl vfoBtn = so as VfoControl;
-                int delta = VFO_GetDragDistance(ch, vfoBtn.PointToClient(Cursor.Position));
+                int delta = VFO_GetDragDistance(ch, vfoBtn.PointToClient(Cursor.Position), 10);
 
                 if (mode[ch] == OperationMode.Qmb) {
                     if (delta < 0) {
@@ -782,7 +782,7 @@ namespace ZalsaRen {
             };
 
             btns.VFO_Button.MouseWheel += (so, ea) => {
-                if (IsVsoAction(ch) == false) {
+                if (IsVsoAction(ch) == VfoAction.None) {
                     return;
                 }
 

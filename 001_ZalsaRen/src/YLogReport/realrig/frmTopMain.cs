@@ -110,7 +110,7 @@ namespace ZalsaRen
 			local_Timer = new Timer();
 			local_Timer.Interval = METER_TIMER;
 
-			var frame_box = new WellavioFrame(nameof(frame_box));
+			var frame_box = new WellavioFrame("frame_box");
 			frame_box.FrameColor = ColorStore.FrameCyan;
 			frame_box.FramePadding = new Padding(1);
 			frame_box.MaximumSize = frame_box.MinimumSize = new Size(LvlTimePopup[ch].Width + 2, LvlTimePopup[ch].Height + 2);
@@ -391,7 +391,7 @@ namespace ZalsaRen
 				local_Timer.Start();
 			};
 
-			var layout_box = new WellavioBasicBox(nameof(layout_box));
+			var layout_box = new WellavioBasicBox("layout_box");
 			layout_box.BackColor = ColorStore.AreaGray128;
 			var location = new Point(1, 1);
 			for (var i = 0; i < MeterPopup_buttons.Length; ++i)

@@ -750,7 +750,7 @@ namespace ZalsaRen {
             funcButtons.MemCh_Button.PressTimerTickEvent = (so) =>
             {
                 Y6RValButton button = so as Y6RValButton;
-                bool upper = button.IsEventUpperHalf(so.last_point);
+                bool upper = button.IsEventUpperHalf(button.last_point);
                 ChangeMemCh(ch, upper);
             };
 
@@ -810,7 +810,7 @@ namespace ZalsaRen {
             funcButtons.Group_Button.PressTimerTickEvent = (so) =>
             {
                 Y6RValButton button = so as Y6RValButton;
-                bool upper = button.IsEventUpperHalf(so.last_point);
+                bool upper = button.IsEventUpperHalf(button.last_point);
                 ChangeMemChGroup(ch, upper);
             };
             funcButtons.Group_Button.MouseEnter += (so, ea) =>

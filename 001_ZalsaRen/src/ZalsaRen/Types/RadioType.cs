@@ -29,6 +29,13 @@ namespace ZalsaRen
         RTTY_U,
         PSK,
         NONE,
+
+        // 別名 (RFIL ポップアップの旧い表記、値は同じモード番号)
+        DATA = AM_WIDE,
+        PKT_USB = AM_N,
+        OTHER_DATA = FM_WIDE,
+        DATA_MMODE = FM_N,
+        C4FM_VW = DATA_FM,
     }
 }
 

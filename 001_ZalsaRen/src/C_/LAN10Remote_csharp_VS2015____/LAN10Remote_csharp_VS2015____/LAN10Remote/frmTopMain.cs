@@ -769,7 +769,7 @@ namespace ZalsaRen
 					case (int)Mode.OTHER_DATA:		// 6
 					case (int)Mode.DATA_MMODE:		// 7
 					case (int)Mode.C4FM_VW:			// 10
-					case (int)Mode.FM_N:			// 11
+					case (int)Mode.D_FM_N:			// 11
 						PlaySoundAsync(Beep.Error);
 						return;
 
