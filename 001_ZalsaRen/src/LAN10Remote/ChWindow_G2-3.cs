@@ -209,7 +209,7 @@ namespace ZalsaRen
 				
 				if (Status.Filed != AFreqCtrl.FiledID.MHZ3)
 				{
-					if (Status.ClickRange == AFreqCtrl.EventRange.Left)
+					if (Status.ClickRange == AFreqCtrl.AFreqCtrlMouseEventStatus.CLICK_RANGE.UP)
 					{
 						AddValueSpecial(ch, aFreq, Status.Filed, 0);
 					}
@@ -525,7 +525,7 @@ namespace ZalsaRen
 				case AFreqCtrl.FiledID.HZ2:
 				case AFreqCtrl.FiledID.HZ3:
 				default:
-					if( status.ClickRange == AFreqCtrl.EventRange.Left )
+					if( status.ClickRange == AFreqCtrl.AFreqCtrlMouseEventStatus.CLICK_RANGE.UP )
 					{
 						AddValueSpecial(ch, so, status.Filed, 0);
 					}

@@ -685,7 +685,7 @@ namespace ZalsaRen {
                 }
 
                 if (sts.Filed != AFreqCtrl.FiledID.BAND) {
-                    AddSubFreq(aFreq, sts.Filed, sts.ClickRange == AFreqCtrl.AFreqCtrlMouseEventStatus.ClickRangeID.UP ? 0 : -1);
+                    AddSubFreq(aFreq, sts.Filed, sts.ClickRange == AFreqCtrl.AFreqCtrlMouseEventStatus.CLICK_RANGE.UP ? 0 : -1);
                 }
             };
 
@@ -894,7 +894,7 @@ namespace ZalsaRen {
             else {
                 this.AddSubFreq(aFreq
                                 , sts.Filed
-                                , sts.ClickRange == AFreqCtrl.AFreqCtrlMouseEventStatus.ClickRangeID.UP ? 0 : -1);
+                                , sts.ClickRange == AFreqCtrl.AFreqCtrlMouseEventStatus.CLICK_RANGE.UP ? 0 : -1);
             }
         }
     }
