@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -14,6 +15,13 @@ namespace ZalsaRen
 			this.Text = VersionUtil.AssemblyTitle;
 			this.BackgroundImage = ResourceData.Load(@"\ver\SplashVerBase_230803.png");
 			this.ClientSize = this.BackgroundImage.Size;
+		}
+
+		// Shown の処理 (メインフォームの生成と Close) はモーダルループの中で行う
+		// (Mono は ShowDialog がループに入る前に閉じたフォームを破棄してしまう)
+		protected override void OnShown(EventArgs e)
+		{
+			this.BeginInvoke((MethodInvoker)(() => base.OnShown(e)));
 		}
 	}
 }

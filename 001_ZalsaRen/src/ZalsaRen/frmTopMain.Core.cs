@@ -38,6 +38,19 @@ namespace ZalsaRen
 			filterviewpopup_timer = new Timer[2];
 			FilterPopup_calloutWindow = new WellavioBasicBox[2];
 			AppToolButtons = ButtonStore.GetAppToolButtons();
+			// メモリーチャンネルリストの動作表 [リスト表示中か][動作モード]
+			memChList_VM_Click_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
+			memChList_V_M_Click_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
+			memChList_M_V_Click_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
+			memChList_M_V_FT710_Click_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
+			memChList_VM_LongPress_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
+			memChList_V_M_LongPress_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
+			memChList_M_V_LongPress_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
+			memChList_M_V_FT710_LongPress_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
+			memChList_VM_MouseDown_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
+			memChList_V_M_MouseDown_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
+			memChList_M_V_MouseDown_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
+			memChList_M_V_FT710_MouseDown_ActionTable = new Action<int>[][] { new Action<int>[7], new Action<int>[7] };
 			updateTimer = new Timer(this.components) { Interval = POLLING_DEFAULT };
 			updateTimer.Tick += updateTimer_Tick;
 			FpsTimer = new Timer(this.components) { Interval = 1000 };
