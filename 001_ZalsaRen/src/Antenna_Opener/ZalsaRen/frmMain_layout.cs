@@ -685,7 +685,7 @@ namespace ZalsaRen {
                 }
 
                 if (sts.Filed != AFreqCtrl.FiledID.BAND) {
-                    AddSubFreq(aFreq, sts.Filed, sts.ClickRange == AFreqCtrl.AFreqCtrlMouseEventStatus.ClickRangeID.UP ? 0 : -1);
+                    AddSubFreq(aFreq, sts.Filed, sts.ClickRange == AFreqCtrl.AFreqCtrlMouseEventStatus.CLICK_RANGE.UP ? 0 : -1);
                 }
             };
 
@@ -756,12 +756,12 @@ namespace ZalsaRen {
             btns.VFO_Button.Interval = 500;
             btns.VFO_Button.PressTimerTickEvent = (so) => {
 
-                if (IsVsoAction(ch) == false) {
+                if (IsVsoAction(ch) == VfoAction.None) {
                     return;
                 }
 
                 VfoControl vfoBtn = so as VfoControl;
-                int delta = VFO_GetDragDistance(ch, vfoBtn.PointToClient(Cursor.Position));
+                int delta = VFO_GetDragDistance(ch, vfoBtn.PointToClient(Cursor.Position), 10);
 
                 if (mode[ch] == OperationMode.Qmb) {
                     if (delta < 0) {
@@ -782,7 +782,7 @@ namespace ZalsaRen {
             };
 
             btns.VFO_Button.MouseWheel += (so, ea) => {
-                if (IsVsoAction(ch) == false) {
+                if (IsVsoAction(ch) == VfoAction.None) {
                     return;
                 }
 
@@ -894,7 +894,7 @@ namespace ZalsaRen {
             else {
                 this.AddSubFreq(aFreq
                                 , sts.Filed
-                                , sts.ClickRange == AFreqCtrl.AFreqCtrlMouseEventStatus.ClickRangeID.UP ? 0 : -1);
+                                , sts.ClickRange == AFreqCtrl.AFreqCtrlMouseEventStatus.CLICK_RANGE.UP ? 0 : -1);
             }
         }
     }
