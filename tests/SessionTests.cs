@@ -106,15 +106,19 @@ public class SessionTests
 				Assert.True(WaitFrame(path, () => RemoteShare.SendLanUnitCmd(path.Handle, sid, "putfile catcmd_table"), m => (text = m.s) != null));
 				Assert.Equal("Ready", text);
 
-				// keep-alive: the answer arrives as the window message asyncSock_DataArrivalEvent reads
+				// keep-alive: each answer arrives as a window message that asyncSock_DataArrivalEvent reads
 				int hchk = -1;
 				VSockAsync.DataArrivalEventHandlerT watch = () => hchk = RemoteShare.RecvFrameValidation(path.Handle, new byte[256], 256);
 				path.AsyncSock.DataArrivalEvent += watch;
-				RemoteShare.SendHchk(path.Handle, sid, 0);
-				var until = DateTime.Now.AddSeconds(3);
-				while (hchk < 0 && DateTime.Now < until) { Application.DoEvents(); Thread.Sleep(5); }
+				for (int n = 0; n < 2; n++)
+				{
+					hchk = -1;
+					RemoteShare.SendHchk(path.Handle, sid, 0);
+					var until = DateTime.Now.AddSeconds(3);
+					while (hchk < 0 && DateTime.Now < until) { Application.DoEvents(); Thread.Sleep(5); }
+					Assert.Equal((int)RemoteShare.CTRL_CODE.HCHK_ANSWER, hchk);
+				}
 				path.AsyncSock.DataArrivalEvent -= watch;
-				Assert.Equal((int)RemoteShare.CTRL_CODE.HCHK_ANSWER, hchk);
 
 				code = -1;
 				Assert.True(WaitFrame(path, () => RemoteShare.SendLogout(path.Handle, sid, 0), m =>
