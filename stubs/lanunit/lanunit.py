@@ -36,7 +36,14 @@ Scope frame (PK_DATA data, at most 4096 bytes; what ScopeRead returns and MUST_F
   0 u8 ch (0 VFO-A, 1 VFO-B)  1 u8 span index (SS x5, 0=1k .. 9=1M)  2 u8 display mode (SS x6)  3 u8 hold (SS x8)
   4 u32 start frequency Hz    8 u32 span Hz    12 u16 N spectrum points (1024)   14 u8 ref level + 30 (SS x4, dB)
   15 u8 0    16 u8[N] spectrum (0 floor .. 255)    16+N u8[256] AF FFT (0..4 kHz)    16+N+256 u8[256] AF scope
-  (oscilloscope, 128 = zero)
+  (oscilloscope, 128 = zero). Sent for both VFOs every 100 ms while the radio is on.
+UNIT_CMD "putfile catcmd_table" answers "Ready"; the UNIT_PAGE that follows (the binary CAT table) "Receive".
+Radio: every CAT command sets or reads its state (VFO A/B, modes, power PS, TX, AI and each "command +
+  selector" value); with AI1 each change is reported (FA/FB with IF/OI, MD with IF/OI, every other value as its
+  answer). SPMT2+BCC answers an SPM meter frame with its BCC (S from the band's carriers, PO/ALC/COMP... in TX).
+  E8 answers the memory bank (encoded with a random key, AH068H / AH080H layout by model), E9 replaces it when
+  its SUM checks, MRnnn reads a channel. Powered off (PS0) it answers only PS. With --cat-rate the radio only
+  hears CAT sent at that rate (EX030101); without it, it follows the unit's rate.
 """
 import argparse
 import math
@@ -68,7 +75,7 @@ GENERIC = {
     'AC': (0, '000'), 'MN': (0, '000'),
 }
 DEFAULTS = {'SS04': '+00.0', 'SS14': '+00.0', 'SS05': '50000', 'SS15': '50000', 'CF001': '+0000', 'CF101': '+0000',
-            'FD100': '007000000'}
+            'FD100': '007000000', 'FD102': '007000000'}
 
 
 def bcc(b):
@@ -385,8 +392,8 @@ class Radio:
         span_i = int(self.get('SS', sub + '5')[0])
         span = SPANS[span_i]
         disp = int(self.get('SS', sub + '6')[0], 16)
-        if disp in (2, 9, 10, 11):
-            start = int(self.get('FD', sub + '00'))
+        if disp in (2, 9, 10, 11):   # fix: from the fix-start frequency (FD x02)
+            start = int(self.get('FD', sub + '02'))
         else:
             start = self.freq(sub) - span // 2
         try:
@@ -402,7 +409,9 @@ class Radio:
                 pts[x] += a * math.exp(-((x - x0) * span / NPTS / width) ** 2)
         spec = bytes(max(0, min(255, int((p + ref) * 2.5))) for p in pts)
         tf, ta = self.tone(sub)
-        fft = bytes(min(255, int(20 + ta * 200 * math.exp(-((i * 4000 / 256 - tf) / 40) ** 2))) for i in range(256))
+        att = int(self.get('SS', sub + '7')[0]) * 20   # AF FFT attenuator (SS x7)
+        fft = bytes(max(0, min(255, int(20 + ta * 200 * math.exp(-((i * 4000 / 256 - tf) / 40) ** 2) - att)))
+                    for i in range(256))
         osc = bytes(int(128 + 100 * ta * math.sin(2 * math.pi * tf * i / 16000)) for i in range(256))
         hold = int(self.get('SS', sub + '8')[0])
         head = struct.pack('<BBBBIIHBB', ch, span_i, disp, hold, max(0, start), span, NPTS, int(ref) + 30, 0)
