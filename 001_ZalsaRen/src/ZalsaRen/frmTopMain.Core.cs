@@ -60,6 +60,7 @@ namespace ZalsaRen
 
 			// チャンネル画面 (メイン・サブ)
 			ChWindow_G2_3 = new ChWindow[] { new ChOpeWindow(0, "ChWindow_G2_3[0]"), new ChSubWindow(1, "ChWindow_G2_3[1]") };
+			ChWindow_G2_3[0].Dock = ChWindow_G2_3[1].Dock = DockStyle.Fill;
 
 			setup_AppMenu();
 			setup_Audio();

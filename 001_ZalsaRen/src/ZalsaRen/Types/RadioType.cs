@@ -6,7 +6,7 @@ namespace ZalsaRen
         FTDX10,
         FT710,
         FTDX101,
-        FTDX3000,
+        FTDX3000 = FTDX101,     // 同じ 2 受信機の機種 (レイアウトの判定はこの名前)
         FT857,
     }
 
