@@ -17,11 +17,16 @@ namespace ZalsaRen
 			this.ClientSize = this.BackgroundImage.Size;
 		}
 
-		// Shown の処理 (メインフォームの生成と Close) はモーダルループの中で行う
+		// Shown の処理 (メインフォームの生成と Close) はモーダルループの中で、画面が描かれてから行う
 		// (Mono は ShowDialog がループに入る前に閉じたフォームを破棄してしまう)
 		protected override void OnShown(EventArgs e)
 		{
-			this.BeginInvoke((MethodInvoker)(() => base.OnShown(e)));
+			var timer = new Timer() { Interval = 300 };
+			timer.Tick += (so, ea) => {
+				timer.Dispose();
+				base.OnShown(e);
+			};
+			timer.Start();
 		}
 	}
 }
