@@ -198,6 +198,10 @@ namespace ZalsaRen {
 			_AudioDev.Select(RemoteShare.device_index_n.USB_AUDIO);
 
 			_reportWindow = new ReportWindow("reportWindow");
+
+			RemoteShare.Setup(VBX.App.Path, CAT_COUNT_MAX);
+			AppToolButtons.Remote_Button.MouseClick += (so, ea) => { if (ea.Button == MouseButtons.Left) doRemote(); };
+			AppToolButtons.Power_Button.MouseClick += (so, ea) => { if (ea.Button == MouseButtons.Left) doPower(); };
 		}
 
 		private string GetHostaddr(string hostName) {
