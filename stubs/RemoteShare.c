@@ -92,9 +92,8 @@ static int send_frame(void *hPath, int type, int dev, uint32_t sid, uint16_t seq
 	return send(p->sock, b, HDR_LEN + n, 0) == HDR_LEN + n ? 0 : -1;
 }
 
-void Setup(const uint16_t *app_path, int max)
+static void setup_store(int max)
 {
-	(void)app_path;
 	pthread_mutex_lock(&lock);
 	if (cat_q) {
 		for (int i = 0; i < cat_count; i++) free(cat_q[(cat_head + i) % cat_max].data);
@@ -104,6 +103,13 @@ void Setup(const uint16_t *app_path, int max)
 	cat_q = calloc(cat_max, sizeof(cat_item));
 	cat_head = cat_count = cat_full = 0;
 	pthread_mutex_unlock(&lock);
+}
+
+/* exported: FastDrawHelper exports a Setup too, so the stub's own calls go to setup_store */
+void Setup(const uint16_t *app_path, int max)
+{
+	(void)app_path;
+	setup_store(max);
 }
 
 void *CreatePath(const uint16_t *addr, int port)
@@ -139,7 +145,7 @@ intptr_t GetPathSock(void *hPath)
 /* ---- CAT store ---- */
 static void cat_push(const uint8_t *d, int n)
 {
-	if (!cat_q) Setup(NULL, 0);
+	if (!cat_q) setup_store(0);
 	pthread_mutex_lock(&lock);
 	if (cat_count >= cat_max) {
 		cat_full++;

@@ -444,6 +444,7 @@ class Unit:
         self.peer = {}         # dev -> address after DEV_CONNECT
         self.rate = RATES[-1]
         self.last_cat = None
+        self.last_open, self.last_open_time = None, 0.0
         self.table = ''
         self.audio_fmt = None  # (rate, ulaw)
         self.audio_seq = 0
@@ -460,6 +461,7 @@ class Unit:
 
     def close(self):
         self.sid, self.opened, self.peer, self.audio_fmt, self.last_cat = 0, {}, {}, None, None
+        self.last_open, self.last_open_time = None, 0.0
 
     def on_control(self, d, addr):
         typ, dev, sid, seq, n = struct.unpack_from('<BBIHH', d, 2)
@@ -490,6 +492,10 @@ class Unit:
             print('logout sid=%08x mic frames=%d' % (self.sid, self.mic_count), flush=True)
             self.close()
         elif typ == T_OPEN:
+            # the program sends each open twice, 10 ms apart: the copy gets no second answer
+            if self.last_open == (dev, data) and time.time() - self.last_open_time < 1.0:
+                return
+            self.last_open, self.last_open_time = (dev, data), time.time()
             port, bps = struct.unpack_from('<HI', data)
             want = {USB_CAT: self.a.cat, USB_AUDIO: self.a.audio, DIN_SPI_IN: self.a.scope}.get(dev)
             if want is None or port != want:
