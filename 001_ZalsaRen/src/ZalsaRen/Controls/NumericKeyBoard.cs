@@ -47,6 +47,7 @@ namespace ZalsaRen
 					key.TextInfo.Font = FontStore.Table.font15;
 					key.Location = new Point(GAP + c * (KEY_W + GAP), GAP + r * (KEY_H + GAP));
 					key.Size = new Size(KEY_W, KEY_H);
+					key.AllowFocus = false;	// ポップアップがフォーカスを持ち続ける
 					key.Click += (so, ea) => KeyPressed(((APaintTextCtrl)so).TextInfo.Text);
 					_Keys[r, c] = key;
 					Controls.Add(key);

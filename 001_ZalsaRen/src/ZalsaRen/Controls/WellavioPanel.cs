@@ -35,7 +35,8 @@ namespace ZalsaRen
 		}
 
 		#region property
-		public bool AllowFocus { get; set; }
+		/* Mono はクリックで選択可能なコントロールへフォーカスを移すので、選択可能スタイルと一緒に切り替える */
+		public bool AllowFocus { get { return GetStyle(ControlStyles.Selectable); } set { SetStyle(ControlStyles.Selectable, value); } }
 
 		public bool Blend { get; set; }
 
