@@ -408,6 +408,12 @@ namespace ZalsaRen
 				case CatDataAmcOut c: ChangeAmcOut(c); break;
 				case CatDataProcLevel c: ChangeProcLevel(c); break;
 				case CatDataMicGain c: ChangeMicGain(c); break;
+				case CatDataPowerControl c: ChangeRfPower_FuncSubPopup(c); break;
+				case CatDataAess c:
+					ChangeAess_FuncSubPopup(c);
+					ChangeAesscf_FuncSubPopup(c);
+					break;
+				case CatDataID c: ChangeID_FuncSubPopup(c); break;
 				case CatDataEx c:
 					CatDispatchEx(c);
 					break;
