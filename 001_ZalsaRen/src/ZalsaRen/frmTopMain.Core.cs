@@ -448,7 +448,7 @@ namespace ZalsaRen
 		private KameBasicBox[] FuncSubPopup_layout_box = new KameBasicBox[2];
 		private Point[] FuncSubPopup_UndoPoint = new Point[2];
 		private Timer[] FuncSubPopup_local_Timer = new Timer[2];
-		private Size FuncSubPopupSizeBackup;
+		private Size FuncSubPopupSizeBackup = new Size(284, 42);	// サブポップアップの通常の大きさ (閉じる時に戻す)
 		private Size FuncSubPopupGroupSize = new Size(190, 42);
 		private ChTuningPopupWindow[] ChTuningPopup = new ChTuningPopupWindow[2];
 		private bool[] isChTuningPopupClosedByLostFocus = new bool[2];
