@@ -349,6 +349,7 @@ namespace ZalsaRen
 				this.WindowState = FormWindowState.Maximized;
 			}
 			RestoreSettings();
+			ConnectionSetup_RadioChange();	// 保存されている機種の画面・パラメータにする
 		}
 
 		private void frmTopMain_Shown(object sender, EventArgs e)
