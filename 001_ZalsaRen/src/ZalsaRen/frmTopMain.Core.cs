@@ -137,7 +137,7 @@ namespace ZalsaRen
 		{
 			TopLevel_Ground = new WellavioPanelNoDraw("TopLevel_Ground") { Dock = DockStyle.Fill, BackColor = ColorStore.AreaGray64 };
 
-			AppTitleBar_G1 = new WellavioUL("AppTitleBar_G1") { Dock = DockStyle.Top, Height = 36, BackColor = ColorStore.AreaGray51 };
+			AppTitleBar_G1 = new WellavioUL("AppTitleBar_G1") { Dock = DockStyle.Top, Height = 36, Width = this.ClientSize.Width, BackColor = ColorStore.AreaGray51 };
 
 			AppLogoBar_G1_1 = new WellavioBasicBox("AppLogoBar_G1_1");
 			AppLogoBar_G1_1.BackgroundImage = AppToolButtons.TopHeaderIcon[0];
@@ -169,7 +169,8 @@ namespace ZalsaRen
 				AppToolBar_G1_4.Controls.Add(c);
 			}
 			AppToolBar_G1_4.Size = new Size(x, 36);
-			AppToolBar_G1_4.Location = new Point(AppMessgeArea_G1_3.Right + 8, 0);
+			AppToolBar_G1_4.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			AppToolBar_G1_4.Location = new Point(AppTitleBar_G1.Width - 45 * 3 - 8 - x, 0);
 			AppTitleBar_G1.Controls.Add(AppToolBar_G1_4);
 			FT710_ToolCtrlLeft = AppToolBar_G1_4.Controls.Cast<Control>().Select(c => c.Left).ToArray();
 
