@@ -189,6 +189,16 @@ namespace ZalsaRen
 			AppToolButtons.MinimizeButton.Click += (so, ea) => { this.WindowState = FormWindowState.Minimized; };
 			AppToolButtons.MaximizeButton.Click += (so, ea) => { this.WindowState = FormWindowState.Maximized; };
 			AppToolButtons.NormalizeButton.Click += (so, ea) => { this.WindowState = FormWindowState.Normal; };
+			// 最小化中は、終了時に保存する位置として直前の位置を残す (RestoreFileSave)
+			EventHandler place_changed = (so, ea) => {
+				minimized_flg = (this.WindowState == FormWindowState.Minimized);
+				if (!minimized_flg) {
+					preWindowState = this.WindowState;
+					if (this.WindowState == FormWindowState.Normal) preForm_Rect = this.DesktopBounds;
+				}
+			};
+			this.SizeChanged += place_changed;
+			this.LocationChanged += place_changed;
 			this.SizeChanged += (so, ea) => {
 				AppToolButtons.MaximizeButton.Visible = this.WindowState != FormWindowState.Maximized;
 				AppToolButtons.NormalizeButton.Visible = this.WindowState == FormWindowState.Maximized;
