@@ -114,6 +114,10 @@ public class MainFormTests : IDisposable
 			Assert.Equal(3, Get<int>(again, "_PanelLayout"));
 			Assert.Equal(WindowLayout.LeftRight, Get<WindowLayout>(again, "_WindowLayout"));
 			Assert.Equal(new Rectangle(40, 30, 1250, 900), again.DesktopBounds);
+
+			// タイトルバーの閉じるボタン
+			typeof(Control).GetMethod("OnClick", Any).Invoke(ButtonStore.GetAppToolButtons().CloseButton, new object[] { EventArgs.Empty });
+			Assert.True(again.IsDisposed);
 		} finally {
 			again.Dispose();
 		}
