@@ -25,11 +25,16 @@ done
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -n 1)
 # The code finds img_res\ beside the running program (VBX.App.Path): run the runner from the tests' folder.
 cp -n "$(dirname "$runner")"/* tests/bin/Debug/net48/
-FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noclass MainFormTests
+FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noclass MainFormTests -noclass RadioTests
 # The main window's tests run the whole form in the runner's own domain (the sound stand-in calls back into it).
 # The process can abort while it exits after the form was made (README): the results file decides.
 rm -f tests/bin/mainform.xml
 FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class MainFormTests -xml tests/bin/mainform.xml || true
 grep -q 'failed="0"' tests/bin/mainform.xml && grep -q 'errors="0"' tests/bin/mainform.xml && ! grep -q 'total="0"' tests/bin/mainform.xml
+# The radio controls' test makes its own main window: a process of its own (the button sets are shared);
+# after a session the process may not end by itself: the results file decides.
+rm -f tests/bin/radio.xml
+FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a timeout -k 5 120 mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class RadioTests -xml tests/bin/radio.xml || true
+grep -Eq "<assembly [^>]* failed=\"0\"" tests/bin/radio.xml && grep -Eq "<assembly [^>]* errors=\"0\"" tests/bin/radio.xml && ! grep -Eq "<assembly [^>]* total=\"0\"" tests/bin/radio.xml
 # -noshadow: the stand-ins (lib*.so) are found beside the tested assembly; the test starts stubs/lanunit_shell.py
 xvfb-run -a mono "$runner" tests/LanUnitSetting.Tests/bin/Debug/net48/LanUnitSetting.Tests.dll -noshadow
