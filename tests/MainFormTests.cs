@@ -64,6 +64,11 @@ public class MainFormTests : IDisposable
 		typeof(APaintCtrl).GetMethod("OnTouch", Any).Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
 	}
 
+	static void Down(Control c)
+	{
+		typeof(Control).GetMethod("OnMouseDown", Any).Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+	}
+
 	static frmTopMain Start()
 	{
 		var form = new frmTopMain();
@@ -99,6 +104,21 @@ public class MainFormTests : IDisposable
 		timer.Start();
 		Get<ToolStripMenuItem>(form, "menu3_5_About").PerformClick();
 		Assert.True(shown);
+
+		// MONO ボタン: 片方のチャンネルだけを全面に、もう一度で元に
+		var mono = ButtonStore.GetChButtons(0).Mono_Button;
+		Down(mono);
+		Assert.True(Get<bool>(form, "_MonoLayout"));
+		Assert.Equal(1, ch.Count(w => w.Parent.Visible));
+		Down(mono);
+		Assert.False(Get<bool>(form, "_MonoLayout"));
+		Assert.Equal(2, ch.Count(w => w.Parent.Visible));
+
+		// チャンネル名のクリックで上下 (左右) を入れ替える
+		Down(ch[0].ChTilte_G3_1_1);
+		Assert.Equal(1, Get<int>(form, "_LayoutPrimaryCh"));
+		Down(ch[0].ChTilte_G3_1_1);
+		Assert.Equal(0, Get<int>(form, "_LayoutPrimaryCh"));
 
 		// レイアウトのポップアップで左右 (Vertical) を選び、ウィンドウを動かして File > Exit
 		Click(ButtonStore.GetMyLayoutPopupButtons().Layout_Buttons[3]);

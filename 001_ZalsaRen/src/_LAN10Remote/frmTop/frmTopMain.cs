@@ -34,7 +34,7 @@ namespace ZalsaRen
                 Y6ActButton b = so as Y6ActButton;
                 PlaySoundAsync(Beep.Normal);
                 LayoutChangePrepare();
-                Change_Mono_WindowLayout(ch, !b.ACT, modelParam.radio != RadioType.FTDX10);
+                Change_Mono_WindowLayout(ch, !b.ACT, modelParam.radio != RadioType.FTDX3000);
             };
 
             // Multi
