@@ -14,6 +14,7 @@ namespace ZalsaRen
 		private int _recordLatency;
 		private int _AppDesiredLatency;
 		private byte RESEND_MODE = 1;
+		private const int AUDIO_WAVE_DATA = 0x88; // 音声フレーム (RecvFrameValidation の戻り値)
 
 		// 受信した音声フレームを PCM にして再生バッファへ渡す
 		[HandleProcessCorruptedStateExceptions]
@@ -62,7 +63,7 @@ namespace ZalsaRen
 							continue;
 						}
 						_AudioPacketRecvCount++;
-						if (id != (int)RemoteShare.message_id_n.MID_USB_AUDIO_DATA || _AudioMute) {
+						if (id != AUDIO_WAVE_DATA || _AudioMute) {
 							continue;
 						}
 						if (_recvIgnore > 0) {
