@@ -30,7 +30,7 @@ Wire protocol (every UDP datagram, both ways; little-endian):
  (the program sends each twice) is dropped.
 Audio data: u32 rate, u8 channels, u8 format (0 PCM 16-bit LE, 1 u-law), u8 resend, u8 0, u16 play latency,
   u16 rec latency, samples (frame offset 24 = GetPcmDataOffsetConst). The program's first AUDIO frame (no
-  samples) sets rate and format; the unit then sends 20 ms of computed audio every 20 ms and counts the
+  samples) sets rate and format; the unit then sends 20 ms of computed audio (2 channels, L = R) every 20 ms and counts the
   microphone frames that carry samples.
 Scope frame (PK_DATA data, at most 4096 bytes; what ScopeRead returns and MUST_FAST2.SaveStore takes):
   0 u8 ch (0 VFO-A, 1 VFO-B)  1 u8 span index (SS x5, 0=1k .. 9=1M)  2 u8 display mode (SS x6)  3 u8 hold (SS x8)
@@ -595,13 +595,13 @@ class Unit:
         samples = []
         for i in range(n):
             self.phase += 2 * math.pi * f / rate
-            samples.append(int(amp * agc * 12000 * math.sin(self.phase) + random.uniform(-60, 60)))
+            samples += [int(amp * agc * 12000 * math.sin(self.phase) + random.uniform(-60, 60))] * 2   # L = R
         self.phase %= 2 * math.pi
         if fmt == 1:
             pcm = bytes(ulaw(s) for s in samples)
         else:
-            pcm = struct.pack('<%dh' % n, *samples)
-        head = struct.pack('<IBBBBHH', rate, 1, fmt, 0, 0, 0, 0)
+            pcm = struct.pack('<%dh' % len(samples), *samples)
+        head = struct.pack('<IBBBBHH', rate, 2, fmt, 0, 0, 0, 0)
         self.audio_seq = (self.audio_seq + 1) & 0xFFFF
         self.send('audio', addr, A_AUDIO, USB_AUDIO, head + pcm, self.audio_seq)
 
