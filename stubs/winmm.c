@@ -4,7 +4,8 @@
  * ("ZalsaRen Stand-in Speaker" / "ZalsaRen Stand-in Microphone"). Buffers written to an output are marked
  * WHDR_DONE when their play time has passed (real-time rate); input buffers are filled at the rate asked with
  * a tone (ZALSAREN_WAVEIN_TONE Hz, default 800; 0 = silence). ZALSAREN_WAVEOUT_FILE names a WAV file that gets
- * what is played. The event NAudio waits on (CALLBACK_EVENT) is set through the Mono runtime.
+ * what is played (each output opened after the first writes its own: out.wav, out.1.wav, out.2.wav ...).
+ * The event NAudio waits on (CALLBACK_EVENT) is set through the Mono runtime.
  */
 #define _GNU_SOURCE
 #include <stdint.h>
@@ -88,6 +89,7 @@ static pthread_mutex_t lock = PTHREAD_RECURSIVE_MUTEX_INITIALIZER_NP; /* a callb
 static dev_t_ *devs;
 static pthread_t worker;
 static int worker_started;
+static volatile int stopping;
 
 static double now(void)
 {
@@ -101,12 +103,13 @@ static void *(*p_root_domain)(void), *(*p_thread_attach)(void *), *(*p_corlib)(v
 static void *(*p_class_from_name)(void *, const char *, const char *);
 static void *(*p_method)(void *, const char *, int);
 static void *(*p_invoke)(void *, void *, void **, void **);
+static void *(*p_domain_get)(void);
+static void (*p_thread_detach)(void *);
 static void *set_event_method;
 
 static void set_event(uintptr_t handle)
 {
 	static int tried;
-	static __thread int attached;
 	if (!tried) {
 		tried = 1;
 		p_root_domain = dlsym(RTLD_DEFAULT, "mono_get_root_domain");
@@ -115,19 +118,21 @@ static void set_event(uintptr_t handle)
 		p_class_from_name = dlsym(RTLD_DEFAULT, "mono_class_from_name");
 		p_method = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
 		p_invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
-		if (p_root_domain && p_thread_attach && p_corlib && p_class_from_name && p_method && p_invoke) {
+		p_domain_get = dlsym(RTLD_DEFAULT, "mono_domain_get");
+		p_thread_detach = dlsym(RTLD_DEFAULT, "mono_thread_detach");
+		if (p_root_domain && p_thread_attach && p_corlib && p_class_from_name && p_method && p_invoke && p_domain_get && p_thread_detach) {
 			void *k = p_class_from_name(p_corlib(), "System.Threading", "NativeEventCalls");
 			if (k) set_event_method = p_method(k, "SetEvent_internal", 1);
 		}
 	}
 	if (!set_event_method || !handle) return;
-	if (!attached) { /* each thread that calls into the runtime is known to it */
-		p_thread_attach(p_root_domain());
-		attached = 1;
-	}
 	{
+		/* a thread of ours is known to the runtime only for the call, so that it never holds up the exit */
+		int ours = p_domain_get() == NULL;
+		void *t = p_thread_attach(p_root_domain());
 		void *args[1] = { &handle };
 		p_invoke(set_event_method, NULL, args, NULL);
+		if (ours) p_thread_detach(t);
 	}
 }
 
@@ -193,7 +198,7 @@ static void wav_header(dev_t_ *d)
 static void *run(void *arg)
 {
 	(void)arg;
-	for (;;) {
+	while (!stopping) {
 		usleep(2000);
 		pthread_mutex_lock(&lock);
 		double t = now();
@@ -219,11 +224,19 @@ static void *run(void *arg)
 	return NULL;
 }
 
+/* the device clock stops before the process ends */
+static void stop_worker(void)
+{
+	stopping = 1;
+	pthread_join(worker, NULL);
+}
+
 static void start_worker(void)
 {
 	if (!worker_started) {
 		worker_started = 1;
 		pthread_create(&worker, NULL, run, NULL);
+		atexit(stop_worker);
 	}
 }
 
@@ -250,7 +263,15 @@ static uint32_t open_dev(void **ph, uintptr_t id, const WAVEFORMATEX *f, uintptr
 	d->running = !input;
 	d->volume = 0xFFFFFFFF;
 	const char *fn = input ? NULL : getenv("ZALSAREN_WAVEOUT_FILE");
-	if (fn && *fn && (d->out = fopen(fn, "wb"))) wav_header(d);
+	static int opened; /* each output device its own file: NAME, then NAME with .1, .2 ... before its extension */
+	char name[4096];
+	if (fn && *fn) {
+		const char *dot = strrchr(fn, '.');
+		int k = opened++, base = dot && !strchr(dot, '/') ? (int)(dot - fn) : (int)strlen(fn);
+		if (k) snprintf(name, sizeof name, "%.*s.%d%s", base, fn, k, fn + base);
+		else snprintf(name, sizeof name, "%s", fn);
+		if ((d->out = fopen(name, "wb"))) wav_header(d);
+	}
 	pthread_mutex_lock(&lock);
 	d->next = devs;
 	devs = d;
