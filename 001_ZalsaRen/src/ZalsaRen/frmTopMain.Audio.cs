@@ -70,6 +70,15 @@ namespace ZalsaRen
 							_recvIgnore--;
 							continue;
 						}
+						// 再送 (RESEND_MODE) で重なった番号は捨て、飛んだ番号を数える (ヘッダ 8-9)
+						int seq = buff[8] | (buff[9] << 8);
+						if (next_recv_seq != 0 && (short)(seq - next_recv_seq) < 0) {
+							continue;
+						}
+						if (next_recv_seq != 0 && seq != next_recv_seq) {
+							_PlayStatistics.UdpSeqDiff++;
+						}
+						next_recv_seq = (ushort)(seq + 1);
 						// フレーム長 (ヘッダ 10-11) から音声ヘッダを除いたものがサンプル
 						int len = (buff[10] | (buff[11] << 8)) - (offset - 12);
 						if (len <= 0 || offset + len > buff.Length) {
