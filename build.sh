@@ -25,6 +25,6 @@ done
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -n 1)
 # The code finds img_res\ beside the running program (VBX.App.Path): run the runner from the tests' folder.
 cp -n "$(dirname "$runner")"/* tests/bin/Debug/net48/
-FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow
+FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain
 # -noshadow: the stand-ins (lib*.so) are found beside the tested assembly; the test starts stubs/lanunit_shell.py
 xvfb-run -a mono "$runner" tests/LanUnitSetting.Tests/bin/Debug/net48/LanUnitSetting.Tests.dll -noshadow
