@@ -205,3 +205,68 @@ public class AudioTests
 		Assert.Equal(PlaybackState.Playing, players[(int)Beep.Notify].PlaybackState);
 	}
 }
+
+// Setup > Audio Setup on the real main window (alone: the window's start fills the shared image stores)
+[CollectionDefinition("AudioForm", DisableParallelization = true)]
+public class AudioFormCollection { }
+
+[Collection("AudioForm")]
+public class AudioFormTests
+{
+	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+	static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+
+	// Apply and OK change the volumes the program uses, File > Exit keeps them
+	[Fact]
+	public void AudioSetupApplyAndOkChangeTheVolumesUsedAndTheyAreKeptWithTheSettings()
+	{
+		string ini = VBX.App.DocPath + @"\Restore.ini";
+		string saved = File.Exists(ini) ? File.ReadAllText(ini) : null;
+		ColorStore.LoadDefaultBackColor();                                          // PublicEntry の初期化と同じ
+		FontStore.Init();
+		TextImages.Init();
+		MeterTypeBarImage.Init();
+		MeterTypeAnalogImage.Init();
+		var form = new frmTopMain();
+		try {
+			form.Show();
+			Application.DoEvents();
+			var win = Get<AudioSetupWindow>(form, "_AudioSetupWindow");
+			var dlg = Get<frmAudioSetup>(form, "_frmAudioSetup");
+			double[] list = VolumeConverter.CreateVolumeList(0.2);
+			bool applied = false;
+			var timer = new System.Windows.Forms.Timer { Interval = 200 };
+			timer.Tick += (so, ea) => {
+				timer.Stop();
+				foreach (var sv in new[] { Tuple.Create(win.TX_Slider, 40), Tuple.Create(win.RxCh_Slider[0], 30),
+						Tuple.Create(win.TXMONI_Slider, 20), Tuple.Create(win.AMP_Slider, 6), Tuple.Create(win.BEEP_Slider, 60) }) {
+					sv.Item1.Current = sv.Item2;
+					sv.Item1.CurrentChanged(sv.Item1, sv.Item2);
+				}
+				dlg.btnApply.PerformClick();
+				applied = Get<float>(form, "Rec_Volume") == (float)list[40] && Get<float[]>(form, "Audio_Volume")[0] == (float)list[30]
+					&& Get<float>(form, "TxMoni_Volume") == (float)list[20] && Get<double>(form, "_AmpGain") == Math.Pow(10, 6 / 20.0)
+					&& BeepPlayer.Instance.GainVolume == 60 && dlg.Visible;
+				dlg.btnOK.PerformClick();
+			};
+			timer.Start();
+			form.GetType().GetMethod("menu2_2_AudioSetup_Click", Any).Invoke(form, new object[] { null, EventArgs.Empty });
+			Assert.True(applied);
+			Assert.False(dlg.Visible);
+			Assert.False(Get<bool>(form, "_UsePreSetting"));
+
+			Get<ToolStripMenuItem>(form, "menu1_3_Exit").PerformClick();
+			var lines = File.ReadAllLines(ini);
+			Assert.Contains("RecGainVolume=40", lines);
+			Assert.Contains("TxMoniGainVolume=20", lines);
+			Assert.Contains("AmpSetting=6", lines);
+			Assert.Contains("BeepGainVolume=60", lines);
+			Assert.Equal("Volume=30", lines.SkipWhile(l => l != "[Ch0]").First(l => l.StartsWith("Volume=")));
+		} finally {
+			form.Dispose();
+			if (saved != null) File.WriteAllText(ini, saved);
+			else File.Delete(ini);
+		}
+	}
+}
