@@ -14,6 +14,7 @@ namespace ZalsaRen
 		private int _recordLatency;
 		private int _AppDesiredLatency;
 		private byte RESEND_MODE = 1;
+		private const int AUDIO_WAVE_DATA = 0x88; // 音声フレーム (RecvFrameValidation の戻り値)
 
 		// 受信した音声フレームを PCM にして再生バッファへ渡す
 		[HandleProcessCorruptedStateExceptions]
@@ -62,13 +63,22 @@ namespace ZalsaRen
 							continue;
 						}
 						_AudioPacketRecvCount++;
-						if (id != (int)RemoteShare.message_id_n.MID_USB_AUDIO_DATA || _AudioMute) {
+						if (id != AUDIO_WAVE_DATA || _AudioMute) {
 							continue;
 						}
 						if (_recvIgnore > 0) {
 							_recvIgnore--;
 							continue;
 						}
+						// 再送 (RESEND_MODE) で重なった番号は捨て、飛んだ番号を数える (ヘッダ 8-9)
+						int seq = buff[8] | (buff[9] << 8);
+						if (next_recv_seq != 0 && (short)(seq - next_recv_seq) < 0) {
+							continue;
+						}
+						if (next_recv_seq != 0 && seq != next_recv_seq) {
+							_PlayStatistics.UdpSeqDiff++;
+						}
+						next_recv_seq = (ushort)(seq + 1);
 						// フレーム長 (ヘッダ 10-11) から音声ヘッダを除いたものがサンプル
 						int len = (buff[10] | (buff[11] << 8)) - (offset - 12);
 						if (len <= 0 || offset + len > buff.Length) {
