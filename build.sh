@@ -25,11 +25,26 @@ done
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -n 1)
 # The code finds img_res\ beside the running program (VBX.App.Path): run the runner from the tests' folder.
 cp -n "$(dirname "$runner")"/* tests/bin/Debug/net48/
-FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -noclass MainFormTests
+
+# Mono can abort while a runner exits after a form was made (README): each run's results file decides.
+results() {
+  python3 - "$@" <<'PY'
+import sys, xml.etree.ElementTree as ET
+p = f = 0
+for name in sys.argv[1:]:
+    for a in ET.parse(name).getroot().iter('assembly'):
+        p += int(a.get('passed')); f += int(a.get('failed')) + int(a.get('errors', 0))
+print('%d passed, %d failed' % (p, f))
+sys.exit(1 if f or not p else 0)
+PY
+}
+rm -f tests/bin/*.xml
+export FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf"
+# The programs keep their settings and logs under ~/YAESU/SCU-LAN10: the tests get a home of their own.
+export HOME=$(mktemp -d)
+xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -noclass MainFormTests -xml tests/bin/main.xml || true
 # The main window's tests run the whole form in the runner's own domain (the sound stand-in calls back into it).
-# The process can abort while it exits after the form was made (README): the results file decides.
-rm -f tests/bin/mainform.xml
-FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class MainFormTests -xml tests/bin/mainform.xml || true
-grep -q 'failed="0"' tests/bin/mainform.xml && grep -q 'errors="0"' tests/bin/mainform.xml && ! grep -q 'total="0"' tests/bin/mainform.xml
+xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class MainFormTests -xml tests/bin/mainform.xml || true
 # -noshadow: the stand-ins (lib*.so) are found beside the tested assembly; the test starts stubs/lanunit_shell.py
-xvfb-run -a mono "$runner" tests/LanUnitSetting.Tests/bin/Debug/net48/LanUnitSetting.Tests.dll -noshadow
+xvfb-run -a mono "$runner" tests/LanUnitSetting.Tests/bin/Debug/net48/LanUnitSetting.Tests.dll -noshadow -xml tests/bin/lanunit.xml || true
+results tests/bin/main.xml tests/bin/mainform.xml tests/bin/lanunit.xml
