@@ -54,8 +54,8 @@ namespace ZalsaRen
 		public int AudioPort = 0;
 		public int ScopePort = 0;
 		public int AudioQuality = 0;
-		public int AudioSendBuffSize = 0;
-		public int AudioRecvBuffSize = 0;
+		public int AudioSendBuffSize = 10;		// x10 ms (再生待ち)
+		public int AudioRecvBuffSize = 300;		// ms (WaveOut の DesiredLatency)
 
 		public int[] SelectedChSetting = new int[2];
 		public int[] SelectedTuningSetting = new int[2];

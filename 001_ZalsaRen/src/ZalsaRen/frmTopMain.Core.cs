@@ -360,6 +360,18 @@ namespace ZalsaRen
 				this.WindowState = FormWindowState.Maximized;
 			}
 			RestoreSettings();
+
+			// 受信音量をスライダーと再生音量へ
+			for (int ch = 0; ch < 2; ch++) {
+				ChWindow_G2_3[ch].ChOpeWindow_G1.FilterArea_G4.SliderArea_G1_2.GainSlider.Current = chParam[ch].gain_volume;
+				ChWindow_G2_3[ch].ChOpeWindow_G1.FilterArea_G4.SliderArea_G1_2.GainVolume(chParam[ch].gain_volume, chParam[ch].gain_mute);
+				speakerIconChange(ch, chParam[ch].gain_volume, chParam[ch].gain_mute);
+				Audio_Volume[ch] = chParam[ch].gain_mute ? 0 : (float)_volumeList[chParam[ch].gain_volume];
+			}
+			// 保存されていた無線機の機種
+			if (!string.IsNullOrEmpty(Global.theConnectionSetup.Transceiver)) {
+				ConnectionSetup_RadioChange();
+			}
 		}
 
 		private void frmTopMain_Shown(object sender, EventArgs e)
@@ -375,6 +387,17 @@ namespace ZalsaRen
 		// 前回終了時の設定を反映する
 		private void RestoreSettings()
 		{
+			Global.theConnectionSetup.Transceiver = theRestoreFile.Transceiver;
+			Global.theConnectionSetup.User = theRestoreFile.User;
+			Global.theConnectionSetup.Password = theRestoreFile.Pass;
+			Global.theConnectionSetup.RemoteAddress = theRestoreFile.RemoteAddress;
+			Global.theConnectionSetup.ControlPort = theRestoreFile.ControlPort;
+			Global.theConnectionSetup.CATPort = theRestoreFile.CatPort;
+			Global.theConnectionSetup.AudioPort = theRestoreFile.AudioPort;
+			Global.theConnectionSetup.ScopePort = theRestoreFile.ScopePort;
+			Global.theConnectionSetup.AudioQuality = theRestoreFile.AudioQuality;
+			Global.theConnectionSetup.AudioSendBufSize = theRestoreFile.AudioSendBuffSize;
+			Global.theConnectionSetup.AudioRecvBufSize = theRestoreFile.AudioRecvBuffSize;
 			if (!theRestoreFile.Loaded) {
 				return;
 			}
@@ -410,17 +433,6 @@ namespace ZalsaRen
 				ChTuningPopup[ch].SelectedChValue = theRestoreFile.SelectedChSetting[ch];
 				ChTuningPopup[ch].SelectedTuningValue = theRestoreFile.SelectedTuningSetting[ch];
 			}
-			Global.theConnectionSetup.Transceiver = theRestoreFile.Transceiver;
-			Global.theConnectionSetup.User = theRestoreFile.User;
-			Global.theConnectionSetup.Password = theRestoreFile.Pass;
-			Global.theConnectionSetup.RemoteAddress = theRestoreFile.RemoteAddress;
-			Global.theConnectionSetup.ControlPort = theRestoreFile.ControlPort;
-			Global.theConnectionSetup.CATPort = theRestoreFile.CatPort;
-			Global.theConnectionSetup.AudioPort = theRestoreFile.AudioPort;
-			Global.theConnectionSetup.ScopePort = theRestoreFile.ScopePort;
-			Global.theConnectionSetup.AudioQuality = theRestoreFile.AudioQuality;
-			Global.theConnectionSetup.AudioSendBufSize = theRestoreFile.AudioSendBuffSize;
-			Global.theConnectionSetup.AudioRecvBufSize = theRestoreFile.AudioRecvBuffSize;
 			BeepPlayer.Instance.GainVolume = theRestoreFile.BeepGainVolume;
 			BeepPlayer.Instance.Mute = theRestoreFile.BeepMute;
 			_AmpSetting = theRestoreFile.AmpSetting;
