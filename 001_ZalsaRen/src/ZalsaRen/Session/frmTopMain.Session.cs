@@ -295,7 +295,7 @@ namespace ZalsaRen
 				{
 					break;
 				}
-				catFormat.AddData(Encoding.ASCII.GetBytes(catFormat.packet));
+				catFormat.AddData(Encoding.GetEncoding(28591).GetBytes(catFormat.packet));
 				CatData cat = catFormat.Pump(modelParam.radio);
 				if (cat != null)
 				{
@@ -336,6 +336,12 @@ namespace ZalsaRen
 					ChangeRadioInfoV2_Tune(c);
 					ChangeBusy(c);
 					ChangeTX(c);
+					break;
+				case CatDataMemoryCh c:
+					RecvMemoryChannelList(c.Payload);
+					break;
+				case CatDataMemoryChV2 c:
+					RecvMemoryChannelList(c.Payload);
 					break;
 				case CatDataRadioInformation c:
 					ChangeRadioInfomation(c);
