@@ -217,6 +217,11 @@ namespace ZalsaRen
 				return false;
 			}
 			binaryData = File.ReadAllBytes(FullName);
+			if (binaryData.Length != AH068H_MemCatData.MEMCATALL_SIZE)
+			{
+				binaryData = null;		// 書いた覚えのない中身: 無いときと同じ
+				return false;
+			}
 			return true;
 		}
 

@@ -671,6 +671,9 @@ namespace ZalsaRen
             }
             preForm_Rect = this.DesktopBounds;
             preWindowState = WindowState;
+            RestoreQmbListFile theRestoreQmbListFile = new RestoreQmbListFile();
+            theRestoreQmbListFile.DoLoad();
+            QmbListPopup.QmbList = theRestoreQmbListFile.QmbDataList;
             Console.WriteLine("RestoreFileLoad: this.DesktopBounds={0}", this.DesktopBounds);
         }
 
@@ -792,6 +795,11 @@ namespace ZalsaRen
             theRestoreFile.DoSave();
 
             theRestoreFormRectFile.DoSave();
+
+            RestoreMemoryChannelListFileSave();
+            RestoreQmbListFile theRestoreQmbListFile = new RestoreQmbListFile();
+            theRestoreQmbListFile.QmbDataList = QmbListPopup.QmbList;
+            theRestoreQmbListFile.DoSave();
         }
     }
 }
