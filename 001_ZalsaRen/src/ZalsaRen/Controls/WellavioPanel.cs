@@ -35,7 +35,11 @@ namespace ZalsaRen
 		}
 
 		#region property
-		public bool AllowFocus { get; set; }
+		/* Selectable でない部品はクリックでフォーカスを取らない (Mono はクリックで Selectable な部品を選ぶ) */
+		public bool AllowFocus {
+			get { return GetStyle(ControlStyles.Selectable); }
+			set { SetStyle(ControlStyles.Selectable, value); }
+		}
 
 		public bool Blend { get; set; }
 
