@@ -35,11 +35,7 @@ namespace ZalsaRen
 		}
 
 		#region property
-		/* Selectable でない部品はクリックでフォーカスを取らない (Mono はクリックで Selectable な部品を選ぶ) */
-		public bool AllowFocus {
-			get { return GetStyle(ControlStyles.Selectable); }
-			set { SetStyle(ControlStyles.Selectable, value); }
-		}
+		public bool AllowFocus { get; set; }
 
 		public bool Blend { get; set; }
 
