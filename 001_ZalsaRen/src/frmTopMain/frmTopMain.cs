@@ -543,6 +543,7 @@ namespace ZalsaRen
 			
 			QmbListPopup.calloutWindow = CalloutHelper.GenNewNon(QmbListPopup, (QmbListPopup.Width + 2) / 2 - 5);
 			QmbListPopup.calloutWindow.LostFocus += new System.EventHandler(delegate {
+				if (QmbListPopup.calloutWindow.ContainsFocus) return;	// Mono: クリックした中の項目へフォーカスが移る
 				CloseQmbListPopup();
 			});
 			QmbListPopup.calloutWindow.KeyDown += new System.Windows.Forms.KeyEventHandler(delegate(object so, System.Windows.Forms.KeyEventArgs ea) {
