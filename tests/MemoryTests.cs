@@ -230,6 +230,12 @@ public class MemoryFormTests : IDisposable
 		byte[] sent = Get<byte[]>(form, "_sending_MemCatDataBin");
 		Call(form, "CatDispatch", Answer(AH068H_MemCatData.Encode(sent, 9)));
 		Assert.True(Get<SendingDataDialog>(form, "sendingDlg").isSetDateTime);
+		// 無線機が FT-710 と答えた (JP) あとは FT-710 の並びで送る
+		var jp = new CatFormat();
+		jp.AddData(Encoding.ASCII.GetBytes("JP07100108FEF7;"));
+		Call(form, "CatDispatch", jp.Pump(RadioType.FT710));
+		Call(form, "RequestSendMemoryChannelData");
+		Assert.Equal(AH080H_MemCatData.MEMCATALL_SIZE, Get<byte[]>(form, "_sending_MemCatDataBin").Length);
 
 		// 呼び出し (メモリーモード, VFO へ): 無線機へ周波数とモードを送る
 		var freq = Get<FreqFormat2[]>(form, "theFreq");

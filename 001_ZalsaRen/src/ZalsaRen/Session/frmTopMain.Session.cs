@@ -184,6 +184,8 @@ namespace ZalsaRen
 			{
 				list.Add(Encoding.ASCII.GetBytes(c));
 			}
+			// 機種とスペック (メモリーチャンネルを書くときの EquipData)
+			list.Add(modelParam.radio == RadioType.FT710 ? CatDataJp.CreateRead3() : modelParam.radio == RadioType.FTDX10 ? CatDataJp.CreateRead2() : CatDataJp.CreateRead1());
 			var burst = new CatBurst();
 			burst.CatList = list;
 			return burst;
@@ -336,6 +338,9 @@ namespace ZalsaRen
 					ChangeRadioInfoV2_Tune(c);
 					ChangeBusy(c);
 					ChangeTX(c);
+					break;
+				case CatDataJp c:
+					_last_CatDataJp = c;
 					break;
 				case CatDataMemoryCh c:
 					RecvMemoryChannelList(c.Payload);
