@@ -42,9 +42,11 @@ rm -f tests/bin/*.xml
 export FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf"
 # The programs keep their settings and logs under ~/YAESU/SCU-LAN10: the tests get a home of their own.
 export HOME=$(mktemp -d)
-xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -noclass MainFormTests -xml tests/bin/main.xml || true
+xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -noclass MainFormTests -noclass MemoryFormTests -xml tests/bin/main.xml || true
 # The main window's tests run the whole form in the runner's own domain (the sound stand-in calls back into it).
 xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class MainFormTests -xml tests/bin/mainform.xml || true
+# The memory tests make main windows of their own: a process of their own (ButtonStore's buttons go with a window).
+xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class MemoryFormTests -xml tests/bin/memory.xml || true
 # -noshadow: the stand-ins (lib*.so) are found beside the tested assembly; the test starts stubs/lanunit_shell.py
 xvfb-run -a mono "$runner" tests/LanUnitSetting.Tests/bin/Debug/net48/LanUnitSetting.Tests.dll -noshadow -xml tests/bin/lanunit.xml || true
-results tests/bin/main.xml tests/bin/mainform.xml tests/bin/lanunit.xml
+results tests/bin/main.xml tests/bin/mainform.xml tests/bin/memory.xml tests/bin/lanunit.xml
