@@ -360,7 +360,18 @@ namespace ZalsaRen
 				this.WindowState = FormWindowState.Maximized;
 			}
 			RestoreSettings();
-			ConnectionSetup_RadioChange();	// 保存されている機種の画面・パラメータにする
+
+			// 受信音量をスライダーと再生音量へ
+			for (int ch = 0; ch < 2; ch++) {
+				ChWindow_G2_3[ch].ChOpeWindow_G1.FilterArea_G4.SliderArea_G1_2.GainSlider.Current = chParam[ch].gain_volume;
+				ChWindow_G2_3[ch].ChOpeWindow_G1.FilterArea_G4.SliderArea_G1_2.GainVolume(chParam[ch].gain_volume, chParam[ch].gain_mute);
+				speakerIconChange(ch, chParam[ch].gain_volume, chParam[ch].gain_mute);
+				Audio_Volume[ch] = chParam[ch].gain_mute ? 0 : (float)_volumeList[chParam[ch].gain_volume];
+			}
+			// 保存されていた無線機の機種
+			if (!string.IsNullOrEmpty(Global.theConnectionSetup.Transceiver)) {
+				ConnectionSetup_RadioChange();
+			}
 		}
 
 		private void frmTopMain_Shown(object sender, EventArgs e)
@@ -376,6 +387,17 @@ namespace ZalsaRen
 		// 前回終了時の設定を反映する
 		private void RestoreSettings()
 		{
+			Global.theConnectionSetup.Transceiver = theRestoreFile.Transceiver;
+			Global.theConnectionSetup.User = theRestoreFile.User;
+			Global.theConnectionSetup.Password = theRestoreFile.Pass;
+			Global.theConnectionSetup.RemoteAddress = theRestoreFile.RemoteAddress;
+			Global.theConnectionSetup.ControlPort = theRestoreFile.ControlPort;
+			Global.theConnectionSetup.CATPort = theRestoreFile.CatPort;
+			Global.theConnectionSetup.AudioPort = theRestoreFile.AudioPort;
+			Global.theConnectionSetup.ScopePort = theRestoreFile.ScopePort;
+			Global.theConnectionSetup.AudioQuality = theRestoreFile.AudioQuality;
+			Global.theConnectionSetup.AudioSendBufSize = theRestoreFile.AudioSendBuffSize;
+			Global.theConnectionSetup.AudioRecvBufSize = theRestoreFile.AudioRecvBuffSize;
 			if (!theRestoreFile.Loaded) {
 				return;
 			}
@@ -411,17 +433,6 @@ namespace ZalsaRen
 				ChTuningPopup[ch].SelectedChValue = theRestoreFile.SelectedChSetting[ch];
 				ChTuningPopup[ch].SelectedTuningValue = theRestoreFile.SelectedTuningSetting[ch];
 			}
-			Global.theConnectionSetup.Transceiver = theRestoreFile.Transceiver;
-			Global.theConnectionSetup.User = theRestoreFile.User;
-			Global.theConnectionSetup.Password = theRestoreFile.Pass;
-			Global.theConnectionSetup.RemoteAddress = theRestoreFile.RemoteAddress;
-			Global.theConnectionSetup.ControlPort = theRestoreFile.ControlPort;
-			Global.theConnectionSetup.CATPort = theRestoreFile.CatPort;
-			Global.theConnectionSetup.AudioPort = theRestoreFile.AudioPort;
-			Global.theConnectionSetup.ScopePort = theRestoreFile.ScopePort;
-			Global.theConnectionSetup.AudioQuality = theRestoreFile.AudioQuality;
-			Global.theConnectionSetup.AudioSendBufSize = theRestoreFile.AudioSendBuffSize;
-			Global.theConnectionSetup.AudioRecvBufSize = theRestoreFile.AudioRecvBuffSize;
 			BeepPlayer.Instance.GainVolume = theRestoreFile.BeepGainVolume;
 			BeepPlayer.Instance.Mute = theRestoreFile.BeepMute;
 			_AmpSetting = theRestoreFile.AmpSetting;
@@ -460,7 +471,7 @@ namespace ZalsaRen
 		private KameBasicBox[] FuncSubPopup_layout_box = new KameBasicBox[2];
 		private Point[] FuncSubPopup_UndoPoint = new Point[2];
 		private Timer[] FuncSubPopup_local_Timer = new Timer[2];
-		private Size FuncSubPopupSizeBackup = new Size(284, 42);	// サブポップアップの通常の大きさ (閉じる時に戻す)
+		private Size FuncSubPopupSizeBackup;
 		private Size FuncSubPopupGroupSize = new Size(190, 42);
 		private ChTuningPopupWindow[] ChTuningPopup = new ChTuningPopupWindow[2];
 		private bool[] isChTuningPopupClosedByLostFocus = new bool[2];

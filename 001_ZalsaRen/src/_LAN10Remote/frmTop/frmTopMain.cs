@@ -34,7 +34,7 @@ namespace ZalsaRen
                 Y6ActButton b = so as Y6ActButton;
                 PlaySoundAsync(Beep.Normal);
                 LayoutChangePrepare();
-                Change_Mono_WindowLayout(ch, !b.ACT, modelParam.radio != RadioType.FTDX10);
+                Change_Mono_WindowLayout(ch, !b.ACT, modelParam.radio != RadioType.FTDX3000);
             };
 
             // Multi
@@ -671,6 +671,9 @@ namespace ZalsaRen
             }
             preForm_Rect = this.DesktopBounds;
             preWindowState = WindowState;
+            RestoreQmbListFile theRestoreQmbListFile = new RestoreQmbListFile();
+            theRestoreQmbListFile.DoLoad();
+            QmbListPopup.QmbList = theRestoreQmbListFile.QmbDataList;
             Console.WriteLine("RestoreFileLoad: this.DesktopBounds={0}", this.DesktopBounds);
         }
 
@@ -792,6 +795,11 @@ namespace ZalsaRen
             theRestoreFile.DoSave();
 
             theRestoreFormRectFile.DoSave();
+
+            RestoreMemoryChannelListFileSave();
+            RestoreQmbListFile theRestoreQmbListFile = new RestoreQmbListFile();
+            theRestoreQmbListFile.QmbDataList = QmbListPopup.QmbList;
+            theRestoreQmbListFile.DoSave();
         }
     }
 }
