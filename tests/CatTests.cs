@@ -2,6 +2,9 @@ using System.Text;
 using Xunit;
 using ZalsaRen;
 
+// The program's stores (FontStore, TextImages, ButtonStore) are shared statics: one test class at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // The CAT reply path every radio job rests on: text from the radio through CatFormat
 // to the CatData object the form receives, and the request builders the form sends.
 public class CatTests
