@@ -284,6 +284,7 @@ namespace ZalsaRen
 				updateTimer.Stop();
 				return;
 			}
+			ScopeUpdate();
 			if (!_catReadParam.wup_event.WaitOne(0))
 			{
 				return;

@@ -1,0 +1,52 @@
+using System.Windows.Forms;
+
+namespace ZalsaRen
+{
+	// スコープ: 受信したフレーム (RemoteShare.ScopeSave) を描画へ渡す (UI タイマから)
+	internal partial class frmTopMain : Form
+	{
+		private byte[] _scopeFrame = new byte[4096];
+
+		private void ScopeUpdate()
+		{
+			if (!_RemoteRunning || RemoteShare.GetScopeCount() == 0) {
+				return;
+			}
+			bool[] fresh = new bool[2];
+			while (RemoteShare.ScopeRead(_scopeFrame, _scopeFrame.Length) > 0) {
+				MUST_FAST2.SaveStore(_scopeFrame, _avg_mode);
+				for (int ch = 0; ch < 2; ch++) {
+					byte span = MUST_FAST2.GetSpan(_scopeFrame, ch);
+					if (span == 0xFF) {
+						continue;
+					}
+					fresh[ch] = true;
+					// スパン・表示モードは無線機の値に合わせる
+					if (span != chParam[ch].span) {
+						SetSpan_Local(ch, span);
+					}
+					if (_scopeFrame[2] != chParam[ch].center_cursor_fix.CatValue) {
+						SetCenter_Local(ch, _scopeFrame[2]);
+						ScopeCenterLine();
+						MarkerUpdate();
+						UpdateNarrowBar(ch);
+					}
+				}
+			}
+			for (int ch = 0; ch < 2; ch++) {
+				if (!fresh[ch]) {
+					continue;
+				}
+				var w = ChWindow_G2_3[ch];
+				w.ChScope_G4_1.Draw3D2D();
+				w.ChScope_G4_1.GraphLayer.Invalidate();
+				if (w.ChScope_AF_Frame.Visible) {
+					w.ChScope_AF_FFT.DrawAF_FFT();
+					w.ChScope_AF_FFT.GraphLayer.Invalidate();
+					w.ChScope_AF_OSC.DrawOSC();
+					w.ChScope_AF_OSC.GraphLayer.Invalidate();
+				}
+			}
+		}
+	}
+}
