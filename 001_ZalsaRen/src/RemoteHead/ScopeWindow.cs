@@ -66,16 +66,16 @@ namespace ZalsaRen {
 			GraphLayer_2D.BackColor = Color.Transparent;
 
 			_hookImage_3D = new HookImage();
-            Bitmap bmp = new Bitmap(ScopeConst.BITMAP_WIDTH, ScopeConst.BITMAP_HEIGHT);
+            Bitmap bmp = new Bitmap(ScopeConst.BITMAP_WIDTH, ScopeConst.BITMAP_HEIGHT, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
             _hookImage_3D.Setup(bmp);
             GraphLayer_3D.BackgroundImage = bmp;
 
 			_hookImage_2D = new HookImage();
-			Bitmap bmp2d = new Bitmap(ScopeConst.BITMAP_WIDTH, ScopeConst.BITMAP_HEIGHT*2); // 1920 * 2080
+			Bitmap bmp2d = new Bitmap(ScopeConst.BITMAP_WIDTH, ScopeConst.BITMAP_HEIGHT*2, System.Drawing.Imaging.PixelFormat.Format32bppPArgb); // 1920 * 2080
 			_hookImage_2D.Setup(bmp2d);
 
 			_hookImage_2D_WF = new HookImage();
-			Bitmap bmp2d_wf = new Bitmap(ScopeConst.BITMAP_WIDTH, ScopeConst.WFALL_HEIGHT); // 1920 * 1920
+			Bitmap bmp2d_wf = new Bitmap(ScopeConst.BITMAP_WIDTH, ScopeConst.WFALL_HEIGHT, System.Drawing.Imaging.PixelFormat.Format32bppPArgb); // 1920 * 1920
 			_hookImage_2D_WF.Setup(bmp2d_wf);
 
 

@@ -167,7 +167,7 @@ namespace ZalsaRen {
 			GraphLayer.BackColor = Color.Transparent;
 
 			_hookImage = new HookImage();
-			Bitmap buffer = new Bitmap(1920, 1040);
+			Bitmap buffer = new Bitmap(1920, 1040, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
 			_hookImage.Setup(buffer);
 
 			GraphLayer.BackgroundImage = buffer;
