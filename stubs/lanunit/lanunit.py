@@ -39,8 +39,9 @@ Scope frame (PK_DATA data, at most 4096 bytes; what ScopeRead returns and MUST_F
   (oscilloscope, 128 = zero). Sent for both VFOs every 100 ms while the radio is on.
 UNIT_CMD "putfile catcmd_table" answers "Ready"; the UNIT_PAGE that follows (the binary CAT table) "Receive".
 Radio: every CAT command sets or reads its state (VFO A/B, modes, power PS, TX, AI and each "command +
-  selector" value); with AI1 each change is reported (FA/FB with IF/OI, MD with IF/OI, every other value as its
-  answer). SPMT2+BCC answers an SPM meter frame with its BCC (S from the band's carriers, PO/ALC/COMP... in TX).
+  selector" value); with AI1 each change is reported (FA/FB with IF/OI and the scope centre FD x00, MD with IF/OI,
+  every other value as its answer). Scope start: FD x01 (cursor mode) moves only when the VFO leaves the span,
+  FD x02 (fix mode) is set by the program; the frame's start frequency follows SS x6. SPMT2+BCC answers an SPM meter frame with its BCC (S from the band's carriers, PO/ALC/COMP... in TX).
   E8 answers the memory bank (encoded with a random key, AH068H / AH080H layout by model), E9 replaces it when
   its SUM checks, MRnnn reads a channel. Powered off (PS0) it answers only PS. With --cat-rate the radio only
   hears CAT sent at that rate (EX030101); without it, it follows the unit's rate.
@@ -100,6 +101,8 @@ class Radio:
         self.mic_frames = 0
         self.last_mic = 0.0
         self.vt = {'0': [0, 0], '1': [0, 0]}
+        self.cursor('0', [])
+        self.cursor('1', [])
 
     # -- memory bank (E8 / E9): decoded AH068H (FTDX10) / AH080H (FT-710) layout --
     # byte 0 random key, user data from 1; SUM (last byte) = sum of bytes 5..-2; channel i at CH0 + 90 i:
@@ -165,6 +168,8 @@ class Radio:
         key = cmd + sel
         if key in self.vals:
             return self.vals[key]
+        if cmd == 'FD' and sel[2:] == '0':   # scope centre (FD x00): the VFO
+            return '%09d' % self.freq(sel[0])
         return DEFAULTS.get(key, GENERIC[cmd][1])
 
     def freq(self, sub):
@@ -351,6 +356,8 @@ class Radio:
                 self.vals[c + sel] = val
                 if changed:
                     rep.append((c + sel + val + ';').encode())
+                    if c == 'SS':
+                        self.cursor(sel[0], rep)
                     if c in ('CF', 'CT', 'CN', 'OS'):
                         rep.append(self.info(sel[0]).encode())
                 return [], rep
@@ -371,7 +378,16 @@ class Radio:
                 self.fa = f
             else:
                 self.fb = f
-            rep += [('%s%09d;' % ('FA' if sub == '0' else 'FB', f)).encode(), self.info(sub).encode()]
+            rep += [('%s%09d;' % ('FA' if sub == '0' else 'FB', f)).encode(), self.info(sub).encode(),
+                    ('FD%s00%09d;' % (sub, f)).encode()]
+        self.cursor(sub, rep)
+
+    def cursor(self, sub, rep):
+        """cursor mode: the scope start (FD x01) moves only when the VFO leaves the span"""
+        span, f, start = SPANS[int(self.get('SS', sub + '5')[0])], self.freq(sub), int(self.get('FD', sub + '01'))
+        if not start <= f <= start + span:
+            self.vals['FD' + sub + '01'] = '%09d' % (f - span // 2)
+            rep.append(('FD%s01%09d;' % (sub, f - span // 2)).encode())
 
     # -- audio and scope computed from the state --
     def tone(self, sub='0'):
@@ -394,6 +410,8 @@ class Radio:
         disp = int(self.get('SS', sub + '6')[0], 16)
         if disp in (2, 9, 10, 11):   # fix: from the fix-start frequency (FD x02)
             start = int(self.get('FD', sub + '02'))
+        elif disp in (1, 6, 7, 8):   # cursor: from the cursor start (FD x01)
+            start = int(self.get('FD', sub + '01'))
         else:
             start = self.freq(sub) - span // 2
         try:
