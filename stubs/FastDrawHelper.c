@@ -2,7 +2,7 @@
  * FastDrawHelper.c - plain stand-in for the scope renderer FastDrawHelper.dll (001_ZalsaRen/src/SOLVETRO/MUST_FAST2.cs),
  * loaded by Mono as libFastDrawHelper.so. It keeps the scope frames it is given (SaveStore; frame layout at the
  * top of stubs/lanunit/lanunit.py) for each channel and draws them simply into the program's 32-bit ARGB
- * buffers (1920 pixels a row): the spectrum as a line (2D), the newest frame as a waterfall row, one line a
+ * premultiplied buffers (1920 pixels a row): the spectrum as a line (2D), the newest frame as a waterfall row, one line a
  * stored frame for 3D, the AF FFT and the AF oscilloscope as lines. The settings (colour, peak, zoom, hold,
  * speeds, narrow area) are kept and used plainly.
  */
@@ -51,7 +51,12 @@ static const uint32_t palette[] = {
 	0xFF40FFFF, 0xFFC0FF40, 0xFFFFC080,
 };
 static uint32_t color_of(int i) { return palette[(i < 0 ? 0 : i) % (int)(sizeof palette / sizeof palette[0])]; }
-static uint32_t narrow_of(int i) { return (color_of(i) & 0x00FFFFFF) | 0x40000000; }
+/* the buffers are premultiplied ARGB (PArgb): a colour with alpha a */
+static uint32_t premul(uint32_t c, uint32_t a)
+{
+	return a << 24 | (((c >> 16) & 0xFF) * a / 255) << 16 | (((c >> 8) & 0xFF) * a / 255) << 8 | (c & 0xFF) * a / 255;
+}
+static uint32_t narrow_of(int i) { return premul(color_of(i), 0x40); }
 
 static chan_t *chan(int ch) { return &chans[ch ? 1 : 0]; }
 
@@ -197,7 +202,7 @@ void DrawScope3D(uint32_t *vram, int ch, int draw, int top, int left, int width,
 	for (int k = lines - 1; k >= 0; k--) {       /* k = age */
 		const frame_t *fr = &c->hist[(c->head - k + HIST) % HIST];
 		int base = top + h - 1 - k * gap, shift = k * gap / 2;
-		uint32_t shade = (col & 0x00FFFFFF) | ((uint32_t)(255 - k * 200 / HIST) << 24);
+		uint32_t shade = premul(col, 255 - k * 200 / HIST);
 		int py = -1;
 		for (int x = 0; x < w - shift; x++) {
 			int y = base - level_at(fr, x * (SCOPE_W - 1) / (w - 1), SCOPE_W, c->zoom3d) * amp / 255;
