@@ -22,12 +22,22 @@ namespace ZalsaRen
 					}
 					fresh[ch] = true;
 					// スパン・表示モードは無線機の値に合わせる
+					bool changed = false;
 					if (span != chParam[ch].span) {
 						SetSpan_Local(ch, span);
+						changed = true;
 					}
 					if (_scopeFrame[2] != chParam[ch].center_cursor_fix.CatValue) {
 						SetCenter_Local(ch, _scopeFrame[2]);
 						ScopeCenterLine();
+						// カーソル・フィックスの開始周波数 (FD x01 / x02) を読む
+						int mode = chParam[ch].center_cursor_fix.CenterMode;
+						if (mode != DispModeClass.DISP_CENTER) {
+							_catWriteParam.Request(CatDataFreqData.CreateRead(ch, mode));
+						}
+						changed = true;
+					}
+					if (changed) {
 						MarkerUpdate();
 						UpdateNarrowBar(ch);
 					}
