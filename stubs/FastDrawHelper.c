@@ -4,7 +4,7 @@
  * top of stubs/lanunit/lanunit.py) for each channel and draws them simply into the program's 32-bit ARGB
  * premultiplied buffers (1920 pixels a row): the spectrum as a line (2D), the newest frame as a waterfall row, one line a
  * stored frame for 3D, the AF FFT and the AF oscilloscope as lines. The settings (colour, peak, zoom, hold,
- * speeds, narrow area) are kept and used plainly.
+ * speeds, narrow area) are kept and used plainly (speed: how many frames go into the 3D history and waterfall).
  */
 #include <stdint.h>
 #include <stdlib.h>
@@ -33,6 +33,7 @@ typedef struct {
 typedef struct {
 	frame_t hist[HIST];
 	int head, count;      /* hist[head] is the newest */
+	int tick;             /* frames since the last one kept (speed) */
 	int fresh_wf;         /* frames not yet in the waterfall */
 	int color, narrow_color, narrow_left, narrow_width;
 	int wf_speed, hist_speed, peak_level, zoom2d, zoom3d, hold;
@@ -105,8 +106,13 @@ void SaveStore(const uint8_t *f, int avg_mode)
 	int n = f[12] | (f[13] << 8);
 	if (n <= 0 || n > NPTS_MAX) return;
 	frame_t *prev = c->count ? &c->hist[c->head] : NULL;
-	c->head = (c->head + 1) % HIST;
-	if (c->count < HIST) c->count++;
+	/* speed 0 (slowest) .. 4: one frame in 5 - speed goes into the history and the waterfall, the others replace the newest */
+	int push = !c->count || ++c->tick >= 5 - (c->hist_speed < 0 ? 0 : c->hist_speed > 4 ? 4 : c->hist_speed);
+	if (push) {
+		c->tick = 0;
+		c->head = (c->head + 1) % HIST;
+		if (c->count < HIST) c->count++;
+	}
 	frame_t *fr = &c->hist[c->head];
 	fr->n = n;
 	fr->span_index = f[1];
@@ -119,7 +125,7 @@ void SaveStore(const uint8_t *f, int avg_mode)
 	}
 	memcpy(fr->fft, f + 16 + n, 256);
 	memcpy(fr->osc, f + 16 + n + 256, 256);
-	c->fresh_wf++;
+	c->fresh_wf += push;
 }
 
 /* spectrum value at screen column x of w (zoom: the middle half) */
