@@ -140,6 +140,6 @@ partial class CatFormat
     {
         var buff = new byte[RemoteShare.CAT_LEN];
         int n = RemoteShare.CatRead(buff, buff.Length);
-        packet = (n > 0) ? Encoding.ASCII.GetString(buff, 0, n) : "";
+        packet = (n > 0) ? Encoding.GetEncoding(28591).GetString(buff, 0, n) : "";
     }
 }

@@ -296,7 +296,7 @@ namespace ZalsaRen
 				{
 					break;
 				}
-				catFormat.AddData(Encoding.ASCII.GetBytes(catFormat.packet));
+				catFormat.AddData(Encoding.GetEncoding(28591).GetBytes(catFormat.packet));
 				CatData cat = catFormat.Pump(modelParam.radio);
 				if (cat != null)
 				{
@@ -324,6 +324,7 @@ namespace ZalsaRen
 				case CatDataSpecialMeter c:
 					ChangeMeterValue(c);
 					ChangeCwIndicator(c);
+					MeterLevelDraw();
 					break;
 				case CatDataScope c:
 					ChangeOSCLevel(c);
