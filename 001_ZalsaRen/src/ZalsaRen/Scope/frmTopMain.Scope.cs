@@ -38,11 +38,11 @@ namespace ZalsaRen
 						changed = true;
 					}
 					if (changed) {
-						MarkerUpdate();
 						UpdateNarrowBar(ch);
 					}
 				}
 			}
+			MarkerUpdate();
 			for (int ch = 0; ch < 2; ch++) {
 				if (!fresh[ch]) {
 					continue;

@@ -332,6 +332,7 @@ namespace ZalsaRen
 					ChangeOSCTxLevel(c);
 					ChangeAtt(c);
 					ChangeHold(c);
+					if (c.Type == 4) SetLevel_Local(c.Sub, c.Value);
 					break;
 				case CatDataRadioInformationV2 c:
 					ChangeRadioInfoV2(c);
