@@ -25,11 +25,15 @@ done
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -n 1)
 # The code finds img_res\ beside the running program (VBX.App.Path): run the runner from the tests' folder.
 cp -n "$(dirname "$runner")"/* tests/bin/Debug/net48/
-FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noclass MainFormTests
+FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noclass MainFormTests -noclass ScopeFormTests
 # The main window's tests run the whole form in the runner's own domain (the sound stand-in calls back into it).
 # The process can abort while it exits after the form was made (README): the results file decides.
 rm -f tests/bin/mainform.xml
 FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class MainFormTests -xml tests/bin/mainform.xml || true
 grep -q 'failed="0"' tests/bin/mainform.xml && grep -q 'errors="0"' tests/bin/mainform.xml && ! grep -q 'total="0"' tests/bin/mainform.xml
+# The scope's form test: a main window of its own, in a process of its own (the form's shared buttons go with it).
+rm -f tests/bin/scope.xml
+FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf" xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class ScopeFormTests -xml tests/bin/scope.xml || true
+grep -q '<assembly [^>]* total="1" passed="1"' tests/bin/scope.xml
 # -noshadow: the stand-ins (lib*.so) are found beside the tested assembly; the test starts stubs/lanunit_shell.py
 xvfb-run -a mono "$runner" tests/LanUnitSetting.Tests/bin/Debug/net48/LanUnitSetting.Tests.dll -noshadow

@@ -1,0 +1,126 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+using ZalsaRen;
+
+// Bandscope, AF scope and meters (issue 8) through the real frmTopMain: the scope reader on the update timer,
+// tuning by a click on the scope, the meters drawn from SPM replies. A process of its own (build.sh).
+public class ScopeFormTests
+{
+	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+	static ScopeFormTests()
+	{
+		ColorStore.LoadDefaultBackColor();
+		FontStore.Init();
+		TextImages.Init();
+		MeterTypeBarImage.Init();
+		MeterTypeAnalogImage.Init();
+	}
+
+	static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+	static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
+
+	// PK_DATA packet (stubs/lanunit/lanunit.py): 'Z' 'R' 8A ... length, then the frame: ch, span index, display mode, hold, start, span, N, level
+	static byte[] ScopePacket(int ch, int span_index, int mode, int start, int span)
+	{
+		const int N = 1024, HDR = 12;
+		var p = new byte[HDR + 16 + N + 512];
+		p[0] = (byte)'Z'; p[1] = (byte)'R'; p[2] = 0x8A;
+		BitConverter.GetBytes((ushort)(p.Length - HDR)).CopyTo(p, 10);
+		p[HDR] = (byte)ch; p[HDR + 1] = (byte)span_index; p[HDR + 2] = (byte)mode;
+		BitConverter.GetBytes(start).CopyTo(p, HDR + 4);
+		BitConverter.GetBytes(span).CopyTo(p, HDR + 8);
+		BitConverter.GetBytes((ushort)N).CopyTo(p, HDR + 12);
+		for (int i = 0; i < N; i++) p[HDR + 16 + i] = (byte)(i == N / 2 ? 250 : 40);
+		return p;
+	}
+
+	static string[] Requests(object form)
+	{
+		var w = Get<CatWriteParam>(form, "_catWriteParam");
+		var list = new System.Collections.Generic.List<string>();
+		for (byte[] b; (b = w.PumpRequest()) != null;) list.Add(Encoding.ASCII.GetString(b));
+		return list.ToArray();
+	}
+
+	static int Colored(Bitmap b, Rectangle r)
+	{
+		int n = 0;
+		for (int y = r.Top; y < r.Bottom; y++)
+			for (int x = r.Left; x < r.Right; x++)
+				if (b.GetPixel(x, y).A != 0) n++;
+		return n;
+	}
+
+	[Fact]
+	public void ScopeShowsTheRadiosFramesTunesOnClickAndMetersFollowSpm()
+	{
+		var form = new frmTopMain();
+		form.Show();
+		Application.DoEvents();
+		try {
+			typeof(frmTopMain).GetField("_RemoteRunning", Any).SetValue(form, true);
+			var chParam = Get<ChParam[]>(form, "chParam");
+			var scope = Get<ChWindow[]>(form, "ChWindow_G2_3")[0].ChScope_G4_1;
+			Requests(form);
+
+			// 受信フレーム: スパン (10 kHz, SS x5 = 3) と表示モード (カーソル) は無線機に従い、3D に描かれる
+			RemoteShare.ScopeSave(ScopePacket(0, 3, 1, 14200000, 10000));
+			Call(form, "ScopeUpdate");
+			Assert.Equal(3, chParam[0].span);
+			Assert.Equal(7, chParam[1].span);
+			Assert.Equal(DispModeClass.DISP_CURSOR, chParam[0].center_cursor_fix.CenterMode);
+			Assert.Contains("FD001;", Requests(form));
+			Assert.True(Colored((Bitmap)scope.GraphLayer.BackgroundImage, new Rectangle(0, 0, ScopeConst.SCOPE_WIDTH, ScopeConst.SCOPE_HEIGHT)) > 1000);
+
+			// カーソルモードのクリック: 開始周波数 + 幅の 1/4
+			chParam[0].start_freq = 14200000;
+			var layer = scope.GraphLayer;
+			Call(form, "GraphLayer_MouseDown", 0, layer, new MouseEventArgs(MouseButtons.Left, 1, layer.ClientSize.Width / 4, 10, 0));
+			Assert.Contains("FA014202500;", Requests(form));
+
+			// SPM: 受信は S メーター 1 本, 送信中の SWR 選択は PO と SWR の 2 本
+			var meter = Get<BarMeterRenderer[]>(form, "BarRenderer")[0];
+			Action<byte, byte, byte> spm = (s, po, swr) => {
+				var f = new CatFormat();
+				f.AddData(CatData.CreBinDataBcc(new byte[] { (byte)'S', (byte)'P', (byte)'M', s, 0, po, swr, 0, 0, 200, 10, 70, 0, 0 }));
+				Call(form, "CatDispatch", f.Pump(RadioType.FTDX10));
+			};
+			spm(200, 0, 0);
+			var img = (Bitmap)meter.BuildImage;
+			Assert.True(Colored(img, new Rectangle(0, 13, img.Width, 5)) > 0);
+			Assert.Equal(0, Colored(img, new Rectangle(0, 27, img.Width, 5)));
+			Call(form, "MeterButton_Selected", 0, 2);
+			chParam[0].is_txon = true;
+			spm(0, 250, 60);
+			Assert.True(Colored(img, new Rectangle(0, 27, img.Width, 5)) > 0);
+		} finally {
+			form.Dispose();
+		}
+	}
+}
+
+public class ScopeTests
+{
+	// スパン番号 ↔ SS コマンド (SS x5) ↔ 周波数幅
+	[Fact]
+	public void SpanIndexRoundTripsThroughTheSsCommand()
+	{
+		int[] width = { 1000, 2000, 5000, 10000, 20000, 50000, 100000, 200000, 500000, 1000000 };
+		for (int i = 0; i < width.Length; i++) {
+			string cmd = Encoding.ASCII.GetString(CatDataScope.CreateValSpan(1, i));
+			Assert.Equal("SS15" + i + "0000;", cmd);
+			var back = CatDataScope.TryParse(cmd.Substring(2, cmd.Length - 3));
+			Assert.Equal(1, back.Sub);
+			Assert.Equal(5, back.Type);
+			Assert.Equal(i, back.Span);
+			Assert.Equal(width[i], SpanClass.FreqWidth(i));
+		}
+		Assert.Equal(-1, SpanClass.FreqWidth(10));
+	}
+}
