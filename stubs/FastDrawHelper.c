@@ -128,11 +128,11 @@ void SaveStore(const uint8_t *f, int avg_mode)
 	c->fresh_wf += push;
 }
 
-/* spectrum value at screen column x of w (zoom: the middle half) */
+/* spectrum value at screen column x of w (zoom: the S-MENU's HI 2D / HI 3D, twice the height over the floor) */
 static int level_at(const frame_t *fr, int x, int w, int zoom)
 {
-	int i = zoom ? fr->n / 4 + x * fr->n / (2 * w) : x * fr->n / w;
-	return fr->spec[i < fr->n ? i : fr->n - 1];
+	int i = x * fr->n / w, v = fr->spec[i < fr->n ? i : fr->n - 1];
+	return zoom ? (v * 2 - 40 < 0 ? 0 : v * 2 - 40 > 255 ? 255 : v * 2 - 40) : v;
 }
 
 static void narrow_band(chan_t *c, uint32_t *vram, int top, int left, int h, int rows)
