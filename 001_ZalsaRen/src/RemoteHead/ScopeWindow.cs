@@ -170,28 +170,19 @@ namespace ZalsaRen {
             tmp = GraphLayer_3D.BackgroundImage;
             if (tmp != null)
             {
-                using (Graphics g = Graphics.FromImage(tmp))
-                {
-                    g.Clear(Color.Transparent);
-                }
+                ScopeBitmap.Clear(tmp);
             }
 
             tmp = GraphLayer_2D.UpperImage;
             if (tmp != null)
             {
-                using (Graphics g = Graphics.FromImage(tmp))
-                {
-                    g.Clear(Color.Transparent);
-                }
+                ScopeBitmap.Clear(tmp);
             }
 
             tmp = GraphLayer_2D.LowerImage;
             if (tmp != null)
             {
-                using (Graphics g = Graphics.FromImage(tmp))
-                {
-                    g.Clear(Color.Transparent);
-                }
+                ScopeBitmap.Clear(tmp);
             }
         }
     }

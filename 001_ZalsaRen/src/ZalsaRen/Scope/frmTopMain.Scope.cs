@@ -59,4 +59,17 @@ namespace ZalsaRen
 			}
 		}
 	}
+
+	// 描画バッファを消す: Graphics を作ると libgdiplus は以後レンダラの書いた画素を表示しない
+	static class ScopeBitmap
+	{
+		public static void Clear(System.Drawing.Image img)
+		{
+			var bmp = (System.Drawing.Bitmap)img;
+			var rect = new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height);
+			var data = bmp.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadWrite, bmp.PixelFormat);
+			MUST_FAST2.ClearRect(data.Scan0, data.Stride / 4, 0, 0, bmp.Width, bmp.Height);
+			bmp.UnlockBits(data);
+		}
+	}
 }

@@ -62,9 +62,7 @@ namespace ZalsaRen {
 		public void ClearDraw() {
 			Image img = BackgroundImage;
 			if (img != null) {
-				using (Graphics g = Graphics.FromImage(img)) {
-					g.Clear(Color.Transparent);
-				}
+				ScopeBitmap.Clear(img);
 			}
 		}
 	}
