@@ -69,6 +69,7 @@ public class ScopeFormTests
 			var scope = Get<ChWindow[]>(form, "ChWindow_G2_3")[0].ChScope_G4_1;
 			Requests(form);
 
+			Call(form, "ScopeStop");   // ログアウト後の消去の後も描ける
 			// 受信フレーム: スパン (10 kHz, SS x5 = 3) と表示モード (カーソル) は無線機に従い、3D に描かれる
 			RemoteShare.ScopeSave(ScopePacket(0, 3, 1, 14200000, 10000));
 			Call(form, "ScopeUpdate");
