@@ -42,13 +42,14 @@ rm -f tests/bin/*.xml
 export FONTCONFIG_FILE="$PWD/build/ZalsaRen/fonts.conf"
 # The programs keep their settings and logs under ~/YAESU/SCU-LAN10: the tests get a home of their own.
 export HOME=$(mktemp -d)
-xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -noclass MainFormTests -noclass MemoryFormTests -noclass RadioTests -xml tests/bin/main.xml || true
-# The main window's tests run the whole form in the runner's own domain (the sound stand-in calls back into it).
-xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class MainFormTests -xml tests/bin/mainform.xml || true
-# The memory tests make main windows of their own: a process of their own (ButtonStore's buttons go with a window).
-xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class MemoryFormTests -xml tests/bin/memory.xml || true
-# The radio controls' test too; after its session the process may not end by itself (time-out).
-xvfb-run -a timeout -k 5 120 mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class RadioTests -xml tests/bin/radio.xml || true
+# Each test class that makes a main window runs in a process of its own (the form's shared buttons go with the
+# window; the sound stand-in calls back into the root domain); such a process can abort or hang at its exit
+# (README): it gets a time limit, and the results files decide.
+forms="MainFormTests MemoryFormTests RadioTests ScopeFormTests"
+xvfb-run -a mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain $(printf -- '-noclass %s ' $forms) -xml tests/bin/main.xml || true
+for c in $forms; do
+  xvfb-run -a timeout -k 5 180 mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class $c -xml tests/bin/$c.xml || true
+done
 # -noshadow: the stand-ins (lib*.so) are found beside the tested assembly; the test starts stubs/lanunit_shell.py
 xvfb-run -a mono "$runner" tests/LanUnitSetting.Tests/bin/Debug/net48/LanUnitSetting.Tests.dll -noshadow -xml tests/bin/lanunit.xml || true
-results tests/bin/main.xml tests/bin/mainform.xml tests/bin/memory.xml tests/bin/radio.xml tests/bin/lanunit.xml
+results tests/bin/main.xml $(printf 'tests/bin/%s.xml ' $forms) tests/bin/lanunit.xml

@@ -2,9 +2,9 @@
  * FastDrawHelper.c - plain stand-in for the scope renderer FastDrawHelper.dll (001_ZalsaRen/src/SOLVETRO/MUST_FAST2.cs),
  * loaded by Mono as libFastDrawHelper.so. It keeps the scope frames it is given (SaveStore; frame layout at the
  * top of stubs/lanunit/lanunit.py) for each channel and draws them simply into the program's 32-bit ARGB
- * buffers (1920 pixels a row): the spectrum as a line (2D), the newest frame as a waterfall row, one line a
+ * premultiplied buffers (1920 pixels a row): the spectrum as a line (2D), the newest frame as a waterfall row, one line a
  * stored frame for 3D, the AF FFT and the AF oscilloscope as lines. The settings (colour, peak, zoom, hold,
- * speeds, narrow area) are kept and used plainly.
+ * speeds, narrow area) are kept and used plainly (speed: how many frames go into the 3D history and waterfall).
  */
 #include <stdint.h>
 #include <stdlib.h>
@@ -33,6 +33,7 @@ typedef struct {
 typedef struct {
 	frame_t hist[HIST];
 	int head, count;      /* hist[head] is the newest */
+	int tick;             /* frames since the last one kept (speed) */
 	int fresh_wf;         /* frames not yet in the waterfall */
 	int color, narrow_color, narrow_left, narrow_width;
 	int wf_speed, hist_speed, peak_level, zoom2d, zoom3d, hold;
@@ -51,7 +52,12 @@ static const uint32_t palette[] = {
 	0xFF40FFFF, 0xFFC0FF40, 0xFFFFC080,
 };
 static uint32_t color_of(int i) { return palette[(i < 0 ? 0 : i) % (int)(sizeof palette / sizeof palette[0])]; }
-static uint32_t narrow_of(int i) { return (color_of(i) & 0x00FFFFFF) | 0x40000000; }
+/* the buffers are premultiplied ARGB (PArgb): a colour with alpha a */
+static uint32_t premul(uint32_t c, uint32_t a)
+{
+	return a << 24 | (((c >> 16) & 0xFF) * a / 255) << 16 | (((c >> 8) & 0xFF) * a / 255) << 8 | (c & 0xFF) * a / 255;
+}
+static uint32_t narrow_of(int i) { return premul(color_of(i), 0x40); }
 
 static chan_t *chan(int ch) { return &chans[ch ? 1 : 0]; }
 
@@ -100,8 +106,13 @@ void SaveStore(const uint8_t *f, int avg_mode)
 	int n = f[12] | (f[13] << 8);
 	if (n <= 0 || n > NPTS_MAX) return;
 	frame_t *prev = c->count ? &c->hist[c->head] : NULL;
-	c->head = (c->head + 1) % HIST;
-	if (c->count < HIST) c->count++;
+	/* speed 0 (slowest) .. 4: one frame in 5 - speed goes into the history and the waterfall, the others replace the newest */
+	int push = !c->count || ++c->tick >= 5 - (c->hist_speed < 0 ? 0 : c->hist_speed > 4 ? 4 : c->hist_speed);
+	if (push) {
+		c->tick = 0;
+		c->head = (c->head + 1) % HIST;
+		if (c->count < HIST) c->count++;
+	}
 	frame_t *fr = &c->hist[c->head];
 	fr->n = n;
 	fr->span_index = f[1];
@@ -114,14 +125,14 @@ void SaveStore(const uint8_t *f, int avg_mode)
 	}
 	memcpy(fr->fft, f + 16 + n, 256);
 	memcpy(fr->osc, f + 16 + n + 256, 256);
-	c->fresh_wf++;
+	c->fresh_wf += push;
 }
 
-/* spectrum value at screen column x of w (zoom: the middle half) */
+/* spectrum value at screen column x of w (zoom: the S-MENU's HI 2D / HI 3D, twice the height over the floor) */
 static int level_at(const frame_t *fr, int x, int w, int zoom)
 {
-	int i = zoom ? fr->n / 4 + x * fr->n / (2 * w) : x * fr->n / w;
-	return fr->spec[i < fr->n ? i : fr->n - 1];
+	int i = x * fr->n / w, v = fr->spec[i < fr->n ? i : fr->n - 1];
+	return zoom ? (v * 2 - 40 < 0 ? 0 : v * 2 - 40 > 255 ? 255 : v * 2 - 40) : v;
 }
 
 static void narrow_band(chan_t *c, uint32_t *vram, int top, int left, int h, int rows)
@@ -197,7 +208,7 @@ void DrawScope3D(uint32_t *vram, int ch, int draw, int top, int left, int width,
 	for (int k = lines - 1; k >= 0; k--) {       /* k = age */
 		const frame_t *fr = &c->hist[(c->head - k + HIST) % HIST];
 		int base = top + h - 1 - k * gap, shift = k * gap / 2;
-		uint32_t shade = (col & 0x00FFFFFF) | ((uint32_t)(255 - k * 200 / HIST) << 24);
+		uint32_t shade = premul(col, 255 - k * 200 / HIST);
 		int py = -1;
 		for (int x = 0; x < w - shift; x++) {
 			int y = base - level_at(fr, x * (SCOPE_W - 1) / (w - 1), SCOPE_W, c->zoom3d) * amp / 255;

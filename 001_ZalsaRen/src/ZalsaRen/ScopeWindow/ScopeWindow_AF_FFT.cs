@@ -62,9 +62,7 @@ namespace ZalsaRen {
 		public void ClearDraw() {
 			Image img = BackgroundImage;
 			if (img != null) {
-				using (Graphics g = Graphics.FromImage(img)) {
-					g.Clear(Color.Transparent);
-				}
+				ScopeBitmap.Clear(img);
 			}
 		}
 	}
@@ -179,7 +177,7 @@ namespace ZalsaRen {
 			GraphLayer.BackColor = Color.Transparent;
 
 			_hookImage = new HookImage();
-			Bitmap buffer = new Bitmap(1920, 1040);
+			Bitmap buffer = new Bitmap(1920, 1040, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
 			_hookImage.Setup(buffer);
 
 			GraphLayer.BackgroundImage = buffer;

@@ -286,6 +286,7 @@ namespace ZalsaRen
 				updateTimer.Stop();
 				return;
 			}
+			ScopeUpdate();
 			if (!_catReadParam.wup_event.WaitOne(0))
 			{
 				return;
@@ -325,6 +326,7 @@ namespace ZalsaRen
 				case CatDataSpecialMeter c:
 					ChangeMeterValue(c);
 					ChangeCwIndicator(c);
+					MeterLevelDraw();
 					break;
 				case CatDataScope c:
 					ChangeOSCLevel(c);
@@ -332,6 +334,7 @@ namespace ZalsaRen
 					ChangeOSCTxLevel(c);
 					ChangeAtt(c);
 					ChangeHold(c);
+					if (c.Type == 4) SetLevel_Local(c.Sub, c.Value);
 					break;
 				case CatDataRadioInformationV2 c:
 					ChangeRadioInfoV2(c);
