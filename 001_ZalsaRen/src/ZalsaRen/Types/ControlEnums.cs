@@ -60,8 +60,8 @@ namespace ZalsaRen
     {
         UpDown,
         LeftRight,
-        Horizon,
         Small,
+        Horizon = UpDown,   // 上下展開（操作ウィンドウは左右）
     }
 
     /* 警告表示の種類 */
