@@ -42,6 +42,9 @@ Radio: every CAT command sets or reads its state (VFO A/B, modes, power PS, TX, 
   selector" value); with AI1 each change is reported (FA/FB with IF/OI and the scope centre FD x00, MD with IF/OI,
   every other value as its answer). Scope start: FD x01 (cursor mode) moves only when the VFO leaves the span,
   FD x02 (fix mode) is set by the program; the frame's start frequency follows SS x6. SPMT2+BCC answers an SPM meter frame with its BCC (S from the band's carriers, PO/ALC/COMP... in TX).
+  The antenna's SWR (default 1.2) is set with UNIT_CMD "swr 3.5" (any sid): in TX the SPM frame's SWR byte is
+  255 * (SWR - 1) / (SWR + 1), and SWR >= 3 is HI-SWR: RI0 answers it (FTDX10 "RI0h;", FT-710 the 2nd digit), and
+  with AI1 each change of it (TX or swr) is reported as RI0.
   E8 answers the memory bank (encoded with a random key, AH068H / AH080H layout by model), E9 replaces it when
   its SUM checks, MRnnn reads a channel. Powered off (PS0) it answers only PS. With --cat-rate the radio only
   hears CAT sent at that rate (EX030101); without it, it follows the unit's rate.
@@ -92,6 +95,7 @@ class Radio:
         self.md = {'0': '2', '1': '1'}
         self.power = True
         self.tx = 0
+        self.swr = 1.2
         self.ai = False
         self.rate_fixed = cat_rate
         self.vals = {}
@@ -191,17 +195,20 @@ class Radio:
             talk = time.time() - self.last_mic < 0.5
             alc = 60 if talk else 0
             comp = 80 if talk and self.get('PR', '0') == '1' else 0
-            body = [0, 0, po, 20, comp, alc, 190, po // 2, 90, 0, 0]
+            body = [0, 0, po, int(255 * (self.swr - 1) / (self.swr + 1)), comp, alc, 190, po // 2, 90, 0, 0]
         else:
             body = [s[0], s[1], 0, 0, 0, 0, 200, 10, 70, 0, 0]
         b = b'SPM' + bytes(body)
         return b + bcc(b) + b';'
 
+    def hi_swr(self):
+        return int(bool(self.tx) and self.swr >= 3)
+
     def ri(self, sel):
         busy = self.signal_db(self.fa, '0') > int(self.get('SQ', '0')) * 60 / 255
         if self.model == 'FT710':
-            return 'RI%s%d0%d0%d0%d;' % (sel, 0, self.tx, int(self.get('ST', '')), int(busy))
-        vals = {0: 0, 3: self.tx, 4: int(self.get('AC', '')[2]), 6: int(self.get('ST', '')), 7: int(busy)}
+            return 'RI%s%d0%d0%d0%d;' % (sel, self.hi_swr(), self.tx, int(self.get('ST', '')), int(busy))
+        vals = {0: self.hi_swr(), 3: self.tx, 4: int(self.get('AC', '')[2]), 6: int(self.get('ST', '')), 7: int(busy)}
         return 'RI%s%d;' % (sel, vals.get(int(sel, 16), 0))
 
     def busy(self):
@@ -284,8 +291,11 @@ class Radio:
             return [('AI%d;' % self.ai).encode()], []
         if c == 'TX':
             if arg:
+                hi = self.hi_swr()
                 self.tx = int(arg) % 3
                 rep.append(('TX%d;' % self.tx).encode())
+                if self.hi_swr() != hi:
+                    rep.append(self.ri('0').encode())
                 return [], rep
             return [('TX%d;' % self.tx).encode()], []
         if c == 'ID':
@@ -367,7 +377,7 @@ class Radio:
         """the whole state as text: FA=.. FB=.. MD0=.. MD1=.. PS=.. TX=.. AI=.. and each value set"""
         items = [('FA', '%09d' % self.fa), ('FB', '%09d' % self.fb), ('MD0', self.md['0']), ('MD1', self.md['1']),
                  ('PS', str(int(self.power))), ('TX', str(self.tx)), ('AI', str(int(self.ai))),
-                 ('MIC', str(self.mic_frames))]
+                 ('MIC', str(self.mic_frames)), ('SWR', str(self.swr))]
         items += sorted(self.vals.items()) + [('EX' + k, v) for k, v in sorted(self.ex.items())]
         return ' '.join('%s=%s' % kv for kv in items)
 
@@ -498,6 +508,13 @@ class Unit:
             return
         if typ == T_UCMD and data == b'state':
             self.send('control', addr, A_TEXT, 0, self.radio.state().encode(), sid=0)
+            return
+        if typ == T_UCMD and data.startswith(b'swr ') and data[4:].replace(b'.', b'', 1).isdigit():
+            hi = self.radio.hi_swr()
+            self.radio.swr = max(1.0, float(data[4:]))
+            if self.radio.hi_swr() != hi and self.radio.ai and self.radio.power:
+                self.send_cat([self.radio.ri('0').encode()])
+            self.send('control', addr, A_TEXT, 0, b'Ready', sid=0)
             return
         if sid != self.sid or not self.sid:
             if typ in (T_LOGOUT, T_OPEN):
