@@ -45,6 +45,7 @@ Radio: every CAT command sets or reads its state (VFO A/B, modes, power PS, TX, 
   The antenna's SWR (default 1.2) is set with UNIT_CMD "swr 3.5" (any sid): in TX the SPM frame's SWR byte is
   255 * (SWR - 1) / (SWR + 1), and SWR >= 3 is HI-SWR: RI0 answers it (FTDX10 "RI0h;", FT-710 the 2nd digit), and
   with AI1 each change of it (TX or swr) is reported as RI0.
+  FTDX10 RID (what the program asks after TX) answers the TX state.
   E8 answers the memory bank (encoded with a random key, AH068H / AH080H layout by model), E9 replaces it when
   its SUM checks, MRnnn reads a channel. Powered off (PS0) it answers only PS. With --cat-rate the radio only
   hears CAT sent at that rate (EX030101); without it, it follows the unit's rate.
@@ -208,7 +209,7 @@ class Radio:
         busy = self.signal_db(self.fa, '0') > int(self.get('SQ', '0')) * 60 / 255
         if self.model == 'FT710':
             return 'RI%s%d0%d0%d0%d;' % (sel, self.hi_swr(), self.tx, int(self.get('ST', '')), int(busy))
-        vals = {0: self.hi_swr(), 3: self.tx, 4: int(self.get('AC', '')[2]), 6: int(self.get('ST', '')), 7: int(busy)}
+        vals = {0: self.hi_swr(), 3: self.tx, 4: int(self.get('AC', '')[2]), 6: int(self.get('ST', '')), 7: int(busy), 13: self.tx}
         return 'RI%s%d;' % (sel, vals.get(int(sel, 16), 0))
 
     def busy(self):
