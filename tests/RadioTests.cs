@@ -28,8 +28,14 @@ public class RadioTests
 	// the stand-in radio's state: "FA=014245000 FB=… RA0=2 …" -> one value
 	static string State(int port, string key)
 	{
+		return UnitCmd(port, "state").Split(' ').Where(kv => kv.StartsWith(key + "=")).Select(kv => kv.Substring(key.Length + 1)).FirstOrDefault();
+	}
+
+	// UNIT_CMD to the stand-in unit -> its answer
+	static string UnitCmd(int port, string cmd)
+	{
 		using (var u = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0))) {
-			byte[] d = Encoding.ASCII.GetBytes("state");
+			byte[] d = Encoding.ASCII.GetBytes(cmd);
 			byte[] pkt = new byte[12 + d.Length];
 			pkt[0] = (byte)'Z'; pkt[1] = (byte)'R'; pkt[2] = 9; pkt[10] = (byte)d.Length;
 			d.CopyTo(pkt, 12);
@@ -37,8 +43,7 @@ public class RadioTests
 			u.Client.ReceiveTimeout = 3000;
 			var from = new IPEndPoint(IPAddress.Any, 0);
 			byte[] r = u.Receive(ref from);
-			string text = Encoding.ASCII.GetString(r, 12, r.Length - 12);
-			return text.Split(' ').Where(kv => kv.StartsWith(key + "=")).Select(kv => kv.Substring(key.Length + 1)).FirstOrDefault();
+			return Encoding.ASCII.GetString(r, 12, r.Length - 12);
 		}
 	}
 
@@ -121,11 +126,14 @@ public class RadioTests
 				power.CurrentChanged(null, 45);
 				Expect(unit, "PC", "050", () => power.Current == 45);
 
-				// 送信: Space を押して離す
+				// 送信: Space を押して離す (アンテナの SWR 3.5: HI SWR 表示)、送信中は TX 表示と TX モニター
+				UnitCmd(unit.Control, "swr 3.5");
+				var hiswr = ButtonStore.GetOpeModeButtons(0).HISWR_Button;
 				Call(form, "frmTopMain_KeyDown", form, new KeyEventArgs(Keys.Space));
-				Expect(unit, "TX", "1", () => chp[0].is_txon);
+				Expect(unit, "TX", "1", () => chp[0].is_txon && hiswr.Visible && (bool)Get(form, "_UseTxMoni")
+					&& ButtonStore.GetOpeModeButtons(0).TxBusy_Button.Visible);
 				Call(form, "ptt_KeyControl", false);
-				Expect(unit, "TX", "0", () => !chp[0].is_txon);
+				Expect(unit, "TX", "0", () => !chp[0].is_txon && !hiswr.Visible && !(bool)Get(form, "_UseTxMoni"));
 			} finally {
 				if ((bool)Get(form, "_RemoteRunning")) Call(form, "doRemote");
 				WaitFor(() => !(bool)Get(form, "_RemoteRunning"));
