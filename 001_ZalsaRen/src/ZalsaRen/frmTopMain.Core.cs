@@ -437,10 +437,8 @@ namespace ZalsaRen
 			BeepPlayer.Instance.Mute = theRestoreFile.BeepMute;
 			_AmpSetting = theRestoreFile.AmpSetting;
 			_AmpGain = Math.Pow(10, _AmpSetting / 20.0);
-			Rec_GainVolume = theRestoreFile.RecGainVolume;
-			Rec_Volume = (float)_volumeList[Rec_GainVolume];
-			TxMoni_GainVolume = theRestoreFile.TxMoniGainVolume;
-			TxMoni_Volume = (float)_volumeList[TxMoni_GainVolume];
+			SetMicGainVolume(theRestoreFile.RecGainVolume);             // MIC/AMC ポップアップにも
+			SetMoniLevelGainVolume(theRestoreFile.TxMoniGainVolume);    // MONI ポップアップと FUNC の MONI LEVEL にも
 
 			// レイアウト
 			_LayoutPrimaryCh = theRestoreFile.Primary_Ch;
