@@ -172,6 +172,7 @@ namespace ZalsaRen
 			AppToolBar_G1_4.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			AppToolBar_G1_4.Location = new Point(AppTitleBar_G1.Width - 45 * 3 - 8 - x, 0);
 			AppTitleBar_G1.Controls.Add(AppToolBar_G1_4);
+			AppToolBar_G1_4.BringToFront();   // 狭い窓ではメッセージ欄に重なる: ボタンを上に
 			FT710_ToolCtrlLeft = AppToolBar_G1_4.Controls.Cast<Control>().Select(c => c.Left).ToArray();
 
 			// ウィンドウボタン
