@@ -206,7 +206,7 @@ class Radio:
         return int(bool(self.tx) and self.swr >= 3)
 
     def ri(self, sel):
-        busy = self.signal_db(self.fa, '0') > int(self.get('SQ', '0')) * 60 / 255
+        busy = not self.tx and self.signal_db(self.fa, '0') > int(self.get('SQ', '0')) * 60 / 255   # not while transmitting
         if self.model == 'FT710':
             return 'RI%s%d0%d0%d0%d;' % (sel, self.hi_swr(), self.tx, int(self.get('ST', '')), int(busy))
         vals = {0: self.hi_swr(), 3: self.tx, 4: int(self.get('AC', '')[2]), 6: int(self.get('ST', '')), 7: int(busy), 13: self.tx}
