@@ -156,14 +156,14 @@ namespace ZalsaRen
 			AppMessgeArea_G1_3.Size = new Size(160, 32);
 			AppTitleBar_G1.Controls.Add(AppMessgeArea_G1_3);
 
-			// ツールボタン
+			// ツールボタン (TXW, SYNC, SPLIT の順: 機種ごとに TXW か SYNC を隠し、SPLIT より左を 56 右へ寄せる FrmTopMain.cs の並び)
 			AppToolBar_G1_4 = new WellavioBasicBox("AppToolBar_G1_4");
 			int x = 0;
 			foreach (Control c in new Control[] {
 				AppToolButtons.Remote_Button, AppToolButtons.Power_Button,
 				AppToolButtons.TUNE_Button, AppToolButtons.VOX_Button, AppToolButtons.MICGAIN_Button,
 				AppToolButtons.BKIN_Button, AppToolButtons.MONI_Button, AppToolButtons.SPOT_Button, AppToolButtons.PITCH_Button,
-				AppToolButtons.SPLIT_Button, AppToolButtons.SYNC_Button, AppToolButtons.TXW_Button, AppToolButtons.Alert_Button }) {
+				AppToolButtons.TXW_Button, AppToolButtons.SYNC_Button, AppToolButtons.SPLIT_Button, AppToolButtons.Alert_Button }) {
 				c.Location = new Point(x, (36 - c.Height) / 2);
 				x += c.Width + 2;
 				AppToolBar_G1_4.Controls.Add(c);
