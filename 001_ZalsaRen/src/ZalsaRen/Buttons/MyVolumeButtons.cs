@@ -16,7 +16,37 @@ namespace ZalsaRen
         public void cre(MyVolumeButtons share)
         {
             cre_sp(share);
-            MyButtonImages.cre_ImageList(RFSQL_Button, new string[] { "RF", "SQL" }, share?.RFSQL_Button);
+            // スピーカーと同じ大きさ (スライダーは x=27 から)
+            if (share == null)
+            {
+                foreach (string s in new string[] { "RF", "SQL" })
+                {
+                    Y6_Images img = new Y6_Images(cre_Label(s, ColorStore.TextWhite));
+                    img.On_Hover = img.OffHover = img.On_Pressed = img.OffPressed = cre_Label(s, ColorStore.TextCyan);
+                    RFSQL_Button.ImageList.Add(img);
+                }
+            }
+            else
+            {
+                RFSQL_Button.ImageList = share.RFSQL_Button.ImageList;
+            }
+            RFSQL_Button.ImageIndex = 0;
+            RFSQL_Button.ResetSize();
+        }
+
+        static Image cre_Label(string text, Color color)
+        {
+            Bitmap bmp = new Bitmap(24, 18);
+            using (Graphics g = Graphics.FromImage(bmp))
+            using (SolidBrush brush = new SolidBrush(color))
+            using (Font font = new Font(FontStore.Table.font03Text.FontFamily, 12, FontStyle.Regular, GraphicsUnit.Pixel))
+            {
+                g.Clear(ColorStore.AreaGray64);
+                g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+                g.DrawString(text, font, brush, new Rectangle(0, 0, 24, 18),
+                    new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
+            }
+            return bmp;
         }
 
         public void cre_sp(MyVolumeButtons share)
