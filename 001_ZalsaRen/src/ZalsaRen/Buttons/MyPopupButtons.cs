@@ -102,9 +102,12 @@ namespace ZalsaRen
 
         public static readonly string[] METER_TEXT = { "PO", "ALC", "SWR", "COMP", "ID", "VDD", "TEMP" };
 
+        // setup_MeterPopup は 2 ずつ重ねて 316x32 (6 個) / 368x32 (7 個) に並べる
+        public static readonly Size SIZE = new Size(54, 30);
+
         public void cre_MeterBtn(MyMeterPopupButtons share)
         {
-            Meter_Buttons = MyButtonImages.cre_SelectButtons("Meter_Buttons", METER_TEXT, share?.Meter_Buttons);
+            Meter_Buttons = MyButtonImages.cre_SelectButtons("Meter_Buttons", METER_TEXT, share?.Meter_Buttons, false, SIZE);
             Analog_Buttons = MyButtonImages.cre_SelectButtons("Analog_Buttons", new string[] { "ANALOG" }, (share == null) ? null : new Y6Button[] { share.Analog_Buttons })[0];
         }
     }

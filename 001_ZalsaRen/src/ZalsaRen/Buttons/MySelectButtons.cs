@@ -10,14 +10,17 @@ namespace ZalsaRen
         public Y6Button[] Speed_Buttons;
         public Y6Button[] Span_Buttons;
 
+        // setup_speedPopup は 304x32 に 5 個, setup_spanPopup は 182x131 に 3 列で並べる
+        public static readonly Size SIZE = new Size(60, 30);
+
         public void cre_Speed(MySelect_Speed_Span_Buttons share)
         {
-            Speed_Buttons = MyButtonImages.cre_SelectButtons("Speed_Buttons", new string[] { ":", ";", "<", "=", ">" }, share?.Speed_Buttons);
+            Speed_Buttons = MyButtonImages.cre_SelectButtons("Speed_Buttons", new string[] { ":", ";", "<", "=", ">" }, share?.Speed_Buttons, false, SIZE);
         }
 
         public void cre_Span(MySelect_Speed_Span_Buttons share)
         {
-            Span_Buttons = MyButtonImages.cre_SelectButtons("Span_Buttons", SpanClass.TextList, share?.Span_Buttons);
+            Span_Buttons = MyButtonImages.cre_SelectButtons("Span_Buttons", SpanClass.TextList, share?.Span_Buttons, false, SIZE);
         }
     }
 
