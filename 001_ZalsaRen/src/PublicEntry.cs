@@ -124,6 +124,7 @@ namespace ZalsaRen
                     //*****画像のロード
                     MeterTypeBarImage.Init();
                     MeterTypeAnalogImage.Init();
+                    MUST_FAST2.SetupImageLoader();
 
                     //*****メインフォームの生成と表示
                     main_form = new frmTopMain();
