@@ -101,13 +101,15 @@ public class ScopeFormTests
 			spm(0, 250, 60);
 			Assert.True(Colored(img, new Rectangle(0, 27, img.Width, 5)) > 0);
 
-			// SPAN / SPEED / メーター種別のポップアップ: どの項目も枠の中 (SPAN 5/50/500 も押せる)
+			// SPAN / SPEED / メーター種別 / AF スコープの LEVEL・TIME・ATT: どの項目も枠の中 (SPAN 5/50/500 も押せる)
 			var meterArea = Get<ChWindow[]>(form, "ChWindow_G2_3")[0].ChOpeWindow_G1.MeterArea_G1;
 			typeof(Control).GetMethod("OnMouseDown", Any).Invoke(meterArea, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
 			var sel = ButtonStore.GetSelect_CenSpeSpaButtons(0);
 			var meters = ButtonStore.GetMyMeterPopupButtons(0).Meter_Buttons;
 			int n = meters[0].Parent.Width < 368 ? 6 : 7;   // FTDX10 / FT-710 は TEMP なし
-			foreach (var b in sel.Span_Buttons.Concat(sel.Speed_Buttons).Concat(meters.Take(n)))
+			var af = ButtonStore.GetSelect_LvlTimeButtons(0);
+			foreach (var b in sel.Span_Buttons.Concat(sel.Speed_Buttons).Concat(meters.Take(n))
+					.Concat(af.Level_Buttons).Concat(af.txLevel_Buttons).Concat(af.Time_Buttons).Concat(ButtonStore.GetSelect_AttButtons(0).Att_Buttons))
 				Assert.True(b.Parent.ClientRectangle.Contains(b.Bounds), b.Name + " " + b.Bounds + " in " + b.Parent.Size);
 		} finally {
 			form.Dispose();

@@ -11,6 +11,7 @@ namespace ZalsaRen
         public Y6Button[] Span_Buttons;
 
         // setup_speedPopup は 304x32 に 5 個, setup_spanPopup は 182x131 に 3 列で並べる
+        // (AF スコープの LvlTimePopupWindow, AttPopupWindow も 60 幅の列に並べる)
         public static readonly Size SIZE = new Size(60, 30);
 
         public void cre_Speed(MySelect_Speed_Span_Buttons share)
@@ -71,13 +72,13 @@ namespace ZalsaRen
         public void cre_Level(MySelect_Level_Time_Buttons share)
         {
             string[] level = { "LOW", "MID", "HIGH" };
-            Level_Buttons = MyButtonImages.cre_SelectButtons("Level_Buttons", level, share?.Level_Buttons);
-            txLevel_Buttons = MyButtonImages.cre_SelectButtons("txLevel_Buttons", level, share?.txLevel_Buttons);
+            Level_Buttons = MyButtonImages.cre_SelectButtons("Level_Buttons", level, share?.Level_Buttons, false, MySelect_Speed_Span_Buttons.SIZE);
+            txLevel_Buttons = MyButtonImages.cre_SelectButtons("txLevel_Buttons", level, share?.txLevel_Buttons, false, MySelect_Speed_Span_Buttons.SIZE);
         }
 
         public void cre_Time(MySelect_Level_Time_Buttons share)
         {
-            Time_Buttons = MyButtonImages.cre_SelectButtons("Time_Buttons", new string[] { "1ms", "3ms", "10ms", "30ms", "100ms", "300ms" }, share?.Time_Buttons);
+            Time_Buttons = MyButtonImages.cre_SelectButtons("Time_Buttons", new string[] { "1ms", "3ms", "10ms", "30ms", "100ms", "300ms" }, share?.Time_Buttons, false, MySelect_Speed_Span_Buttons.SIZE);
         }
     }
 
@@ -102,7 +103,7 @@ namespace ZalsaRen
 
         public void cre_Att(MySelect_Att_Buttons share)
         {
-            Att_Buttons = MyButtonImages.cre_SelectButtons("Att_Buttons", new string[] { "0dB", "10dB", "20dB" }, share?.Att_Buttons);
+            Att_Buttons = MyButtonImages.cre_SelectButtons("Att_Buttons", new string[] { "0dB", "10dB", "20dB" }, share?.Att_Buttons, false, MySelect_Speed_Span_Buttons.SIZE);
         }
     }
 
