@@ -264,6 +264,25 @@ public class MemoryFormTests : IDisposable
 		Assert.Equal(clsEle_ENUM.MemChDataStatus.VALID, Item(form, 4).status);
 		Assert.Equal(7000000, Item(form, 4).freq);
 
+		// グループ送り (メモリー呼び出しのあと): 空のグループを飛ばして一巡, チャンネル送りはグループの中だけ
+		var last = Get<LastMChItem>(form, "lastMChItem");
+		freq[0].DataValue = 10100000;
+		Call(form, "SetActive", 39);
+		Call(form, "SetPanelDataToMemoryChannel", 0, false);
+		Call(form, "SetMemoryChannelListToMch", 0, 1, false);
+		Call(form, "ChangeGroup", 0, true);
+		Sent(form);
+		Call(form, "ChangeMemChGroup", 0, true);
+		Assert.Equal(39, last[0]);
+		Assert.Contains("FA010100000;", Sent(form));
+		Call(form, "ChangeMemChGroup", 0, true);
+		Assert.Equal(1, last[0]);
+		Call(form, "ChangeMemCh", 0, false);
+		Assert.Equal(4, last[0]);
+		Call(form, "ChangeMemChGroup", 0, false);
+		Assert.Equal(39, last[0]);
+		Call(form, "ChangeGroup", 0, false);
+
 		// QMB: 書き込み, 呼び出し, リストで選んで消す
 		var qmb = Get<QmbListWindow>(form, "QmbListPopup");
 		qmb.AddQmbListItem(new QmbDataItem(21074000, Mode.USB, new BandDataItem { FREQ = 21074000 }));

@@ -25,8 +25,8 @@ namespace ZalsaRen
         Qmb,
         MCh,
         MChTag,
-        M,
-        MTag,
+        M = MCh,            // メモリー呼び出し側の名前 (V/M の表は Vfo..Emg の 7 つ)
+        MTag = MChTag,
         MT,
         Pms,
         Emg,
