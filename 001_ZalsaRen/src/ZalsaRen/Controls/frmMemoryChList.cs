@@ -19,5 +19,15 @@ namespace ZalsaRen
 				return cp;
 			}
 		}
+
+		// 上下キーはフォームの KeyDown (一覧の行送り) へ渡す (メインフォームと同じ)
+		protected override bool ProcessDialogKey(Keys keyData)
+		{
+			Keys key = (Keys)(keyData & Keys.KeyCode);
+			if (key == Keys.Up || key == Keys.Down) {
+				return false;
+			}
+			return base.ProcessDialogKey(keyData);
+		}
 	}
 }
