@@ -381,6 +381,10 @@ namespace ZalsaRen
 
 		private void frmTopMain_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			// ログイン中ならログアウトしてセッションのスレッドを止める
+			if (_RemoteRunning) doRemote();
+			_catWriteParam.terminate = true;
+			_catWriteParam.wup_event.Set();
 			RestoreFileSave();
 		}
 

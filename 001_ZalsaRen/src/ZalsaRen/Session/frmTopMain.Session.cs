@@ -121,7 +121,6 @@ namespace ZalsaRen
 				{
 					acr._catWriteThread = new Thread(acr.thread_waitCatWrite);
 					acr._catWriteThread.Name = "CAT Write";
-					acr._catWriteThread.IsBackground = true;
 					acr._catWriteThread.Start(null);
 				}
 			}
