@@ -198,7 +198,9 @@ static void wav_header(dev_t_ *d)
 static void *run(void *arg)
 {
 	(void)arg;
+	uintptr_t ev[32];
 	while (!stopping) {
+		int nev = 0;
 		usleep(2000);
 		pthread_mutex_lock(&lock);
 		double t = now();
@@ -216,10 +218,13 @@ static void *run(void *arg)
 				d->bytes += d->input ? h->dwBytesRecorded : h->dwBufferLength;
 				h->dwFlags = (h->dwFlags & ~WHDR_INQUEUE) | WHDR_DONE;
 				if (d->count > 0) d->due += duration(d, d->queue[0]);
-				notify(d, d->input ? WIM_DATA : WOM_DONE, h);
+				if ((d->flags & CALLBACK_TYPEMASK) == CALLBACK_EVENT && nev < 32) ev[nev++] = d->callback;
+				else notify(d, d->input ? WIM_DATA : WOM_DONE, h);
 			}
 		}
 		pthread_mutex_unlock(&lock);
+		/* events are set without the lock: a thread that joins the runtime while it shuts down never comes back */
+		for (int i = 0; i < nev; i++) set_event(ev[i]);
 	}
 	return NULL;
 }
@@ -227,8 +232,11 @@ static void *run(void *arg)
 /* the device clock stops before the process ends */
 static void stop_worker(void)
 {
+	struct timespec ts;
+	clock_gettime(CLOCK_REALTIME, &ts);
+	ts.tv_sec += 1;
 	stopping = 1;
-	pthread_join(worker, NULL);
+	pthread_timedjoin_np(worker, NULL, &ts);	/* not back: held in the runtime's shutdown */
 }
 
 static void start_worker(void)
