@@ -48,7 +48,6 @@ namespace ZalsaRen
 					}
 					if (e.evobj == AudioSession_die.evobj) {
 						multiEvent.Release();
-						Audio_StopRecPlay();	// セッションの終わりで再生と録音も止める
 						return;
 					} else if (e.evobj == hchktimerfd.evobj) {
 						if (sendCount == _AudioSendCount) {
