@@ -159,19 +159,22 @@ namespace ZalsaRen
 			// ツールボタン
 			AppToolBar_G1_4 = new WellavioBasicBox("AppToolBar_G1_4");
 			int x = 0;
+			// 機種の切り替え (ConnectionSetup_RadioChange) は SPLIT / SYNC (/ TXW) 以外を 56 右へずらして
+			// 隠したボタンの場所を詰める: ずれるボタンが左、SPLIT が右端、間隔は 56 - 50
 			foreach (Control c in new Control[] {
-				AppToolButtons.Remote_Button, AppToolButtons.Power_Button,
+				AppToolButtons.Alert_Button, AppToolButtons.Remote_Button, AppToolButtons.Power_Button,
 				AppToolButtons.TUNE_Button, AppToolButtons.VOX_Button, AppToolButtons.MICGAIN_Button,
 				AppToolButtons.BKIN_Button, AppToolButtons.MONI_Button, AppToolButtons.SPOT_Button, AppToolButtons.PITCH_Button,
-				AppToolButtons.SPLIT_Button, AppToolButtons.SYNC_Button, AppToolButtons.TXW_Button, AppToolButtons.Alert_Button }) {
+				AppToolButtons.TXW_Button, AppToolButtons.SYNC_Button, AppToolButtons.SPLIT_Button }) {
 				c.Location = new Point(x, (36 - c.Height) / 2);
-				x += c.Width + 2;
+				x += c.Width + 6;
 				AppToolBar_G1_4.Controls.Add(c);
 			}
 			AppToolBar_G1_4.Size = new Size(x, 36);
 			AppToolBar_G1_4.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			AppToolBar_G1_4.Location = new Point(AppTitleBar_G1.Width - 45 * 3 - 8 - x, 0);
 			AppTitleBar_G1.Controls.Add(AppToolBar_G1_4);
+			AppMessgeArea_G1_3.SendToBack();	// 最小幅では伝言欄がツールボタンに重なる: ボタンを上に
 			FT710_ToolCtrlLeft = AppToolBar_G1_4.Controls.Cast<Control>().Select(c => c.Left).ToArray();
 
 			// ウィンドウボタン
