@@ -1,8 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using WS2;
@@ -42,6 +44,16 @@ public class SessionTests
 			psi.RedirectStandardOutput = true;
 			_p = Process.Start(psi);
 			_p.StandardOutput.ReadLine();   // "lanunit: 127.0.0.1 control ..." once it listens
+			var reader = new Thread(() => { string l; while ((l = _p.StandardOutput.ReadLine()) != null) lock (Lines) Lines.Add(l); });
+			reader.IsBackground = true;
+			reader.Start();
+		}
+
+		// what the unit printed since it listens ("login ham sid=…", "login refused", "logout sid=…")
+		public readonly System.Collections.Generic.List<string> Lines = new System.Collections.Generic.List<string>();
+		public bool Printed(string start)
+		{
+			lock (Lines) return Lines.Exists(l => l.StartsWith(start));
 		}
 
 		public void Dispose()
@@ -223,6 +235,125 @@ public class SessionTests
 			timer.StartOnce();
 			Assert.Same(timer, Next(multi));
 			multi.Release();
+		}
+	}
+}
+
+// Remote on the real main window (made and logged in as RadioTests does, one window a process: build.sh `forms`):
+// doRemote's checks (a field left empty, a wrong password, a port where nothing answers), then a login and the
+// window closed while logged in.
+[Collection("MainForm")]
+public class SessionFormTests
+{
+	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+	static object Get(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
+
+	static bool WaitFor(Func<bool> cond)
+	{
+		for (int i = 0; i < 500 && !cond(); i++) {
+			Application.DoEvents();
+			Thread.Sleep(20);
+		}
+		return cond();
+	}
+
+	static void Remote(frmTopMain form) { typeof(frmTopMain).GetMethod("doRemote", Any).Invoke(form, null); }
+
+	// Remote pressed; the modal window it opens (T) is handed to act
+	static T Remote<T>(frmTopMain form, Action<T> act) where T : Form
+	{
+		T seen = null;
+		var timer = new System.Windows.Forms.Timer { Interval = 100 };
+		timer.Tick += (so, ea) => {
+			var f = Application.OpenForms.OfType<T>().FirstOrDefault(w => w.Visible);
+			if (f != null) { timer.Stop(); seen = f; act(f); }
+		};
+		timer.Start();
+		Remote(form);
+		timer.Stop();
+		return seen;
+	}
+
+	// the session's threads by their names ("CAT Session", "Audio Session", "Scope Session", "CAT Write")
+	static int SessionThreads()
+	{
+		return Directory.GetDirectories("/proc/self/task").Count(t => {
+			try { return File.ReadAllText(t + "/comm").StartsWith("CAT ") || File.ReadAllText(t + "/comm").Contains(" Session"); } catch (IOException) { return false; }
+		});
+	}
+
+	static string Report(frmReport f)
+	{
+		string text = f.Controls.OfType<ReportWindow>().Single().MessageTextBox.Text;
+		f.Close();
+		return text;
+	}
+
+	[Fact]
+	public void RemoteChecksTheSettingsAndTheLoginAndClosingTheWindowLogsOut()
+	{
+		if (Global.theIniFile == null) Global.theIniFile = new IniFile();
+		System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(MainFormTests).TypeHandle);
+		string ini = VBX.App.DocPath + @"\Restore.ini";
+		string saved = File.Exists(ini) ? File.ReadAllText(ini) : null;
+		using (var unit = new SessionTests.Unit("ham", "pw")) {
+			var form = new frmTopMain();
+			try {
+				form.Show();
+				Application.DoEvents();
+				var cs = Global.theConnectionSetup;
+				cs.Transceiver = "FTDX10"; cs.RemoteAddress = "127.0.0.1"; cs.User = "ham"; cs.Password = "";
+				cs.ControlPort = unit.Control; cs.CATPort = unit.Cat; cs.AudioPort = unit.Audio; cs.ScopePort = unit.Scope;
+				typeof(frmTopMain).GetMethod("ConnectionSetup_RadioChange", Any).Invoke(form, null);
+
+				// パスワードが空: Connection Setup が開く (ログインしない); そこで入れたものが設定に残る
+				var dlg = Remote<frmConnectSetup>(form, d => { d.txtPassword.Text = "wrong"; d.btnOK.PerformClick(); });
+				Assert.NotNull(dlg);
+				Assert.Equal("wrong", cs.Password);
+				Assert.False(unit.Printed("login"));
+
+				// パスワード違い: NETWORK ERROR の報告
+				string text = null;
+				Remote<frmReport>(form, f => text = Report(f));
+				Assert.Contains("LOGIN REJECTED", text);
+				Assert.Contains("Check entered Password", text);
+				Assert.True(unit.Printed("login refused"));
+
+				// 何も答えないポート: 時間切れ
+				cs.Password = "pw";
+				using (var silent = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp)) {
+					silent.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+					cs.ControlPort = ((IPEndPoint)silent.LocalEndPoint).Port;
+					text = null;
+					Remote<frmReport>(form, f => text = Report(f));
+				}
+				Assert.Contains("LOGIN Timedout", text);
+				Assert.False((bool)Get(form, "_RemoteRunning"));
+
+				// ログインして、ログイン中にウィンドウを閉じる: ユニットはログアウトを受け、セッションのスレッドは終わる
+				cs.ControlPort = unit.Control;
+				Remote(form);
+				Assert.True((bool)Get(form, "_RemoteRunning"));
+				Assert.True(unit.Printed("login ham"));
+				Assert.True(WaitFor(() => SessionThreads() == 4));
+
+				// 監視の警告 (HCHK の時間切れ): ツールバーの中に、何にも覆われずに出る
+				typeof(frmTopMain).GetMethod("AlertSetSafe", Any).Invoke(form, new object[] { AlertID.ControlPort, true });
+				var alert = ButtonStore.GetAppToolButtons().Alert_Button;
+				Assert.True(WaitFor(() => alert.Visible));
+				var bar = alert.Parent;
+				Assert.True(bar.ClientRectangle.Contains(alert.Bounds));
+				var center = bar.Parent.PointToClient(alert.PointToScreen(new System.Drawing.Point(alert.Width / 2, alert.Height / 2)));
+				Assert.Same(bar, bar.Parent.GetChildAtPoint(center));
+				((ToolStripMenuItem)Get(form, "menu1_3_Exit")).PerformClick();
+				Assert.True(form.IsDisposed);
+				Assert.True(WaitFor(() => unit.Printed("logout")));
+				Assert.True(WaitFor(() => SessionThreads() == 0));
+			} finally {
+				form.Dispose();
+				if (saved != null) File.WriteAllText(ini, saved); else File.Delete(ini);
+			}
 		}
 	}
 }
