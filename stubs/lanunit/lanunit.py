@@ -31,7 +31,7 @@ Wire protocol (every UDP datagram, both ways; little-endian):
 Audio data: u32 rate, u8 channels, u8 format (0 PCM 16-bit LE, 1 u-law), u8 resend, u8 0, u16 play latency,
   u16 rec latency, samples (frame offset 24 = GetPcmDataOffsetConst). The program's first AUDIO frame (no
   samples) sets rate and format; the unit then sends 20 ms of computed audio (2 channels, L = R) every 20 ms and counts the
-  microphone frames that carry samples.
+  microphone frames that carry samples; while transmitting it sends back the microphone samples (the radio's TX monitor).
 Scope frame (PK_DATA data, at most 4096 bytes; what ScopeRead returns and MUST_FAST2.SaveStore takes):
   0 u8 ch (0 VFO-A, 1 VFO-B)  1 u8 span index (SS x5, 0=1k .. 9=1M)  2 u8 display mode (SS x6)  3 u8 hold (SS x8)
   4 u32 start frequency Hz    8 u32 span Hz    12 u16 N spectrum points (1024)   14 u8 ref level + 30 (SS x4, dB)
@@ -458,6 +458,20 @@ def ulaw(s):
     return ~(sign | (exp << 4) | ((x >> (exp + 3)) & 0x0F)) & 0xFF
 
 
+def samples_of(data):
+    """an audio frame's samples (first channel) as 16-bit values"""
+    ch, fmt, body = data[4] or 1, data[5], data[12:]
+    if fmt == 1:
+        vals = []
+        for b in body:
+            b = ~b & 0xFF
+            v = (((b & 0x0F) << 3) + 0x84 << ((b >> 4) & 7)) - 0x84
+            vals.append(-v if b & 0x80 else v)
+    else:
+        vals = list(struct.unpack('<%dh' % (len(body) // 2), body[:len(body) // 2 * 2]))
+    return vals[::ch]
+
+
 class Unit:
     def __init__(self, a):
         self.a = a
@@ -478,6 +492,7 @@ class Unit:
         self.audio_fmt = None  # (rate, ulaw)
         self.audio_seq = 0
         self.phase = 0.0
+        self.monitor = []      # microphone samples the radio transmits, played back while TX
         self.mic_count = 0
         self.last_mic_seq = None
 
@@ -613,6 +628,8 @@ class Unit:
             self.mic_count += 1
             self.radio.mic_frames = self.mic_count
             self.radio.last_mic = time.time()
+            if self.radio.tx:
+                self.monitor = (self.monitor + samples_of(data))[-rate:]
         self.last_mic_seq = seq
 
     def on_scope(self, d, addr):
@@ -628,10 +645,13 @@ class Unit:
             amp = 0.0
         agc = int(self.radio.get('AG', '0')) / 255.0
         n = rate // 50
+        mon, self.monitor = (self.monitor[:n], self.monitor[n:]) if self.radio.tx else ([], [])
+        mon += [0] * (n - len(mon))
         samples = []
         for i in range(n):
             self.phase += 2 * math.pi * f / rate
-            samples += [int(amp * agc * 12000 * math.sin(self.phase) + random.uniform(-60, 60))] * 2   # L = R
+            v = int(amp * agc * 12000 * math.sin(self.phase) + random.uniform(-60, 60)) + mon[i]
+            samples += [max(-32768, min(32767, v))] * 2   # L = R
         self.phase %= 2 * math.pi
         if fmt == 1:
             pcm = bytes(ulaw(s) for s in samples)
