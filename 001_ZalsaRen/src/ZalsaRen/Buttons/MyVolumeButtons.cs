@@ -17,21 +17,35 @@ namespace ZalsaRen
         {
             cre_sp(share);
             // スピーカーと同じ大きさ (スライダーは x=27 から)
+            string[] texts = { "RF", "SQL" };
+            cre_Drawn(RFSQL_Button, texts.Length, (i, color) => cre_Label(texts[i], color), share?.RFSQL_Button);
+            RFSQL_Button.ImageIndex = 0;
+            RFSQL_Button.ResetSize();
+        }
+
+        public void cre_sp(MyVolumeButtons share)
+        {
+            cre_Drawn(GainSpeaker_Button, 5, cre_Speaker, share?.GainSpeaker_Button);
+            GainSpeaker_Button.ImageIndex = 3;
+            GainSpeaker_Button.ResetSize();
+        }
+
+        // share があればその画像を共有、なければ draw で白 (通常) とシアン (ホバー・押下) を描く
+        static void cre_Drawn(Y6ImageListButton btn, int count, System.Func<int, Color, Image> draw, Y6ImageListButton share)
+        {
             if (share == null)
             {
-                foreach (string s in new string[] { "RF", "SQL" })
+                for (int i = 0; i < count; i++)
                 {
-                    Y6_Images img = new Y6_Images(cre_Label(s, ColorStore.TextWhite));
-                    img.On_Hover = img.OffHover = img.On_Pressed = img.OffPressed = cre_Label(s, ColorStore.TextCyan);
-                    RFSQL_Button.ImageList.Add(img);
+                    Y6_Images img = new Y6_Images(draw(i, ColorStore.TextWhite));
+                    img.On_Hover = img.OffHover = img.On_Pressed = img.OffPressed = draw(i, ColorStore.TextCyan);
+                    btn.ImageList.Add(img);
                 }
             }
             else
             {
-                RFSQL_Button.ImageList = share.RFSQL_Button.ImageList;
+                btn.ImageList = share.ImageList;
             }
-            RFSQL_Button.ImageIndex = 0;
-            RFSQL_Button.ResetSize();
         }
 
         static Image cre_Label(string text, Color color)
@@ -47,25 +61,6 @@ namespace ZalsaRen
                     new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
             }
             return bmp;
-        }
-
-        public void cre_sp(MyVolumeButtons share)
-        {
-            if (share == null)
-            {
-                for (int i = 0; i < 5; i++)
-                {
-                    Y6_Images img = new Y6_Images(cre_Speaker(i, ColorStore.TextWhite));
-                    img.On_Hover = img.OffHover = img.On_Pressed = img.OffPressed = cre_Speaker(i, ColorStore.TextCyan);
-                    GainSpeaker_Button.ImageList.Add(img);
-                }
-            }
-            else
-            {
-                GainSpeaker_Button.ImageList = share.GainSpeaker_Button.ImageList;
-            }
-            GainSpeaker_Button.ImageIndex = 3;
-            GainSpeaker_Button.ResetSize();
         }
 
         // スピーカー形と音の波 (level 0:3本 1:2本 2:1本 3:なし 4:×)
