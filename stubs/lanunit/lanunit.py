@@ -46,6 +46,7 @@ Radio: every CAT command sets or reads its state (VFO A/B, modes, power PS, TX, 
   255 * (SWR - 1) / (SWR + 1), and SWR >= 3 is HI-SWR: RI0 answers it (FTDX10 "RI0h;", FT-710 the 2nd digit), and
   with AI1 each change of it (TX or swr) is reported as RI0.
   FTDX10 RID (what the program asks after TX) answers the TX state.
+  JPnnnn for its own model (0010 FTDX10, 0710 FT-710) answers the bank's spec bytes, ?; for another.
   E8 answers the memory bank (encoded with a random key, AH068H / AH080H layout by model), E9 replaces it when
   its SUM checks, MRnnn reads a channel. Powered off (PS0) it answers only PS. With --cat-rate the radio only
   hears CAT sent at that rate (EX030101); without it, it follows the unit's rate.
@@ -122,6 +123,7 @@ class Radio:
 
     def new_bank(self):
         b = bytearray(self.mem_len - 3)
+        b[3:5] = b'\x01\x08'   # spec (what JP answers): PWR HF
         for i, (f, m) in enumerate([(7074000, 1), (14074000, 1), (21074000, 1), (50313000, 1)]):
             o = self.ch_offset(i)
             b[o] = m
@@ -221,7 +223,7 @@ class Radio:
         """the program's CAT bytes -> commands (binary ones by their length)"""
         out, i = [], 0
         while i < len(data):
-            if data[i:i + 3] in (b'SPM', b'SPr'):
+            if data[i:i + 3] == b'SPM':
                 n = 7
             elif data[i:i + 2] == b'E9':
                 n = self.mem_len
@@ -250,9 +252,6 @@ class Radio:
         if c == 'SP':
             if cmd[:3] == b'SPM' and len(cmd) == 7 and cmd[5:6] == bcc(cmd[:5]):
                 ans.append(self.meter())
-            elif cmd[:3] == b'SPr' and len(cmd) == 7 and cmd[5:6] == bcc(cmd[:5]):
-                b = b'SPr' + cmd[3:5] + b'\x00\x00'
-                ans.append(b + bcc(b) + b';')
             return ans, rep
         if c == 'E9' and len(cmd) == self.mem_len:
             enc = cmd[2:-1]
@@ -266,8 +265,6 @@ class Radio:
             return [b'E8' + bytes([key] + [(x + key) & 0xFF for x in self.bank[1:]]) + b';'], []
         if c == 'MR' and arg.isdigit():
             return [self.mem_read(int(arg)).encode()], []
-        if c == 'E0' and not arg:
-            return [b'E0' + bytes(226) + b';'], []
         if c in ('FA', 'FB'):
             if arg:
                 if not arg.isdigit():
@@ -310,7 +307,9 @@ class Radio:
             v = {'1': m[3], '2': m[4] if self.tx else 0, '3': m[5], '4': m[6], '5': m[8], '6': m[7]}.get(arg, 0)
             return [('RM%s%03d000;' % (arg, v)).encode()], []
         if c == 'JP' and len(arg) == 4:
-            b1, b2 = 0x01, 0x08
+            if arg != ('0710' if self.model == 'FT710' else '0010'):
+                return [b'?;'], []
+            b1, b2 = self.bank[3], self.bank[4]   # the bank's spec bytes (P200/EXP/PWR/TS)
             return [('JP%s%02X%02X%02X%02X;' % (arg, b1, b2, ~b1 & 0xFF, ~b2 & 0xFF)).encode()], []
         if c == 'EX' and len(arg) >= 6:
             num, val = arg[:6], arg[6:]
@@ -488,7 +487,6 @@ class Unit:
         self.rate = RATES[-1]
         self.last_cat = None
         self.last_open, self.last_open_time = None, 0.0
-        self.table = ''
         self.audio_fmt = None  # (rate, ulaw)
         self.audio_seq = 0
         self.phase = 0.0
@@ -561,7 +559,6 @@ class Unit:
             self.send('control', addr, A_TEXT, 0, b'Ready' if text == 'putfile catcmd_table' else b'Error')
         elif typ == T_UPAGE:
             page, ptype, ack = struct.unpack_from('<HBB', data)
-            self.table = data[4:].decode('latin-1')
             if ack:
                 self.send('control', addr, A_TEXT, 0, b'Receive')
 
