@@ -4,7 +4,8 @@
  * top of stubs/lanunit/lanunit.py) for each channel and draws them simply into the program's 32-bit ARGB
  * premultiplied buffers (1920 pixels a row): the spectrum as a line (2D), the newest frame as a waterfall row, one line a
  * stored frame for 3D, the AF FFT and the AF oscilloscope as lines. The settings (colour, peak, zoom, hold,
- * speeds, narrow area) are kept and used plainly (speed: how many frames go into the 3D history and waterfall).
+ * 3D history speed, narrow area) are kept and used plainly (that speed: how many frames go into the 3D history and
+ * the waterfall; SetWfSpeed, called with the same speed, is not kept).
  */
 #include <stdint.h>
 #include <stdlib.h>
@@ -36,7 +37,7 @@ typedef struct {
 	int tick;             /* frames since the last one kept (speed) */
 	int fresh_wf;         /* frames not yet in the waterfall */
 	int color, narrow_color, narrow_left, narrow_width;
-	int wf_speed, hist_speed, peak_level, zoom2d, zoom3d, hold;
+	int hist_speed, peak_level, zoom2d, zoom3d, hold;
 	float peak[SCOPE_W];
 } chan_t;
 
@@ -189,7 +190,7 @@ void DrawScope2D_WF(uint32_t *vram, int ch, int draw, int top, int left, int wf_
 	for (int x = 0; x < SCOPE_W; x++) {
 		int v = level_at(fr, x, SCOPE_W, c->zoom2d);
 		uint32_t col = 0xFF000000 | (v > 128 ? ((v - 128) * 2) << 16 : 0) | (v << 8 > 0xFF00 ? 0xFF00 : v << 8) | (255 - v);
-		for (int s = 0; s < step; s++) pixel(vram, left + x, top + s, col, 1920);
+		for (int s = 0; s < step; s++) pixel(vram, left + x, top + s, col, ROWS);
 	}
 	c->fresh_wf = 0;
 }
@@ -248,7 +249,7 @@ void DrawScopeAF_FFT(uint32_t *vram, int ch, int top, int left) { af_line(ch, vr
 void DrawScopeAF_OSC(uint32_t *vram, int ch, int top, int left) { af_line(ch, vram, top, left, AF_OSC_H, 1); }
 
 void SetColor(int ch, int color, int narrow_color) { chan(ch)->color = color; chan(ch)->narrow_color = narrow_color; }
-void SetWfSpeed(int ch, int speed) { chan(ch)->wf_speed = speed; }
+void SetWfSpeed(int ch, int speed) { (void)ch; (void)speed; }
 void SetWfStepExt(int ext) { wf_step_ext = ext < 0 ? 0 : (ext > 7 ? 7 : ext); }
 void Set3DHistorySpeed(int ch, int speed) { chan(ch)->hist_speed = speed; }
 void SetPeak(int ch, int peak_level) { chan(ch)->peak_level = peak_level; memset(chan(ch)->peak, 0, sizeof chan(ch)->peak); }
