@@ -9,11 +9,6 @@ partial class RemoteShare
     // 受信フレームのメッセージID (RecvFrameValidation の戻り値)
     public enum message_id_n
     {
-        MID_NULL = MID_NAME.MID_NULL,
-        MID_LOGIN_ANS = MID_NAME.MID_LoginAns,
-        MID_LOGIN_HELTH_ANS = MID_NAME.MID_Login_HealthAns,
-        MID_LOGIN_DATA_ANS = MID_NAME.MID_Login_DataAns,
-        MID_LOGOUT_ANS = MID_NAME.MID_LogoutAns,
         MID_CAT_OPEN_ANS = MID_NAME.MID_UsbCat_OpenAns,
         MID_CAT_CLOSE_ANS = MID_NAME.MID_UsbCat_CloseAns,
         MID_CAT_CONNECT_ANS = MID_NAME.MID_UsbCat_ConnectAns,
@@ -82,9 +77,6 @@ partial class RemoteShare
 static class CmdError
 {
     public const int SUCCESS = 0;
-    public const int AUTH = 1;          // ユーザ名/パスワード違い
-    public const int SESSION = 2;       // セッションIDが違う
-    public const int DEVICE = 3;        // ポート/デバイスが開いていない
 }
 
 namespace ZalsaRen
@@ -100,9 +92,6 @@ namespace ZalsaRen
     {
         public static class DeviceIDs
         {
-            public const int LOGIN_SESSION = (int)RemoteShare.device_index_n.LOGIN_SESSION;
-            public const int USB_CAT = (int)RemoteShare.device_index_n.USB_CAT;
-            public const int USB_AUDIO = (int)RemoteShare.device_index_n.USB_AUDIO;
             public const int DIN_SPI_IN = (int)RemoteShare.device_index_n.DIN_SPI_IN;
         }
     }

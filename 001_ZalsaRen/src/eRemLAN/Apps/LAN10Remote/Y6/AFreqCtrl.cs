@@ -420,18 +420,6 @@ namespace ZalsaRen
         UP,
         DOWN
       }
-
-      // CLICK_RANGE の別名
-      public static class ClickRangeID
-      {
-        public const CLICK_RANGE UP = CLICK_RANGE.UP;
-      }
-    }
-
-    // CLICK_RANGE の別名 (Left = 上半分)
-    public static class EventRange
-    {
-      public const AFreqCtrlMouseEventStatus.CLICK_RANGE Left = AFreqCtrlMouseEventStatus.CLICK_RANGE.UP;
     }
 
     /// <summary>
