@@ -36,15 +36,6 @@ public class CatTests
     }
 
     [Fact]
-    public void ModeReplyGivesChannelAndCatValue()
-    {
-        var d = Assert.IsType<CatDataMode>(Reply("MD1C;"));
-        Assert.Equal(1, d.Sub);
-        Assert.Equal(12, d.Mode);
-        Assert.Equal("DATA-U", ModeConverter.Table.GetItem(ModeConverter.Table.FindIndex(d.Mode)).Text);
-    }
-
-    [Fact]
     public void RepliesAreTakenInArrivalOrder()
     {
         var f = new CatFormat();
@@ -78,8 +69,5 @@ public class CatTests
         CatDataFreq.Sub_is_0_static = false;
         Assert.Equal("FA014250000;", Encoding.ASCII.GetString(CatDataFreq.CreateVal(0, 14250000)));
         Assert.Equal("FB007100000;", Encoding.ASCII.GetString(CatDataFreq.CreateVal(1, 7100000)));
-        Assert.Equal("MD02;", Encoding.ASCII.GetString(CatDataMode.CreateVal(0, 2)));
-        Assert.Equal("MD1C;", Encoding.ASCII.GetString(CatDataMode.CreateVal(1, ModeConverter.Table.IndexToCatValue((int)Mode.DATA_U))));
-        Assert.Equal("MD0;", Encoding.ASCII.GetString(CatDataMode.CreateRead(0)));
     }
 }

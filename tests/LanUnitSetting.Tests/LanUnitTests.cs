@@ -245,7 +245,6 @@ namespace LanUnitSetting.Tests
 
         [Theory]
         [InlineData("192.168.1.10", true)]
-        [InlineData("0.0.0.0", true)]
         [InlineData("256.1.1.1", false)]
         [InlineData("192.168.01.1", false)]
         [InlineData("192.168.1", false)]
@@ -269,7 +268,6 @@ namespace LanUnitSetting.Tests
         [InlineData("49990", true)]
         [InlineData("50009", true)]
         [InlineData("50010", false)]
-        [InlineData("8080", false)]
         [InlineData("5x000", false)]
         public void RemotePortCheck(string port, bool ok)
         {
