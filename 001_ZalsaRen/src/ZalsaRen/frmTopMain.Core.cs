@@ -437,8 +437,8 @@ namespace ZalsaRen
 				}
 				if (p.ChScope_AF_Frame_Height > 0) ChWindow_G2_3[ch].ChScope_AF_Frame.Height = p.ChScope_AF_Frame_Height;
 				SetScope2D_Height(ch, p.Scope2d_height_index);
-				ChTuningPopup[ch].SelectedChValue = theRestoreFile.SelectedChSetting[ch];
-				ChTuningPopup[ch].SelectedTuningValue = theRestoreFile.SelectedTuningSetting[ch];
+				if (theRestoreFile.SelectedChSetting[ch] != 0) ChTuningPopup[ch].SelectedChValue = theRestoreFile.SelectedChSetting[ch];
+				if (theRestoreFile.SelectedTuningSetting[ch] != 0) ChTuningPopup[ch].SelectedTuningValue = theRestoreFile.SelectedTuningSetting[ch];
 			}
 			BeepPlayer.Instance.GainVolume = theRestoreFile.BeepGainVolume;
 			BeepPlayer.Instance.Mute = theRestoreFile.BeepMute;
