@@ -31,7 +31,7 @@ namespace ZalsaRen
         static readonly string[] ANT_TEXT = { "ANT", "ANT1", "ANT2", "ANT3" };
         static readonly string[] ATT_TEXT = { "ATT", "OFF", "6dB", "12dB", "18dB" };
         static readonly string[] IPO_TEXT = { "IPO", "IPO", "AMP1", "AMP2" };
-        static readonly string[] AGC_TEXT = { "AGC", "OFF", "FAST", "MID", "SLOW", "AUTO" };
+        static readonly string[] AGC_TEXT = { "AGC", "OFF", "AUTO", "FAST", "MID", "SLOW" };
         static readonly string[] RFIL_TEXT = { "R.FIL", "12k", "3k", "1.2k", "600", "300" };
 
         public void cre_Vfo()

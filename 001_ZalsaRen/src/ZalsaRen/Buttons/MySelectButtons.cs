@@ -39,7 +39,7 @@ namespace ZalsaRen
         public void cre(MySelect_ANT_etc_Buttons share)
         {
             ANT_Buttons = MyButtonImages.cre_SelectButtons("ANT_Buttons", new string[] { "ANT1", "ANT2", "ANT3" }, share?.ANT_Buttons, true);
-            AGC_Buttons = MyButtonImages.cre_SelectButtons("AGC_Buttons", new string[] { "OFF", "FAST", "MID", "SLOW", "AUTO" }, share?.AGC_Buttons, true);
+            AGC_Buttons = MyButtonImages.cre_SelectButtons("AGC_Buttons", new string[] { "OFF", "AUTO", "FAST", "MID", "SLOW" }, share?.AGC_Buttons, true);
             ATT_Buttons = MyButtonImages.cre_SelectButtons("ATT_Buttons", new string[] { "OFF", "6dB", "12dB", "18dB" }, share?.ATT_Buttons, true);
             IPO_Buttons = MyButtonImages.cre_SelectButtons("IPO_Buttons", new string[] { "IPO", "AMP1", "AMP2" }, share?.IPO_Buttons, true);
             RFIL_Buttons = MyButtonImages.cre_SelectButtons("RFIL_Buttons", new string[] { "12k", "3k", "1.2k", "600", "300" }, share?.RFIL_Buttons, true);
