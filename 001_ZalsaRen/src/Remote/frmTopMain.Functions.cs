@@ -419,6 +419,7 @@ namespace ZalsaRen
 			FuncSubPopup_layout_box[ ch ] = new KameBasicBox("FuncSubPopup_layout_box");
 			FuncSubPopup_layout_box[ ch ].BackColor = ColorStore.DefaultBackColor;
 			FuncSubPopup_layout_box[ ch ].Size = new Size( 284, 42 );
+			FuncSubPopupSizeBackup = FuncSubPopup_layout_box[ ch ].Size;
 			FuncSubPopupWindow[ ch ] = CalloutHelper.GenNew( FuncSubPopup_layout_box[ ch ], ( FuncSubPopup_layout_box[ ch ].Width + 2 ) / 2 - 5, ArrowDirection.Up );
 			FuncSubPopup_local_Timer[ ch ].Tick += delegate( object m_so, EventArgs m_ea ) {
 				FuncSubPopupWindow[ ch ].Parent = null;
