@@ -9,10 +9,11 @@ namespace ZalsaRen
     {
         // レピータシフト (CAT の値の順): [0] SIMP, [1] +, [2] -
         public Y6Button[] Rpt_Buttons;
-        // トーン (CAT の値の順): [0] OFF, [1] ENC, [2] TSQ
+        // トーン (CAT の値の順): [0] OFF, [1] TSQ, [2] ENC
         public Y6Button[] EncDec_Buttons;
         // [0] OFF, [1] ON
         public Y6Button[] Group_Buttons;
+        // [0] 700Hz, [1] 1000Hz
         public Y6Button[] Aesscf_Buttons;
         // ルーフィングフィルタ: ImageIndex は並び方ごとの幅 (0 広, 1 中, 2 狭)
         public Y6ImageListButton_VS[] RFil_Buttons = new Y6ImageListButton_VS[5];
@@ -27,7 +28,7 @@ namespace ZalsaRen
 
         public void cre_EncDecBtn(MyFuncSubPopupButtons share)
         {
-            EncDec_Buttons = MyButtonImages.cre_SelectButtons("EncDec_Buttons", new string[] { "OFF", "ENC", "TSQ" }, share?.EncDec_Buttons);
+            EncDec_Buttons = MyButtonImages.cre_SelectButtons("EncDec_Buttons", new string[] { "OFF", "TSQ", "ENC" }, share?.EncDec_Buttons);
         }
 
         public void cre_GroupBtn(MyFuncSubPopupButtons share)
@@ -37,7 +38,7 @@ namespace ZalsaRen
 
         public void cre_AesscfBtn(MyFuncSubPopupButtons share)
         {
-            Aesscf_Buttons = MyButtonImages.cre_SelectButtons("Aesscf_Buttons", new string[] { "OFF", "ON" }, share?.Aesscf_Buttons);
+            Aesscf_Buttons = MyButtonImages.cre_SelectButtons("Aesscf_Buttons", new string[] { "700Hz", "1000Hz" }, share?.Aesscf_Buttons);
         }
 
         public void cre_RFilBtn(MyFuncSubPopupButtons share)
