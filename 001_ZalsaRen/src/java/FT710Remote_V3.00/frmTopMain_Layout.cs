@@ -298,7 +298,6 @@ namespace ZalsaRen {
 			AppBody_G2.Controls.Add(LeftSideWindow);
 
 			_LayoutPrimaryCh = 0;
-			LayoutSelected(2);
 
 			(ChWindow_G2_3[0] as ChOpeWindow).ChHeader1_G3_1.ClientSizeChanged += delegate(object so, EventArgs ea) {
 				ChHeader_ClientSizeChanged(0, so, ea);
@@ -306,6 +305,7 @@ namespace ZalsaRen {
 			(ChWindow_G2_3[1] as ChSubWindow).ChHeader1_G3_1.ClientSizeChanged += delegate(object so, EventArgs ea) {
 				ChHeader_ClientSizeChanged(1, so, ea);
 			};
+			LayoutSelected(2);
 		}
 
 		private void ChHeader_ClientSizeChanged(int ch, object sender, EventArgs e) {
