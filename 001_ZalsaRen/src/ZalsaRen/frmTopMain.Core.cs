@@ -456,14 +456,14 @@ namespace ZalsaRen
 		}
 		#endregion
 
-		// レイアウト番号 (シングルレイアウトポップアップ)
+		// レイアウト番号 (シングルレイアウトポップアップ): BasicProp.LayoutPattern の値, Change_Mono_WindowLayout の画像 8..12 の順
 		static class layout_n
 		{
 			public const int Normal = 0;
-			public const int Double = 1;
-			public const int DoubleQ = 2;
-			public const int Quad = 3;
-			public const int SingleL = 4;
+			public const int Double = 2;
+			public const int DoubleQ = 3;
+			public const int Quad = 5;
+			public const int SingleL = 1;
 		}
 
 		#region ポップアップ
