@@ -120,6 +120,14 @@ public class MainFormTests : IDisposable
 		Down(ch[0].ChTilte_G3_1_1);
 		Assert.Equal(0, Get<int>(form, "_LayoutPrimaryCh"));
 
+		// FUNC のサブポップアップ: MONI LEVEL のあとに開いた VOX GAIN も元の大きさ
+		Down(ButtonStore.GetFuncButtons(0).MoniLevel_Button);
+		Down(ButtonStore.GetFuncButtons(0).VoxGain_Button);
+		Assert.Equal(new Size(284, 42), Get<Control[]>(form, "FuncSubPopup_layout_box")[0].Size);
+
+		// 選局ステップ: MAIN だけ 10 Hz を選ぶ (SUB は選ばない: 桁どおり)
+		Down(Get<ChTuningPopupWindow[]>(form, "ChTuningPopup")[0].TuningSetUpButton[2]);
+
 		// レイアウトのポップアップで左右 (Vertical) を選び、ウィンドウを動かして File > Exit
 		Click(ButtonStore.GetMyLayoutPopupButtons().Layout_Buttons[3]);
 		Assert.Equal(WindowLayout.LeftRight, Get<WindowLayout>(form, "_WindowLayout"));
@@ -134,6 +142,7 @@ public class MainFormTests : IDisposable
 			Assert.Equal(3, Get<int>(again, "_PanelLayout"));
 			Assert.Equal(WindowLayout.LeftRight, Get<WindowLayout>(again, "_WindowLayout"));
 			Assert.Equal(new Rectangle(40, 30, 1250, 900), again.DesktopBounds);
+			Assert.Equal(new[] { 10, 0 }, Get<ChTuningPopupWindow[]>(again, "ChTuningPopup").Select(p => p.SelectedTuningValue));
 
 			// タイトルバーの閉じるボタン
 			typeof(Control).GetMethod("OnClick", Any).Invoke(ButtonStore.GetAppToolButtons().CloseButton, new object[] { EventArgs.Empty });
