@@ -437,8 +437,8 @@ namespace ZalsaRen
 				}
 				if (p.ChScope_AF_Frame_Height > 0) ChWindow_G2_3[ch].ChScope_AF_Frame.Height = p.ChScope_AF_Frame_Height;
 				SetScope2D_Height(ch, p.Scope2d_height_index);
-				ChTuningPopup[ch].SelectedChValue = theRestoreFile.SelectedChSetting[ch];
-				ChTuningPopup[ch].SelectedTuningValue = theRestoreFile.SelectedTuningSetting[ch];
+				if (theRestoreFile.SelectedChSetting[ch] != 0) ChTuningPopup[ch].SelectedChValue = theRestoreFile.SelectedChSetting[ch];
+				if (theRestoreFile.SelectedTuningSetting[ch] != 0) ChTuningPopup[ch].SelectedTuningValue = theRestoreFile.SelectedTuningSetting[ch];
 			}
 			BeepPlayer.Instance.GainVolume = theRestoreFile.BeepGainVolume;
 			BeepPlayer.Instance.Mute = theRestoreFile.BeepMute;
@@ -456,14 +456,14 @@ namespace ZalsaRen
 		}
 		#endregion
 
-		// レイアウト番号 (シングルレイアウトポップアップ)
+		// レイアウト番号 (シングルレイアウトポップアップ): BasicProp.LayoutPattern の値, Change_Mono_WindowLayout の画像 8..12 の順
 		static class layout_n
 		{
 			public const int Normal = 0;
-			public const int Double = 1;
-			public const int DoubleQ = 2;
-			public const int Quad = 3;
-			public const int SingleL = 4;
+			public const int Double = 2;
+			public const int DoubleQ = 3;
+			public const int Quad = 5;
+			public const int SingleL = 1;
 		}
 
 		#region ポップアップ
