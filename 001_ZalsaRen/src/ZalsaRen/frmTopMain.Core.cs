@@ -276,8 +276,8 @@ namespace ZalsaRen
 			};
 		}
 
-		// DSP フィルタ波形 (SHARP/MEDIUM/SOFT) の選択ポップアップ
-		// 波形表示あり/なし (is_filter_waveon) で 2 種類、フィルター形状の右クリックで開く
+		// フィルター形状の波形表示 ON/OFF (is_filter_waveon, FilterWindow.WaveOn) の選択ポップアップ
+		// 表示あり/なしで 2 種類 (DspWave / DspWaveNashi: 今の状態が ON)、フィルター形状の右クリックで開く
 		private void setup_filterDspPopup(int ch)
 		{
 			Y6Button[][] sets = new Y6Button[][] {
@@ -300,14 +300,14 @@ namespace ZalsaRen
 				popup.KeyDown += (so, ea) => { if (ea.KeyCode == Keys.Escape) popup.Parent = null; };
 			}
 			for (int i = 0; i < sets[0].Length; i++) {
-				int sel = i;
+				bool on = (i == 0);
+				sets[0][i].ON = on;
+				sets[1][i].ON = !on;
 				MouseEventHandler select = (so, ea) => {
 					if (ea.Button != MouseButtons.Left) return;
+					chParam[ch].is_filter_waveon = on;
+					ChWindow_G2_3[ch].ChOpeWindow_G1.FilterArea_G4.WaveOn = on;
 					for (int n = 0; n < 2; n++) {
-						for (int k = 0; k < sets[n].Length; k++) {
-							sets[n][k].ON = (k == sel);
-							sets[n][k].DoDraw();
-						}
 						popups[n].Parent = null;
 					}
 					PlaySoundAsync(Beep.Normal);
@@ -426,6 +426,7 @@ namespace ZalsaRen
 				chParam[ch].is_sql = p.IsSql;
 				chParam[ch].is_mox = p.IsMox;
 				chParam[ch].is_filter_waveon = p.IsFilterWaveOn;
+				ChWindow_G2_3[ch].ChOpeWindow_G1.FilterArea_G4.WaveOn = p.IsFilterWaveOn;
 				chParam[ch].meter_type = p.MeterType;
 				if (p.SMENU_Color > 0) chParam[ch].color = p.SMENU_Color - 1;
 				if (p.SMENU_NarrowColor > 0) chParam[ch].narrow_color = p.SMENU_NarrowColor - 1;

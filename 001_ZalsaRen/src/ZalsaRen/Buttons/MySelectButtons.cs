@@ -116,7 +116,7 @@ namespace ZalsaRen
 
         public void cre_DspWaveBtn(MySelect_FilterDsp_Buttons share)
         {
-            DspWave_Buttons = MyButtonImages.cre_SelectButtons("DspWave_Buttons", new string[] { "SHARP", "MEDIUM", "SOFT" }, share?.DspWave_Buttons);
+            DspWave_Buttons = MyButtonImages.cre_SelectButtons("DspWave_Buttons", new string[] { "WAVE ON", "WAVE OFF" }, share?.DspWave_Buttons);
         }
     }
 
@@ -129,7 +129,7 @@ namespace ZalsaRen
 
         public void cre_DspWaveNashiBtn(MySelect_DspWaveNashi_Buttons share)
         {
-            DspWaveNashi_Buttons = MyButtonImages.cre_SelectButtons("DspWaveNashi_Buttons", new string[] { "SHARP", "MEDIUM", "SOFT" }, share?.DspWaveNashi_Buttons);
+            DspWaveNashi_Buttons = MyButtonImages.cre_SelectButtons("DspWaveNashi_Buttons", new string[] { "WAVE ON", "WAVE OFF" }, share?.DspWaveNashi_Buttons);
         }
     }
 
