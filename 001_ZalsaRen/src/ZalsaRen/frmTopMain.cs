@@ -263,7 +263,7 @@ namespace ZalsaRen
 		private ChWindow[] ChWindow_G2_3;
 		private System.Windows.Forms.Timer updateTimer;
 		private System.Windows.Forms.Timer FpsTimer;
-		private byte[] _CatFreqAB;
+		private byte[] _CatFreqAB = CatDataInfomationSpecial.CreateRead(CatData.CMD.FA).Concat(CatDataInfomationSpecial.CreateRead(CatData.CMD.FB)).ToArray();
 		private int[] FT710_ToolCtrlLeft;
 		private const int NARROW_COLOR_BASE = 11;
 		private bool _RemoteRunning;
