@@ -177,6 +177,7 @@ namespace ZalsaRen
 				"NB0;", "NB1;", "NR0;", "NR1;", "BC0;", "BC1;", "IS0;", "IS1;", "SH0;", "SH1;",
 				"RG0;", "RG1;", "SQ0;", "SQ1;", "PR0;", "PR1;", "ML0;", "ML1;",
 				"KP;", "KS;", "BI;", "VX;", "VG;", "AV;", "VD;",
+				"RL0;", "RL1;", "OS0;", "OS1;", "CT0;", "CT1;", "CN00;", "CN10;",
 			};
 			var list = new List<byte[]>();
 			foreach (var c in cmds)
