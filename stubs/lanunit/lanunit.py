@@ -330,6 +330,7 @@ class Radio:
                 self.set_freq('0', b, rep)
                 self.set_freq('1', a, rep)
                 self.md['0'], self.md['1'] = self.md['1'], self.md['0']
+                rep += [('MD%s%s;' % (s, self.md[s])).encode() for s in '01' if self.md['0'] != self.md['1']]
             rep += [self.info('0').encode(), self.info('1').encode()]
             return [], rep
         if c == 'EO' and len(arg) == 7:
