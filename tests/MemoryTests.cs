@@ -254,7 +254,13 @@ public class MemoryFormTests : IDisposable
 		Call(form, "SetActive", 4);
 		Call(form, "SetPanelDataToMemoryChannel", 0, false);
 		Assert.Equal(7000000, Item(form, 4).freq);
+		// M-05 の NAME の編集: 別の行のクリックは編集を閉じてからその行を選ぶ; 名前は M-05 のメモリーへ
+		var style = Get<MemChShareStyle>(form, "memchShareStyle");
+		style.NotifyFromItem_TextEdit(Get<MemoryChListView>(form, "memchListView").Items[4], 3);
+		Get<TextBox>(style, "textBoxName").Text = "DXPED";
+		Get<PopupBox>(style, "popupName").Close(ToolStripDropDownCloseReason.AppClicked);
 		Call(form, "SetActive", 1);
+		Assert.StartsWith("DXPED", Get<AH068H_MemCatData>(form, "_MemCatData").m_MemUserData.m_MR_CH_AREA[4].OTHER.O_TAG);
 		Get<LastMChItem>(form, "lastMChItem")[0] = 1;
 		Call(form, "ChangeMemCh", 0, true);
 		Assert.Equal(4, Get<MemoryChListView>(form, "memchListView").ActiveIndex());

@@ -171,7 +171,7 @@ namespace ZalsaRen
 
             popupName = new PopupBox(layout_box_Name);
             
-            textBoxName.LostFocus += (so, ea) =>
+            popupName.Closed += (so, ea) =>
             {
                 if (isNameCancel)
                     SetNameField(false, beforeEditTextName);
@@ -216,6 +216,9 @@ namespace ZalsaRen
                     case Keys.Escape:
                         ea.IsInputKey = true;
                         isNameCancel = true;
+                        popupName.Close();
+                        break;
+                    case Keys.Enter:
                         popupName.Close();
                         break;
                 }
