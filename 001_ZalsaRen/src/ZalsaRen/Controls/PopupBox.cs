@@ -25,6 +25,14 @@ namespace ZalsaRen
 			Size = content.Size;
 			content.SizeChanged += (so, ea) => { Size = _Host.Size = content.Size; };
 		}
+
+		// Mono は開いている間のキーを載せたコントロールより先にここへ渡す (Esc・矢印で閉じる):
+		// Windows と同じく、フォーカスのあるコントロールに先に渡す
+		public override bool PreProcessMessage(ref Message msg)
+		{
+			if (_Host.Control.ContainsFocus) return false;
+			return base.PreProcessMessage(ref msg);
+		}
 	}
 
 	/* メモリータグ入力用テキストボックス: 無線機のメモリーに ASCII で書くので、ASCII の表示文字だけを受け付ける */
