@@ -121,8 +121,7 @@ public class AudioTests
 					int peak = Played(f).Max(s => Math.Abs((int)s));
 					Assert.InRange(peak, 1400, 1600);
 				} finally {
-					Call(f, "Audio_StopRecPlay");
-					Get<EventFD>(f, "AudioSession_die").Set();
+					Get<EventFD>(f, "AudioSession_die").Set();	// its end stops the player and recorder
 					path.Release();
 				}
 			}

@@ -26,7 +26,7 @@ public class RadioTests
 	static void Down(Control c) { Call(c, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)); }
 
 	// the stand-in radio's state: "FA=014245000 FB=… RA0=2 …" -> one value
-	static string State(int port, string key)
+	internal static string State(int port, string key)
 	{
 		return UnitCmd(port, "state").Split(' ').Where(kv => kv.StartsWith(key + "=")).Select(kv => kv.Substring(key.Length + 1)).FirstOrDefault();
 	}

@@ -240,8 +240,8 @@ public class SessionTests
 }
 
 // Remote on the real main window (made and logged in as RadioTests does, one window a process: build.sh `forms`):
-// doRemote's checks (a field left empty, a wrong password, a port where nothing answers), then a login and the
-// window closed while logged in.
+// doRemote's checks (a field left empty, a wrong password, a port where nothing answers), then a login (Remote off
+// stops the login's player and recorder) and the window closed while logged in.
 [Collection("MainForm")]
 public class SessionFormTests
 {
@@ -337,6 +337,18 @@ public class SessionFormTests
 				Assert.True((bool)Get(form, "_RemoteRunning"));
 				Assert.True(unit.Printed("login ham"));
 				Assert.True(WaitFor(() => SessionThreads() == 4));
+
+				// Remote オフ・オンを二度: そのログインの再生と録音は止まり、三度目のログインでもユニットへのマイクは一つ分 (100 フレーム/秒)
+				for (int n = 0; n < 2; n++) {
+					var player = (NAudio.Wave.WaveOutEvent)Get(form, "myPlayer");
+					Remote(form);
+					Assert.True(WaitFor(() => player.PlaybackState == NAudio.Wave.PlaybackState.Stopped && SessionThreads() == 1));	// CAT Write stays
+					Remote(form);
+					Assert.True(WaitFor(() => SessionThreads() == 4));
+				}
+				int mic = int.Parse(RadioTests.State(unit.Control, "MIC"));
+				Thread.Sleep(2000);
+				Assert.InRange(int.Parse(RadioTests.State(unit.Control, "MIC")) - mic, 100, 300);
 
 				// 監視の警告 (HCHK の時間切れ): ツールバーの中に、何にも覆われずに出る
 				typeof(frmTopMain).GetMethod("AlertSetSafe", Any).Invoke(form, new object[] { AlertID.ControlPort, true });

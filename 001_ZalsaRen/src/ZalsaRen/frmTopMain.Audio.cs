@@ -48,6 +48,7 @@ namespace ZalsaRen
 					}
 					if (e.evobj == AudioSession_die.evobj) {
 						multiEvent.Release();
+						Audio_StopRecPlay();	// セッションの終わりで再生と録音も止める
 						return;
 					} else if (e.evobj == hchktimerfd.evobj) {
 						if (sendCount == _AudioSendCount) {

@@ -377,6 +377,7 @@ namespace ZalsaRen
 
 			UseTxMoni = false;
 			if( myPlayer != null ) {
+				myPlayer.PlaybackStopped -= myPlayer_PlaybackStopped;	// this stop does not come back here
 				myPlayer.Stop();
 				_playBuffer.ClearBuffer();
 				myPlayer.Dispose();
