@@ -5,7 +5,7 @@
  * WHDR_DONE when their play time has passed (real-time rate); input buffers are filled at the rate asked with
  * a tone (ZALSAREN_WAVEIN_TONE Hz, default 800; 0 = silence). ZALSAREN_WAVEOUT_FILE names a WAV file that gets
  * what is played (each output opened after the first writes its own: out.wav, out.1.wav, out.2.wav ...).
- * The event NAudio waits on (CALLBACK_EVENT) is set through the Mono runtime.
+ * The event NAudio waits on (CALLBACK_EVENT) is set through the Mono runtime, until it shuts down.
  */
 #define _GNU_SOURCE
 #include <stdint.h>
@@ -105,6 +105,7 @@ static void *(*p_method)(void *, const char *, int);
 static void *(*p_invoke)(void *, void *, void **, void **);
 static void *(*p_domain_get)(void);
 static void (*p_thread_detach)(void *);
+static int (*p_shutting_down)(void);
 static void *set_event_method;
 
 static void set_event(uintptr_t handle)
@@ -120,12 +121,14 @@ static void set_event(uintptr_t handle)
 		p_invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
 		p_domain_get = dlsym(RTLD_DEFAULT, "mono_domain_get");
 		p_thread_detach = dlsym(RTLD_DEFAULT, "mono_thread_detach");
-		if (p_root_domain && p_thread_attach && p_corlib && p_class_from_name && p_method && p_invoke && p_domain_get && p_thread_detach) {
+		p_shutting_down = dlsym(RTLD_DEFAULT, "mono_runtime_is_shutting_down");
+		if (p_root_domain && p_thread_attach && p_corlib && p_class_from_name && p_method && p_invoke && p_domain_get && p_thread_detach && p_shutting_down) {
 			void *k = p_class_from_name(p_corlib(), "System.Threading", "NativeEventCalls");
 			if (k) set_event_method = p_method(k, "SetEvent_internal", 1);
 		}
 	}
-	if (!set_event_method || !handle) return;
+	/* a thread that joins the runtime once it shuts down never comes back (and the exit waits for ours): no event then */
+	if (!set_event_method || !handle || stopping || p_shutting_down()) return;
 	{
 		/* a thread of ours is known to the runtime only for the call, so that it never holds up the exit */
 		int ours = p_domain_get() == NULL;
