@@ -192,13 +192,11 @@ namespace ZalsaRen
                         this.ClientSize.Width,
                         waterheight);
 
+                    //描画先は 3 点で渡す (libgdiplus は同じ高さの矩形どうしでは横にも縮めない)
                     g.DrawImage(
                         _lowerImage,
-                        desRect2,
-                        0,
-                        0,
-                        SRC_W,
-                        waterheight,
+                        new Point[] { desRect2.Location, new Point(desRect2.Right, desRect2.Top), new Point(desRect2.Left, desRect2.Bottom) },
+                        new Rectangle(0, 0, SRC_W, waterheight),
                         GraphicsUnit.Pixel);
                 }
             }
