@@ -146,24 +146,21 @@ public class MainFormTests : IDisposable
 	[Fact]
 	public void AnExceptionAtTheStartWritesTheErrorReport()
 	{
-		// 画像 (img_res) のない場所で起動すると、スプラッシュの画像で例外になる
-		string dir = Path.Combine(Path.GetTempPath(), "zalsaren-crash-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		string bin = Path.GetDirectoryName(typeof(frmTopMain).Assembly.Location);
-		foreach (var f in Directory.GetFiles(bin).Where(f => f.EndsWith(".dll") || f.EndsWith(".exe") || f.EndsWith(".so") || f.EndsWith(".config")))
-			File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+		// 壊れた Restore.ini (レイアウトの番号が範囲外) では、メインフォームの Load (ウィンドウのスレッド) で例外になる
+		File.WriteAllText(Doc(@"\Restore.ini"), "[Layout]\nPanel_Layout=9\n");
 		string log = VBX.App.DocPath + @"\Log";
 		var before = Directory.Exists(log) ? Directory.GetFiles(log, "Error_*.log") : new string[0];
 
-		var psi = new ProcessStartInfo("mono", "ZalsaRen.exe") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true };
+		string bin = Path.GetDirectoryName(typeof(frmTopMain).Assembly.Location);
+		var psi = new ProcessStartInfo("mono", "ZalsaRen.exe") { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true };
 		using (var p = Process.Start(psi)) {
-			p.StandardOutput.ReadToEnd();
-			Assert.True(p.WaitForExit(60000));
+			p.BeginOutputReadLine();
+			if (!p.WaitForExit(60000)) p.Kill();
+			p.WaitForExit();
 			Assert.Equal(1, p.ExitCode);
 		}
 		var report = Directory.GetFiles(log, "Error_*.log").Except(before).Single();
 		var lines = File.ReadAllLines(report);
-		Directory.Delete(dir, true);
 		File.Delete(report);
 		Assert.StartsWith(VersionUtil.AssemblyTitle + " ", lines[1]);
 		Assert.EndsWith("Exception", lines[4]);                 // 例外の型

@@ -28,6 +28,11 @@ namespace ZalsaRen
             {
                 Program.LogAndExit((Exception)e.ExceptionObject);
             };
+            // Mono hands the window thread's exceptions to ThreadException
+            Application.ThreadException += (so, e) =>
+            {
+                Program.LogAndExit(e.Exception);
+            };
             //*****************************************
             // Magic Key File Check
             //*****************************************
