@@ -68,19 +68,11 @@ public class RadioTests
 	[Fact]
 	public void EachControlGroupReachesTheRadioAndThePanelShowsItsAnswer()
 	{
-		if (Global.theIniFile == null) Global.theIniFile = new IniFile();
-		System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(MainFormTests).TypeHandle);
 		string ini = VBX.App.DocPath + @"\Restore.ini";
 		string saved = File.Exists(ini) ? File.ReadAllText(ini) : null;
 		using (var unit = new SessionTests.Unit("ham", "pw")) {
-			var form = new frmTopMain();
+			var form = SessionTests.MainWindow(unit, "pw");
 			try {
-				form.Show();
-				Application.DoEvents();
-				var cs = Global.theConnectionSetup;
-				cs.Transceiver = "FTDX10"; cs.RemoteAddress = "127.0.0.1"; cs.User = "ham"; cs.Password = "pw";
-				cs.ControlPort = unit.Control; cs.CATPort = unit.Cat; cs.AudioPort = unit.Audio; cs.ScopePort = unit.Scope;
-				Call(form, "ConnectionSetup_RadioChange");
 				Call(form, "doRemote");
 				var freq = (FreqFormat2[])Get(form, "theFreq");
 				var chp = (ChParam[])Get(form, "chParam");

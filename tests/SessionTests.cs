@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using Xunit;
 using ZalsaRen;
 
-// The stand-in unit the tests that log in use (SessionFormTests below, RadioTests).
+// The stand-in unit, and the main window set up for it, that the tests that log in use (SessionFormTests below, RadioTests).
 public class SessionTests
 {
 	// the stand-in unit (stubs/lanunit/lanunit.py) on free ports of 127.0.0.1
@@ -58,6 +58,21 @@ public class SessionTests
 			if (!_p.HasExited) _p.Kill();
 			_p.Dispose();
 		}
+	}
+
+	// the main window with the unit's address, user "ham" and ports set, as Connection Setup keeps them
+	internal static frmTopMain MainWindow(Unit unit, string password)
+	{
+		if (Global.theIniFile == null) Global.theIniFile = new IniFile();
+		System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(MainFormTests).TypeHandle);
+		var form = new frmTopMain();
+		form.Show();
+		Application.DoEvents();
+		var cs = Global.theConnectionSetup;
+		cs.Transceiver = "FTDX10"; cs.RemoteAddress = "127.0.0.1"; cs.User = "ham"; cs.Password = password;
+		cs.ControlPort = unit.Control; cs.CATPort = unit.Cat; cs.AudioPort = unit.Audio; cs.ScopePort = unit.Scope;
+		typeof(frmTopMain).GetMethod("ConnectionSetup_RadioChange", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+		return form;
 	}
 }
 
@@ -115,19 +130,12 @@ public class SessionFormTests
 	[Fact]
 	public void RemoteChecksTheSettingsAndTheLoginAndClosingTheWindowLogsOut()
 	{
-		if (Global.theIniFile == null) Global.theIniFile = new IniFile();
-		System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(MainFormTests).TypeHandle);
 		string ini = VBX.App.DocPath + @"\Restore.ini";
 		string saved = File.Exists(ini) ? File.ReadAllText(ini) : null;
 		using (var unit = new SessionTests.Unit("ham", "pw")) {
-			var form = new frmTopMain();
+			var form = SessionTests.MainWindow(unit, "");
 			try {
-				form.Show();
-				Application.DoEvents();
 				var cs = Global.theConnectionSetup;
-				cs.Transceiver = "FTDX10"; cs.RemoteAddress = "127.0.0.1"; cs.User = "ham"; cs.Password = "";
-				cs.ControlPort = unit.Control; cs.CATPort = unit.Cat; cs.AudioPort = unit.Audio; cs.ScopePort = unit.Scope;
-				typeof(frmTopMain).GetMethod("ConnectionSetup_RadioChange", Any).Invoke(form, null);
 
 				// パスワードが空: Connection Setup が開く (ログインしない); そこで入れたものが設定に残る
 				var dlg = Remote<frmConnectSetup>(form, d => { d.txtPassword.Text = "wrong"; d.btnOK.PerformClick(); });
