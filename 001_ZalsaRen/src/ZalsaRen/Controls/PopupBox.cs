@@ -22,6 +22,10 @@ namespace ZalsaRen
 				Padding = Padding.Empty,
 			};
 			Items.Add(_Host);
+			// Mono の ToolStripControlHost はファイナライザ (Dispose(false)) でも載せたコントロールを Dispose し、
+			// 終了時にファイナライザのスレッドで二度目の裏画面解放が例外になる (LogAndExit がそのスレッドを終え、
+			// ランタイムの終了処理が 40 秒待つ)。Windows と同じく、ファイナライザでは何もしない
+			GC.SuppressFinalize(_Host);
 			Size = content.Size;
 			content.SizeChanged += (so, ea) => { Size = _Host.Size = content.Size; };
 		}
