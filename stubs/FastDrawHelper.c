@@ -3,9 +3,9 @@
  * loaded by Mono as libFastDrawHelper.so. It keeps the scope frames it is given (SaveStore; frame layout at the
  * top of stubs/lanunit/lanunit.py) for each channel and draws them simply into the program's 32-bit ARGB
  * premultiplied buffers (1920 pixels a row): the spectrum as a line (2D), the newest frame as a waterfall row, one line a
- * stored frame for 3D, the AF FFT and the AF oscilloscope as lines. The settings (colour, peak, zoom, hold,
- * 3D history speed, narrow area) are kept and used plainly (that speed: how many frames go into the 3D history and
- * the waterfall; SetWfSpeed, called with the same speed, is not kept).
+ * stored frame for 3D, the AF FFT and the AF oscilloscope as lines, the AF FFT filled as the filter graph's wave. The
+ * settings (colour, peak, zoom, hold, 3D history speed, narrow area) are kept and used plainly (that speed: how
+ * many frames go into the 3D history and the waterfall; SetWfSpeed, called with the same speed, is not kept).
  */
 #include <stdint.h>
 #include <stdlib.h>
@@ -20,6 +20,8 @@
 #define AF_W 391
 #define AF_FFT_H 100
 #define AF_OSC_H 116
+#define FILTER_W 396      /* the filter graph's width (FilterWindow GraphArea_G2_1) */
+#define FILTER_ROWS 120   /* its bitmap's rows (FilterWindow BITMAP_HEIGHT) */
 #define HIST 32           /* frames kept a channel */
 #define NPTS_MAX 2048
 
@@ -219,15 +221,20 @@ void DrawScope3D(uint32_t *vram, int ch, int draw, int top, int left, int width,
 	}
 }
 
-/* the narrow area as the audio filter's outline */
+/* the filter graph's wave (FilterWindow's graph, FILTER_W x FILTER_ROWS, shown unscaled from its top-left corner): the
+ * newest frame's AF FFT (0..4 kHz) over the graph's width, filled from the bottom in the channel's colour darkened
+ * strength, as high as the graph (expand: the large graph, FilterWindow.LARGE_HEIGHT, else SMALL_HEIGHT, less its frame) */
 void DrawAudioFilter(uint32_t *vram, int ch, int top, int left, int expand)
 {
 	chan_t *c = chan(ch);
+	int h = (expand ? 106 : 76) - 2;
 	if (!vram) return;
-	int x0 = left + c->narrow_left - expand, x1 = left + c->narrow_left + c->narrow_width + expand;
-	for (int x = x0; x <= x1; x++) { pixel(vram, x, top, 0xFFFFFFFF, ROWS); pixel(vram, x, top + AF_FFT_H - 1, 0xFFFFFFFF, ROWS); }
-	vline(vram, x0, top, top + AF_FFT_H - 1, 0xFFFFFFFF, ROWS);
-	vline(vram, x1, top, top + AF_FFT_H - 1, 0xFFFFFFFF, ROWS);
+	clear(vram, top, left, FILTER_W, h, FILTER_ROWS);
+	if (!c->count) return;
+	const uint8_t *d = c->hist[c->head].fft;
+	for (int x = 0; x < FILTER_W; x++)
+		vline(vram, left + x, top + h - 1, top + h - 1 - d[x * 255 / (FILTER_W - 1)] * (h - 1) / 255,
+		      premul(color_of(c->color), 0x60) | 0xFF000000, FILTER_ROWS);
 }
 
 static void af_line(int ch, uint32_t *vram, int top, int left, int h, int osc)

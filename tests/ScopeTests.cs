@@ -37,6 +37,7 @@ public class ScopeFormTests
 		BitConverter.GetBytes(span).CopyTo(p, HDR + 8);
 		BitConverter.GetBytes((ushort)N).CopyTo(p, HDR + 12);
 		for (int i = 0; i < N; i++) p[HDR + 16 + i] = (byte)(i == N / 2 ? 250 : 40);
+		for (int i = 0; i < 256; i++) p[HDR + 16 + N + i] = (byte)(i == 64 ? 200 : 20);   // AF FFT: a 1 kHz tone
 		return p;
 	}
 
@@ -78,6 +79,11 @@ public class ScopeFormTests
 			Assert.Equal(DispModeClass.DISP_CURSOR, chParam[0].center_cursor_fix.CenterMode);
 			Assert.Contains("FD001;", Requests(form));
 			Assert.True(Colored((Bitmap)scope.GraphLayer.BackgroundImage, new Rectangle(0, 0, ScopeConst.SCOPE_WIDTH, ScopeConst.SCOPE_HEIGHT)) > 1000);
+			// フィルタのグラフにも同じフレームの波; WAVE OFF ではグラフの画像を出さない
+			var filter = Get<ChWindow[]>(form, "ChWindow_G2_3")[0].ChOpeWindow_G1.FilterArea_G4;
+			Assert.True(Colored((Bitmap)filter.GraphArea_G2_1.BackgroundImage, new Rectangle(0, 0, 396, 104)) > 1000);
+			typeof(Control).GetMethod("OnMouseDown", Any).Invoke(ButtonStore.GetSelect_DspWaveButtons(0).DspWave_Buttons[1], new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+			Assert.Null(filter.GraphArea_G2_1.BackgroundImage);
 
 			// カーソルモードのクリック: 開始周波数 + 幅の 1/4
 			chParam[0].start_freq = 14200000;

@@ -50,6 +50,10 @@ namespace ZalsaRen
 				var w = ChWindow_G2_3[ch];
 				w.ChScope_G4_1.Draw3D2D();
 				w.ChScope_G4_1.GraphLayer.Invalidate();
+				// フィルタのグラフの波 (左上から等倍で表示される; expand: 大きいグラフ)
+				var filter = w.ChOpeWindow_G1.FilterArea_G4;
+				MUST_FAST2.DrawAudioFilter(filter.GraphVram.scan0, ch, 0, 0, filter.SizeMode == FilterSizeMode.Large ? 1 : 0);
+				filter.GraphArea_G2_1.Invalidate(true);
 				if (w.ChScope_AF_Frame.Visible) {
 					w.ChScope_AF_FFT.DrawAF_FFT();
 					w.ChScope_AF_FFT.GraphLayer.Invalidate();

@@ -20,6 +20,8 @@ namespace ZalsaRen {
 			MyCounter();
 			Graphics g = e.Graphics;
 
+			// Mono はコントロールごとの裏画面を前回の描画のまま渡す (Windows は親が直前に描いた共有の裏画面): 背景色で消してから重ねる
+			g.Clear(BackColor);
 
 
 			if(Parent != null) {

@@ -47,7 +47,7 @@ namespace ZalsaRen
 			GraphArea_G2_1	= new LayerBox("GraphArea_G2_1", 1);
 			GraphArea_G2_1.Dock = DockStyle.Fill;
 			GraphVram = new HookImage();
-			Bitmap bmp = new Bitmap(BITMAP_WIDTH, BITMAP_HEIGHT);
+			Bitmap bmp = new Bitmap(BITMAP_WIDTH, BITMAP_HEIGHT, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
 			GraphVram.Setup( bmp );
 			GraphBmp = bmp;
 			GraphArea_G2_1.BackgroundImage = GraphBmp;
@@ -208,9 +208,7 @@ namespace ZalsaRen
 		public void ClearDraw() {
 			Image canvas = GraphBmp;
 			if( canvas != null ) {
-				using( Graphics g = Graphics.FromImage( canvas ) ) {
-					g.Clear( Color.Transparent );
-				}
+				ScopeBitmap.Clear( canvas );
 			}
 		}
 	}
