@@ -22,6 +22,8 @@
 #define AF_OSC_H 116
 #define FILTER_W 396      /* the filter graph's width (FilterWindow GraphArea_G2_1) */
 #define FILTER_ROWS 120   /* its bitmap's rows (FilterWindow BITMAP_HEIGHT) */
+#define FILTER_H_LARGE 104 /* its shown height: FilterWindow.LARGE_HEIGHT less the frame */
+#define FILTER_H_SMALL 74  /* FilterWindow.SMALL_HEIGHT less the frame */
 #define HIST 32           /* frames kept a channel */
 #define NPTS_MAX 2048
 
@@ -222,12 +224,12 @@ void DrawScope3D(uint32_t *vram, int ch, int draw, int top, int left, int width,
 }
 
 /* the filter graph's wave (FilterWindow's graph, FILTER_W x FILTER_ROWS, shown unscaled from its top-left corner): the
- * newest frame's AF FFT (0..4 kHz) over the graph's width, filled from the bottom in the channel's colour darkened
- * strength, as high as the graph (expand: the large graph, FilterWindow.LARGE_HEIGHT, else SMALL_HEIGHT, less its frame) */
+ * newest frame's AF FFT (0..4 kHz) over the graph's width, filled from the bottom in the channel's colour darkened,
+ * as high as the graph (expand: the large graph) */
 void DrawAudioFilter(uint32_t *vram, int ch, int top, int left, int expand)
 {
 	chan_t *c = chan(ch);
-	int h = (expand ? 106 : 76) - 2;
+	int h = expand ? FILTER_H_LARGE : FILTER_H_SMALL;
 	if (!vram) return;
 	clear(vram, top, left, FILTER_W, h, FILTER_ROWS);
 	if (!c->count) return;
