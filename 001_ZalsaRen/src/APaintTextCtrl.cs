@@ -76,6 +76,7 @@ namespace ZalsaRen
                     StartTimer();
                 }
 
+                _ClickMasked = false;
                 _Pressed = true;
 
                 Draw();

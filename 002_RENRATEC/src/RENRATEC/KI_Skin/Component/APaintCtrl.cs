@@ -66,6 +66,7 @@ namespace ZalsaRen {
 				if(PressEnabled && LongPressEnable) {
 					StartTimer();
 				}
+				_ClickMasked = false;
 				_Pressed = true;
 				Draw();
 			}
