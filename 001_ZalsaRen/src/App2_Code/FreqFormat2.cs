@@ -665,7 +665,7 @@ namespace ZalsaRen
                     int amari = delta % inc;
                     if (amari != 0)
                     {
-                        int deltaAfter = delta - amari - inc;
+                        int deltaAfter = (amari > 0) ? delta - amari : delta - amari - inc;
                         DataValue = delta_base + deltaAfter;
 
                         int diff = _BaseValue - before;
@@ -693,7 +693,7 @@ namespace ZalsaRen
                 if (special)
                 {
                     int amari = delta % inc;
-                    int deltaAfter = delta - amari + inc;
+                    int deltaAfter = (amari < 0) ? delta - amari : delta - amari + inc;
                     DataValue = delta_base + deltaAfter;
                     int diff = _BaseValue - before;
                     System.Console.WriteLine("PS diff={0}", diff);
