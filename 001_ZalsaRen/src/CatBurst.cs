@@ -13,7 +13,7 @@ namespace ZalsaRen
 
         public List<byte[]> CatList
         {
-            set { _CatList = value; }
+            set { _CatList = value; _Next = 0; }
         }
 
         public void CatSendNext(CatWriteParam catWriteParam)
