@@ -55,6 +55,10 @@ namespace ZalsaRen
         }
         public void ActiveVpos(int y, int diff, int list_height)
         {
+            if (_ActiveItem == null)
+            {
+                return;
+            }
             if (diff < 0)
             {
                 int item_height = Items[0].Height;
