@@ -58,7 +58,7 @@ namespace ZalsaRen
         {
             bool result = true;
 
-            m_WaitDlg.Beat();
+            if (m_WaitDlg != null) m_WaitDlg.Beat();
 
             if (e.Cancelled)
             {
@@ -72,7 +72,7 @@ namespace ZalsaRen
             }
             if (result)
             {
-                m_WaitDlg.Success(true);
+                if (m_WaitDlg != null) m_WaitDlg.Success(true);
                 m_Release = true;
             }
         }
