@@ -181,7 +181,7 @@ namespace ZalsaRen
 				ChScopeWindow_G3.Controls.Add(ChBodyPanel_G4);
 				// ============================
 				ChBodyPanel_G4.ClientSizeChanged += delegate(object so, EventArgs ea) {
-					if(ChScope_AF_Frame.Visible){
+					if(ChScope_AF_Frame.Visible || ChScope_G4_1.Dock != DockStyle.Fill){
 						WellavioFrame bw = so as WellavioFrame;
 						if(bw.Width > 500){
 							ResizeScopelayout(bw.Width);
@@ -414,7 +414,7 @@ namespace ZalsaRen
 				ChScope_AF_Frame.PairWindow[0].Controls.Add(ChScope_AF_OSC);
 				ChScope_AF_Frame.PairWindow[1].Controls.Add(ChScope_AF_FFT);
 				ChScope_AF_Frame.FrameLayout = AF_FrameLayout.LR;
-				ChScope_AF_Frame.Dock = DockStyle.Fill;
+				ChScope_AF_Frame.Dock = DockStyle.Bottom;
 				ChOpeWindow_G1.ChScope_AF_Frame.Visible = false;
 				ChOpeWindow_G1.Scope_Area_G6.Visible = false;
 				ChScope_AF_Splitter.Visible = true;
