@@ -63,7 +63,7 @@ namespace ZalsaRen {
 	        		pixels[idx+0] = 0;
 	        		pixels[idx+1] = 0;
 	        		pixels[idx+2] = 0;
-	        		pixels[idx+3] = 0;
+	        		if (pixelSize == 4) pixels[idx+3] = 0;
 	        	}
 	        }
 	        
@@ -83,7 +83,7 @@ namespace ZalsaRen {
 	        		if( area.pixels[idx+0] == 0
 		        		&& area.pixels[idx+1] == 0
 	        			&& area.pixels[idx+2] == 0
-	        			&& area.pixels[idx+3] == 0 )
+	        			&& (area.pixelSize < 4 || area.pixels[idx+3] == 0) )
 	        		{
 	        			continue;
 	        		}
@@ -91,7 +91,7 @@ namespace ZalsaRen {
 	        		dst.pixels[dst_idx+0] = 0;
 	        		dst.pixels[dst_idx+1] = 0;
 	        		dst.pixels[dst_idx+2] = 0;
-	        		dst.pixels[dst_idx+3] = 0;
+	        		if (dst.pixelSize == 4) dst.pixels[dst_idx+3] = 0;
 	        	}
 	        }
 	        
