@@ -87,7 +87,7 @@ namespace ZalsaRen
 
 		private void ChangeBusy(CatDataRadioInformationV2 cat_rinfo)
 		{
-			SetBusy(cat_rinfo.Busy != 0, cat_rinfo.Busy == 0);
+			SetBusy(cat_rinfo.Busy != 0, _txBusy[1].Busy);
 		}
 
 		private void SetBusy(bool MainBusy, bool SubBusy)
