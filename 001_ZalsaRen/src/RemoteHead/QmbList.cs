@@ -233,6 +233,10 @@ namespace ZalsaRen
                 }
                 index = index + updown;
             }
+            if (index >= QmbConst.MAX_COUNT)
+            {
+                index = 0;
+            }
             return QmbDataList[index];
         }
 
