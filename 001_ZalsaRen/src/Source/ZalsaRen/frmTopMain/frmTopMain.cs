@@ -346,13 +346,16 @@ namespace ZalsaRen
 					Global.ActivePopup = FreqNumericKeyBoardPopup[_ch].calloutWindow;
 					FreqNumericKeyBoardPopup[_ch].calloutWindow.Location = new Point(offsetParent.X + parentSize.Width - FreqNumericKeyBoardPopup[_ch].calloutWindow.Width, offsetButton.Y + buttonSize.Height);
 					FreqNumericKeyBoardPopup[_ch].calloutWindow.Focus();
-					FreqNumericKeyBoardPopup[_ch].calloutWindow.ParentChanged += (so, ea) => {
+					EventHandler onClosed = null;
+					onClosed = (so, ea) => {
 						if (FreqNumericKeyBoardPopup[_ch].calloutWindow.Parent == null) {
+							FreqNumericKeyBoardPopup[_ch].calloutWindow.ParentChanged -= onClosed;
 							ctrl.Visible = true;
 							Control x = (Control)ctrl.Tag;
 							x.Visible = false;
 						}
 					};
+					FreqNumericKeyBoardPopup[_ch].calloutWindow.ParentChanged += onClosed;
 
 				}
 			};
