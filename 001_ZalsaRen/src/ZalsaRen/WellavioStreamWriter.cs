@@ -142,7 +142,7 @@ namespace ZalsaRen
         }
         public override void WriteLine(object value)
         {
-            InnerWriteLine(value.ToString());
+            InnerWriteLine(value == null ? "" : value.ToString());
         }
         public override void WriteLine(string format, object arg0)
         {
