@@ -85,8 +85,7 @@ namespace ZalsaRen
 
         public ShapeLayout2 CloneLayout()
         {
-            ShapeLayout2 layout = new ShapeLayout2(this.Shapes, this.ref_dspFilFreq);
-            layout.ref_dspFilFreq = this.ref_dspFilFreq;
+            ShapeLayout2 layout = (ShapeLayout2)this.MemberwiseClone();
 
             return layout;
         }
