@@ -170,11 +170,12 @@ namespace ZalsaRen
                 IntPtr destination = Marshal.AllocCoTaskMem(pbFont.Length);
                 Marshal.Copy(pbFont, 0, destination, pbFont.Length);
                 this.my_pfc.AddMemoryFont(destination, pbFont.Length);
-                Marshal.FreeCoTaskMem(destination);
+                this.fontMemory.Add(destination);
             }
         }
 
         public List<Font> fontList = new List<Font>();
+        private List<IntPtr> fontMemory = new List<IntPtr>();
         private static IntPtr m_fh = IntPtr.Zero;
     }
 }
