@@ -24,11 +24,12 @@ public class Shared<TDisposable>
 
 	public void Dispose()
 	{
-		if (_counter.IsDisposed)
+		if (_counter.IsDisposed || _released)
 		{
 			return;
 		}
 
+		_released = true;
 		_counter.Release();
 
 		if (!_counter.IsFree)
@@ -44,6 +45,7 @@ public class Shared<TDisposable>
 		}
 	}
 
+	bool _released;
 	SharedCounter _counter = new SharedCounter();
 	private class SharedCounter
 	{
