@@ -338,7 +338,7 @@ public class UTL
 
 	public static bool IsGoodFlortString(string str, float nMin, float nMax)
 	{
-		return UTL.IsGoodDoubleString(str, nMin.ToString().Length, nMax.ToString().Length, nMin, nMax);
+		return UTL.IsGoodDoubleString(str, 1, str.Length, nMin, nMax);
 	}
 
 	// IsInRange() を使って指定した文字列が int として妥当かチェック 
@@ -391,7 +391,7 @@ public class UTL
 
 	public static bool IsGoodDecStringMinus(string str, int nMin, int nMax)
 	{
-		return UTL.IsGoodDecStringMinus(str, nMin.ToString().Length, nMax.ToString().Length, nMin, nMax);
+		return UTL.IsGoodDecStringMinus(str, 1, Math.Max(nMin.ToString().Length, nMax.ToString().Length), nMin, nMax);
 	}
 
 	// Dump文字列用
