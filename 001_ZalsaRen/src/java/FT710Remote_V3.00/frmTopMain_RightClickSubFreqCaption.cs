@@ -28,10 +28,10 @@ namespace ZalsaRen {
 						calc = Freq1 % 10000;
 						break;
 					case AFreqCtrl.FiledID.HZ1:
-						calc = Freq1 % _latencyLimitTime;//負のとき
+						calc = Freq1 % 1000;//負のとき
 						break;
 					case AFreqCtrl.FiledID.HZ2:
-						calc = Freq1 % METER_TIMER;
+						calc = Freq1 % 100;
 						break;
 					case AFreqCtrl.FiledID.HZ3:
 						calc = Freq1 % 10;
@@ -41,9 +41,8 @@ namespace ZalsaRen {
 					FreqOffset_Local(ch, -calc);
 					return;
 				}
-			} else {
-				ShiftClickFreqCaption(ch, so, ea);
 			}
+			ShiftClickFreqCaption(ch, so, ea);
 		}
 
 		private bool RightClickSubFreqCaption(int ch, AFreqCtrl so) {
