@@ -84,6 +84,8 @@ namespace ZalsaRen
         protected override void OnEnabledChanged(EventArgs e)
         {
             _Disabled = !_Disabled;
+            base.OnEnabledChanged(e);
+            this.Draw();
         }
 
         /// <summary>

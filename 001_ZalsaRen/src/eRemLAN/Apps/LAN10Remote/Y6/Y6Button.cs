@@ -63,6 +63,8 @@ namespace ZalsaRen
     protected override void OnEnabledChanged(EventArgs e)
     {
       _Disabled = !_Disabled;
+      base.OnEnabledChanged(e);
+      Draw();
     }
 
     protected override void OnMouseEnter(EventArgs e)
