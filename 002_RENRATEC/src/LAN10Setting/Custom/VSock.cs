@@ -71,10 +71,10 @@ namespace WS2
             {
                 if (m_Protocol == VSockProtocol.sckUDPProtocol)
                 {
-                    return udp_remote.sin_addr.S_un_b.s_b4.ToString() + "." +
-                           udp_remote.sin_addr.S_un_b.s_b3.ToString() + "." +
+                    return udp_remote.sin_addr.S_un_b.s_b1.ToString() + "." +
                            udp_remote.sin_addr.S_un_b.s_b2.ToString() + "." +
-                           udp_remote.sin_addr.S_un_b.s_b1.ToString();
+                           udp_remote.sin_addr.S_un_b.s_b3.ToString() + "." +
+                           udp_remote.sin_addr.S_un_b.s_b4.ToString();
                 }
                 else
                 {
@@ -480,6 +480,10 @@ namespace WS2
                         this.m_RemoteHost?? "NULL" , this.m_RemotePort));
 
                     ws2.closesocket(sock);
+                    if (m_hSock == sock)
+                    {
+                        m_hSock = ws2.INVALID_SOCKET;
+                    }
 
                     CloseEvent();
                     break;
