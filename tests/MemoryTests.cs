@@ -147,6 +147,22 @@ public class MemoryTests
 			if (kept != null) File.WriteAllBytes(path, kept); else File.Delete(path);
 		}
 	}
+
+	[Fact]
+	public void ListsStepAndScrollWithNothingSelected()
+	{
+		// QMB up from the last slot of a list with no valid item comes back to the first slot
+		int index = QmbConst.MAX_COUNT - 1;
+		new QmbDataCollection().GetNextItem(ref index, true);
+		Assert.Equal(0, index);
+
+		// the memory list scrolled before a row is picked keeps no active row
+		var list = new MemoryChListView("list");
+		list.Add(new MemChItemButton("M-01") { Height = 31 });
+		list.Add(new MemChItemButton("M-02") { Height = 31 });
+		list.ActiveVpos(31, 31, 31);
+		Assert.Null(list.GetActiveItem());
+	}
 }
 
 // The memory jobs on the real main window (as MainFormTests builds it): the radio's answers go through CatFormat and

@@ -84,6 +84,11 @@ public class ScopeFormTests
 			Assert.True(Colored((Bitmap)filter.GraphArea_G2_1.BackgroundImage, new Rectangle(0, 0, 396, 104)) > 1000);
 			typeof(Control).GetMethod("OnMouseDown", Any).Invoke(ButtonStore.GetSelect_DspWaveButtons(0).DspWave_Buttons[1], new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
 			Assert.Null(filter.GraphArea_G2_1.BackgroundImage);
+			// MULTI (scope + AF left/right): the AF scope sits at the bottom, under the scope
+			var chWindow = Get<ChWindow[]>(form, "ChWindow_G2_3")[0];
+			chWindow.SetScopelayout(1);
+			Assert.Equal(DockStyle.Bottom, chWindow.ChScope_AF_Frame.Dock);
+			chWindow.SetScopelayout(0);
 
 			// カーソルモードのクリック: 開始周波数 + 幅の 1/4
 			chParam[0].start_freq = 14200000;
