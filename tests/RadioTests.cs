@@ -63,7 +63,7 @@ public class RadioTests
 		Assert.True(WaitFor(panel), key + " not shown");
 	}
 
-	// One window per process (MainFormTests): every control group in the order of issue 7, each pressed as the
+	// One window per process (MainFormTests): every control group, each pressed as the
 	// form joins it, then the radio's state and what the panel shows from its answer.
 	[Fact]
 	public void EachControlGroupReachesTheRadioAndThePanelShowsItsAnswer()

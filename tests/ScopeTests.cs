@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Xunit;
 using ZalsaRen;
 
-// Bandscope, AF scope and meters (issue 8) through the real frmTopMain: the scope reader on the update timer,
+// Bandscope, AF scope and meters through the real frmTopMain: the scope reader on the update timer,
 // tuning by a click on the scope, the meters drawn from SPM replies. A process of its own (build.sh).
 public class ScopeFormTests
 {
