@@ -774,7 +774,7 @@ namespace ZalsaRen {
 		
 		private void SetQSFreq_Local(int val)
 		{
-			this._SplitFreq = val * _latencyLimitTime;
+			this._SplitFreq = val * 1000;
 			this.SplitPopup.QSFreqSlider.Current = val + 20;
 			this.SplitPopup.QSFreqSlider.DoDraw();
 
@@ -786,7 +786,7 @@ namespace ZalsaRen {
 		private void SetQSFreq_Remote(int val)
 		{
 			int index = val - 20;
-			this._SplitFreq = index * _latencyLimitTime;
+			this._SplitFreq = index * 1000;
 
 			if(this.modelParam.radio != RadioType.FT710)
 			{

@@ -114,7 +114,7 @@ namespace ZalsaRen {
 			bool press_flg = false;
 			System.Windows.Forms.Timer pressTimer = new System.Windows.Forms.Timer();
 			pressTimer.Enabled = false;
-			pressTimer.Interval = DEF_CW_PITCH_VAL;
+			pressTimer.Interval = 300;
 			pressTimer.Tick += (so, ea) => {
 				if (_WindowLayout == layout_n.Normal) {
 					_SplitterPosRate = 0.5;
@@ -246,7 +246,7 @@ namespace ZalsaRen {
 				Console.WriteLine("POWER:ON");
 				bstr = Encoding.ASCII.GetBytes("PS1;");
 				_catWriteParam.Request(bstr);
-				Thread.Sleep(DEF_CW_PITCH_VAL);
+				Thread.Sleep(300);
 				_catWriteParam.Request(bstr);
 				//
 				Thread.Sleep(3000);
@@ -375,7 +375,7 @@ namespace ZalsaRen {
 								var pos = window.PointToScreen(new Point(0, 0));
 								pos.Y += window.Height;
 								f.Location = pos;
-								f.Size = new System.Drawing.Size(600, DEF_CW_PITCH_VAL);
+								f.Size = new System.Drawing.Size(600, 300);
 								_reportWindow.MessageTextBox.SelectionStart = 0;
 								_reportWindow.MessageTextBox.SelectionLength = 0;
 								f.ShowDialog();

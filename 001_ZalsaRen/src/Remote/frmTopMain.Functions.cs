@@ -68,7 +68,7 @@ namespace ZalsaRen
 			// 100W機
 			if ( modelParam.is_200W == false ) {
 				// val
-				if ( val < 5 || METER_TIMER < val ) {
+				if ( val < 5 || 100 < val ) {
 					return ;
 				}
 			}
@@ -188,7 +188,7 @@ namespace ZalsaRen
 			//AESS
 			if( paramter == 1 ) {
 				int val = cat_aess.Value;		// 0-20（要求値0-99）
-				if( val < 0 || METER_TIMER < val ) {
+				if( val < 0 || 100 < val ) {
 					return ;
 				}
 				this.SetAess_Local( val ) ;

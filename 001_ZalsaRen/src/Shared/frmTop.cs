@@ -562,7 +562,7 @@ namespace ZalsaRen
                             theApplication._yLog.WriteLineLevStat(0, YLOG_STATUS.WARN, "CAT Change Rate {0} bps", change_rate);
                             working_form.Opacity = 1d;
                             RemoteShare.SendCatRate(theApplication._usbcat_path.Handle, theApplication._session.sid, theApplication._CatDev.Dev, change_rate);
-                            Thread.Sleep((int)METER_TIMER);
+                            Thread.Sleep(100);
                             wait_timer.Start();
                         }
                         else

@@ -722,7 +722,7 @@ namespace ZalsaRen
         {
             _Blink300List.Clear();
             _BlinkTimer300.Tick += new EventHandler(_BlinkTimer300_Tick);
-            _BlinkTimer300.Interval = DEF_CW_PITCH_VAL;
+            _BlinkTimer300.Interval = 300;
         }
 
         private void _BlinkTimer_Tick(object sender, EventArgs e)

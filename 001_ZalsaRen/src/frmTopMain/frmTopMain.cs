@@ -139,7 +139,7 @@ namespace ZalsaRen
 				isSendingMemoryChannelData = true;
 			}
 			byte[] dummy = new byte[0];
-			for (int i = 0; i < DEF_MONI_LEVEL_VAL; i++) {
+			for (int i = 0; i < 50; i++) {
 				_catWriteParam.Request(dummy);
 			}
 			AlertHold(AlertID.CatPort, true);
@@ -189,7 +189,7 @@ namespace ZalsaRen
 				}
 				gettingDlg.SetDateTime();
 				LoadMemoryChannelList(cat_FT817D);
-				setGettingDataProgress((int)METER_TIMER);
+				setGettingDataProgress(100);
 				setGettingDataComplete();
 			} else if (isSendingMemoryChannelData) {
 				memch_send_Timer.Stop();
@@ -201,7 +201,7 @@ namespace ZalsaRen
 				if (isVerifyDataOK) {
 					Console.WriteLine("Verify OK");
 					sendingDlg.SetDateTime();
-					setSendingDataProgress((int)METER_TIMER);
+					setSendingDataProgress(100);
 					setSendingDataComplete();
 				} else {
 					Console.WriteLine("Verify NG");
@@ -295,7 +295,7 @@ namespace ZalsaRen
 			isGettingMemoryChannelData = false;
 			
 			byte[] dummy = new byte[0];
-			for (int i = 0; i < DEF_CW_PITCH_VAL; i++) {		//  2度受け取るから300回送ることにする
+			for (int i = 0; i < 300; i++) {		//  2度受け取るから300回送ることにする
 				_catWriteParam.Request(dummy);
 			}
 			

@@ -28,7 +28,7 @@ namespace ZalsaRen {
 			ChWindow_G2_3[ch].ChScope_G4_1.GraphLayer_2D.ClientSizeChanged += (object so, EventArgs ea) => {
 				UpdateScope2D_Height(ch);
 			};
-			ChWindow_G2_3[ch].ChScope_AF_Frame.MinimumSize = new System.Drawing.Size(0, DEF_MONI_LEVEL_VAL);
+			ChWindow_G2_3[ch].ChScope_AF_Frame.MinimumSize = new System.Drawing.Size(0, 50);
 			ChWindow_G2_3[ch].ChScope_AF_Frame.MaximumSize = new System.Drawing.Size(0, 180);
 
 			//-----------------------------
@@ -194,7 +194,7 @@ namespace ZalsaRen {
 				p.Y -= _Multi_startMouseOffset[ch].Y;
 
 				int h = (ChWindow_G2_3[ch].ChScope_AF_Frame.Height - p.Y);
-				if (DEF_MONI_LEVEL_VAL <= h && h <= 180) {
+				if (50 <= h && h <= 180) {
 					ChWindow_G2_3[ch].ChScope_AF_Frame.Height = h;
 				}
 			}
@@ -530,7 +530,7 @@ namespace ZalsaRen {
 
 		private void setup_smenuEvent(int ch) {
 			// ピークコントロール
-			MUST_FAST2.SetPeakTable(0, Global.theIniFile.GetPrivateProfileInt("Debug", "Peak1", METER_TIMER));
+			MUST_FAST2.SetPeakTable(0, Global.theIniFile.GetPrivateProfileInt("Debug", "Peak1", 100));
 			MUST_FAST2.SetPeakTable(1, Global.theIniFile.GetPrivateProfileInt("Debug", "Peak2", 80));
 			MUST_FAST2.SetPeakTable(2, Global.theIniFile.GetPrivateProfileInt("Debug", "Peak3", 60));
 			MUST_FAST2.SetPeakTable(3, Global.theIniFile.GetPrivateProfileInt("Debug", "Peak4", 40));

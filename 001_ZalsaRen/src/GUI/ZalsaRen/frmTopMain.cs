@@ -695,7 +695,7 @@ namespace ZalsaRen
 			linkButtons.GetData_Buttons[0].Location = new Point(4, txtImage.Size.Height+3+3);
 			this.layout_box_GetData.Controls.Add(linkButtons.GetData_Buttons[0]);
 			
-			linkButtons.GetData_Buttons[1].Location = new Point(METER_TIMER, txtImage.Size.Height + 3+3);
+			linkButtons.GetData_Buttons[1].Location = new Point(100, txtImage.Size.Height + 3+3);
 			this.layout_box_GetData.Controls.Add(linkButtons.GetData_Buttons[1]);
 			
 			this.frmGetData = new frmForbiddenUserClose(){Name="frmGetData"};

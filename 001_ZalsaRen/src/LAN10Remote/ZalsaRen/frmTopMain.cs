@@ -158,10 +158,10 @@ namespace ZalsaRen {
 			layout_box_GettingData.Controls.Add(gettingDlg.FailedTextImage);
 
 			//-----------------------------------------------
-			gettingDlg.SelectButtons.GettingData_Buttons[0].Location = new Point(METER_TIMER, 52);
+			gettingDlg.SelectButtons.GettingData_Buttons[0].Location = new Point(100, 52);
 			layout_box_GettingData.Controls.Add(gettingDlg.SelectButtons.GettingData_Buttons[0]);
 			//-----------------------------------------------
-			gettingDlg.SelectButtons.GettingData_Buttons[1].Location = new Point(METER_TIMER, 52);
+			gettingDlg.SelectButtons.GettingData_Buttons[1].Location = new Point(100, 52);
 			layout_box_GettingData.Controls.Add(gettingDlg.SelectButtons.GettingData_Buttons[1]);
 			gettingDlg.SelectButtons.GettingData_Buttons[1].Visible = false;
 			//-----------------------------------------------
@@ -221,7 +221,7 @@ namespace ZalsaRen {
 
 				var image_Progress = ResourceData.Load(@"\M-LIST\Image-Progress\Prog_Bar_Bl_1x10.png");
 
-				int iW = 180 * iGettingDataPrgValue / METER_TIMER;
+				int iW = 180 * iGettingDataPrgValue / 100;
 				gettingDlg.ProgressImage.Location = new Point(6, 33);
 				gettingDlg.ProgressImage.BackgroundImage = image_Progress;
 
@@ -243,7 +243,7 @@ namespace ZalsaRen {
 			Invoke((MethodInvoker)delegate {
 
 				// この表示順番は厳守すること
-				setSendingDataProgress(DEF_MONI_LEVEL_VAL);	// ビュー
+				setSendingDataProgress(50);	// ビュー
 
 				RequestGetMemoryChannelData(false);
 			});
@@ -253,7 +253,7 @@ namespace ZalsaRen {
 			if (isGettingMemoryChannelData) {
 				Invoke((MethodInvoker)delegate {
 
-					setGettingDataProgress(	DEF_MONI_LEVEL_VAL);	// ビュー
+					setGettingDataProgress(	50);	// ビュー
 				});
 			}
 		}
@@ -390,7 +390,7 @@ namespace ZalsaRen {
 			selectButtons.SendData_Buttons[0].Location = new Point(4, image_Title.Size.Height + 6);
 			layout_box_SendData.Controls.Add(selectButtons.SendData_Buttons[0]);
 			//-----------------------------------------------
-			selectButtons.SendData_Buttons[1].Location = new Point(METER_TIMER, image_Title.Size.Height + 6);
+			selectButtons.SendData_Buttons[1].Location = new Point(100, image_Title.Size.Height + 6);
 			layout_box_SendData.Controls.Add(selectButtons.SendData_Buttons[1]);
 
 			//-----------------------------------------------
@@ -598,10 +598,10 @@ namespace ZalsaRen {
 			layout_box_SendingData.Controls.Add(sendingDlg.FailedTextImage);
 
 			//-----------------------------------------------
-			sendingDlg.SelectButtons.SendingData_Buttons[0].Location = new Point(METER_TIMER, 52);
+			sendingDlg.SelectButtons.SendingData_Buttons[0].Location = new Point(100, 52);
 			layout_box_SendingData.Controls.Add(sendingDlg.SelectButtons.SendingData_Buttons[0]);
 			//-----------------------------------------------
-			sendingDlg.SelectButtons.SendingData_Buttons[1].Location = new Point(METER_TIMER, 52);
+			sendingDlg.SelectButtons.SendingData_Buttons[1].Location = new Point(100, 52);
 			layout_box_SendingData.Controls.Add(sendingDlg.SelectButtons.SendingData_Buttons[1]);
 			sendingDlg.SelectButtons.SendingData_Buttons[1].Visible = false;
 			//-----------------------------------------------
@@ -664,7 +664,7 @@ namespace ZalsaRen {
 
 				var image_Progress = ResourceData.Load(@"\M-LIST\Image-Progress\Prog_Bar_Bl_1x10.png");
 
-				int iW = 180 * iSendingDataPrgValue / METER_TIMER;
+				int iW = 180 * iSendingDataPrgValue / 100;
 				sendingDlg.ProgressImage.Location = new Point(6, 33);
 				sendingDlg.ProgressImage.BackgroundImage = image_Progress;
 

@@ -576,12 +576,12 @@ namespace ZalsaRen
                 if (delay_idx == 0)
                     delay = 30;
                 else if(0 < delay_idx  && delay_idx <= 5)
-                    delay = delay_idx * DEF_MONI_LEVEL_VAL;
+                    delay = delay_idx * 50;
             }
             else
             {
                 delay_idx = ((val - 6) / 2) + 6;
-                delay = (delay_idx - 6) * METER_TIMER + DEF_CW_PITCH_VAL;
+                delay = (delay_idx - 6) * 100 + 300;
             }
             _catWriteParam.Request(CatDataVoxDelay.CreateVal(delay_idx));
             VoxPopup.VoxDelayValue.NewBackgroundImage = TextImages.DelayValue.GetTextImage(delay, 0);
@@ -599,12 +599,12 @@ namespace ZalsaRen
             }
             else if (0 < delay_idx  && delay_idx <= 5)
             {
-                delay = delay_idx * DEF_MONI_LEVEL_VAL;
+                delay = delay_idx * 50;
                 val = delay_idx;
             }
             else
             {
-                delay = (delay_idx - 6) * METER_TIMER + DEF_CW_PITCH_VAL;
+                delay = (delay_idx - 6) * 100 + 300;
                 val = (delay_idx - 6)*2+6;
             }
             VoxPopup.VoxDelaySlider.Current = val;
@@ -632,7 +632,7 @@ namespace ZalsaRen
         void ChangeVoxGain(CatDataVoxGain cat_gain)
         {
             int vox_gain_level_idx = cat_gain.Level;
-            if (vox_gain_level_idx < 0 || vox_gain_level_idx > METER_TIMER) return;
+            if (vox_gain_level_idx < 0 || vox_gain_level_idx > 100) return;
             SetVoxGain_Local(vox_gain_level_idx);
         }
 
@@ -646,7 +646,7 @@ namespace ZalsaRen
         void ChangeAntiVox(CatDataAntiVox cat_anti)
         {
             int anti_vox_level = cat_anti.Level;
-            if (anti_vox_level < 0 || anti_vox_level > METER_TIMER) return;
+            if (anti_vox_level < 0 || anti_vox_level > 100) return;
             SetAntiVox_Local(anti_vox_level);
         }
         #endregion

@@ -210,13 +210,13 @@ namespace ZalsaRen
         void ChangeAmcOut(CatDataAmcOut cat_amc)
         {
             int amc_out_lv = cat_amc.Level;
-            if (amc_out_lv < 1 || amc_out_lv > METER_TIMER) return;
+            if (amc_out_lv < 1 || amc_out_lv > 100) return;
             SetAmcOut_Local(amc_out_lv);
         }
         void ChangeProcLevel(CatDataProcLevel cat_proc_level)
         {
             int proc_level_lv = cat_proc_level.Level;
-            if (proc_level_lv < 1 || proc_level_lv > METER_TIMER) return;
+            if (proc_level_lv < 1 || proc_level_lv > 100) return;
             SetProcLevel_Local(proc_level_lv);
         }
         void ChangeAmcReleaseTime(CatDataEx_AMC_RELEASE_TIME cat_amc_time)

@@ -103,7 +103,7 @@ namespace ZalsaRen
 
 			ChWindow_G2_3[ch].ChOpeWindow_G1.FilterArea_G4.ShapeArea_G2_1_2.MoveNotchEvent += delegate(int val)
 			{
-				this._catWriteParam.Request(CatDataNOTCH.CreateVal(ch, _latencyLimitTime + val));
+				this._catWriteParam.Request(CatDataNOTCH.CreateVal(ch, 1000 + val));
 				FilterShapeArea2 shapeArea = this.ChWindow_G2_3[ch].ChOpeWindow_G1.FilterArea_G4.ShapeArea_G2_1_2;
 				this.ShowFilterViewPopup(ch, shapeArea, FilterPopup_calloutWindow[ch], filterviewpopup_timer[ch]);
 				this.SetFilterViewPopupText(ch, "f", String.Format("{0,5}", clsNOTCH.IndexToVal(val)) + "Hz");

@@ -598,7 +598,7 @@ namespace ZalsaRen
             bool press_flg = false;
             Timer pressTimer = new System.Windows.Forms.Timer();
             pressTimer.Enabled = false;
-            pressTimer.Interval = DEF_CW_PITCH_VAL;
+            pressTimer.Interval = 300;
             pressTimer.Tick += (so, ea) =>
             {
                //表示させる
