@@ -10,8 +10,7 @@ namespace ZalsaRen {
 				int Freq0 = theFreq[0].DispData;
 				int Freq1 = theFreq[1].GetDelta(Freq0);
 				if (FreqConst.IS_DELTA_RANGE(Freq1)) {//負値のとき
-					AFreqCtrl mso = (AFreqCtrl)(so);//1Hz領域を使用してensure_display
-					AFreqCtrl.AFreqCtrlMouseEventStatus mes = mso.GetAFreqCtrlMouseEventStatus(ea.Location);
+					AFreqCtrl.AFreqCtrlMouseEventStatus mes = so.GetAFreqCtrlMouseEventStatus(ea.Location);//1Hz領域を使用してensure_display
 					if (mes == null || mes.Filed == AFreqCtrl.FiledID.None) {
 						return;
 					}
@@ -46,9 +45,7 @@ namespace ZalsaRen {
 		}
 
 		private bool RightClickSubFreqCaption(int ch, AFreqCtrl so) {
-			AFreqCtrl mso = (AFreqCtrl)(so);//1Hz領域を使用してensure_display
-
-			if (mso.HilightIndex == 2) {
+			if (so.HilightIndex == 2) {//1Hz領域を使用してensure_display
 				if (_SplitTxwState.IsSplit && _SplitFreqDisplay == 1) {//WSJT-X Simplex
 					int Freq0 = theFreq[0].DispData;
 					int Freq1 = theFreq[1].GetDelta(Freq0);
