@@ -1,5 +1,5 @@
 /*
- * FastDrawHelper.c - plain stand-in for the scope renderer FastDrawHelper.dll (001_ZalsaRen/src/SOLVETRO/MUST_FAST2.cs),
+ * FastDrawHelper.c - plain stand-in for the scope renderer FastDrawHelper.dll (001_ZalsaRen/src/MUST_FAST2.cs),
  * loaded by Mono as libFastDrawHelper.so. It keeps the scope frames it is given (SaveStore; frame layout at the
  * top of stubs/lanunit/lanunit.py) for each channel and draws them simply into the program's 32-bit ARGB
  * premultiplied buffers (1920 pixels a row): the spectrum as a line (2D), the newest frame as a waterfall row, one line a

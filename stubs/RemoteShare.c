@@ -1,6 +1,6 @@
 /*
  * RemoteShare.c - stand-in for the LAN unit maker's RemoteShare.dll (Mono loads it as libRemoteShare.so).
- * Session library of 001_ZalsaRen/src/RemoteShared/RemoteShare.cs: one UDP socket a path
+ * Session library of 001_ZalsaRen/src/RemoteShare.cs: one UDP socket a path
  * (control / CAT / audio / scope) to the stand-in unit (stubs/lanunit/lanunit.py), the frames of the
  * wire protocol written at the top of stubs/lanunit/lanunit.py, and the CAT and scope stores.
  *

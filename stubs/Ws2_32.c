@@ -1,5 +1,5 @@
 /* Stand-in for Windows' Ws2_32.dll (Winsock 2), loaded by Mono as libWs2_32.so.
-   Only the functions that WS2.ws2 (001_ZalsaRen/src/extracted/Network/ws2.cs) declares and VSock /
+   Only the functions that WS2.ws2 (001_ZalsaRen/src/WS2/ws2.cs) declares and VSock /
    VSockAsync call, done on real Linux sockets (a SOCKET is the file descriptor).
    WSAAsyncSelect works as in Winsock: the socket becomes non-blocking, and a watcher thread posts
    the window message (wParam = socket, lParam = event | error << 16) for FD_CONNECT (once, when

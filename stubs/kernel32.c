@@ -1,6 +1,6 @@
 /* Stand-in for the few kernel32.dll functions the code calls outside Mono's own mapping, loaded by
    Mono as libkernel32.so: FormatMessage (FORMAT_MESSAGE_FROM_SYSTEM, for the Winsock error codes
-   VSock / VSockAsync report) and GetPrivateProfileString (ini files, CsNet/IniFileHandler.cs). */
+   VSock / VSockAsync report) and GetPrivateProfileString (ini files, LanUnitSetting/IniFileHandler.cs). */
 #include <ctype.h>
 #include <stdio.h>
 #include <string.h>

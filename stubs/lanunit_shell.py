@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 """Stand-in for the LAN unit's (SCU-LAN10) text shell, for the LAN unit setting program.
 
-Not the unit: a plain shell in its line forms (002_RENRATEC/src/IP_Setting/IP_Setting/LanProtocol/clsCmd.cs),
+Not the unit: a plain shell in its line forms (002_RENRATEC/src/LanUnitSetting/clsCmd.cs),
 listening on 127.0.0.1 only.  Each command line is echoed, its answer lines follow, then the prompt.
 State: address, mask and gateway, remote port, users, filter list (the list in use, and the list
 file that `updatefil` loads); versions and MAC are fixed values.  `reboot` answers, closes the

@@ -9,5 +9,5 @@ global using KameFrame = ZalsaRen.WellavioFrame;
 global using KameScopeLayer2D = ZalsaRen.WellavioScopeLayer2D;
 global using KameScopeLayer3D = ZalsaRen.WellavioScopeLayer3D;
 global using KameScopeFooter = ZalsaRen.WellavioScopeFooter;
-// WellavioScopeLayer2D/3D の基底は RemoteHead/ScopeWindow.cs の KameScopeLayer
+// WellavioScopeLayer2D/3D の基底は ScopeWindow.cs の KameScopeLayer
 global using WellavioScopeLayer = ZalsaRen.KameScopeLayer;
