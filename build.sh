@@ -45,7 +45,7 @@ export HOME=$(mktemp -d)
 # Each test class that makes a main window runs in a process of its own (the form's shared buttons go with the
 # window; the sound stand-in calls back into the root domain); such a process can abort or hang at its exit
 # (README): each runner gets a time limit, and the results files decide.
-forms="MainFormTests MemoryFormTests RadioTests ScopeFormTests SessionFormTests"
+forms="AudioFormTests MainFormTests MemoryFormTests RadioTests ScopeFormTests SessionFormTests"
 xvfb-run -a timeout -k 5 300 mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain $(printf -- '-noclass %s ' $forms) -xml tests/bin/main.xml || true
 for c in $forms; do
   xvfb-run -a timeout -k 5 180 mono tests/bin/Debug/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -noshadow -noappdomain -class $c -xml tests/bin/$c.xml || true

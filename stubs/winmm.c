@@ -99,13 +99,12 @@ static double now(void)
 }
 
 /* ---- setting a Mono WaitHandle: System.Threading.NativeEventCalls.SetEvent_internal(IntPtr) ---- */
-static void *(*p_root_domain)(void), *(*p_thread_attach)(void *), *(*p_corlib)(void);
+static void *(*p_root_domain)(void), *(*p_corlib)(void);
 static void *(*p_class_from_name)(void *, const char *, const char *);
 static void *(*p_method)(void *, const char *, int);
 static void *(*p_invoke)(void *, void *, void **, void **);
-static void *(*p_domain_get)(void);
-static void (*p_thread_detach)(void *);
 static int (*p_shutting_down)(void);
+static void *(*p_attach_coop)(void *, void **), (*p_detach_coop)(void *, void **);
 static void *set_event_method;
 
 static void set_event(uintptr_t handle)
@@ -114,15 +113,14 @@ static void set_event(uintptr_t handle)
 	if (!tried) {
 		tried = 1;
 		p_root_domain = dlsym(RTLD_DEFAULT, "mono_get_root_domain");
-		p_thread_attach = dlsym(RTLD_DEFAULT, "mono_thread_attach");
 		p_corlib = dlsym(RTLD_DEFAULT, "mono_get_corlib");
 		p_class_from_name = dlsym(RTLD_DEFAULT, "mono_class_from_name");
 		p_method = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
 		p_invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
-		p_domain_get = dlsym(RTLD_DEFAULT, "mono_domain_get");
-		p_thread_detach = dlsym(RTLD_DEFAULT, "mono_thread_detach");
 		p_shutting_down = dlsym(RTLD_DEFAULT, "mono_runtime_is_shutting_down");
-		if (p_root_domain && p_thread_attach && p_corlib && p_class_from_name && p_method && p_invoke && p_domain_get && p_thread_detach && p_shutting_down) {
+		p_attach_coop = dlsym(RTLD_DEFAULT, "mono_threads_attach_coop");
+		p_detach_coop = dlsym(RTLD_DEFAULT, "mono_threads_detach_coop");
+		if (p_root_domain && p_corlib && p_class_from_name && p_method && p_invoke && p_shutting_down && p_attach_coop && p_detach_coop) {
 			void *k = p_class_from_name(p_corlib(), "System.Threading", "NativeEventCalls");
 			if (k) set_event_method = p_method(k, "SetEvent_internal", 1);
 		}
@@ -130,12 +128,12 @@ static void set_event(uintptr_t handle)
 	/* a thread that joins the runtime once it shuts down never comes back (and the exit waits for ours): no event then */
 	if (!set_event_method || !handle || stopping || p_shutting_down()) return;
 	{
-		/* a thread of ours is known to the runtime only for the call, so that it never holds up the exit */
-		int ours = p_domain_get() == NULL;
-		void *t = p_thread_attach(p_root_domain());
+		/* entered the way a native callback does: from the program's own thread (in waveOutOpen or waveOutReset),
+		   or from the device clock, which then stays known to the runtime until it shuts down (see run) */
+		void *stackdata, *orig = p_attach_coop(p_root_domain(), &stackdata);
 		void *args[1] = { &handle };
 		p_invoke(set_event_method, NULL, args, NULL);
-		if (ours) p_thread_detach(t);
+		p_detach_coop(orig, &stackdata);
 	}
 }
 
@@ -205,6 +203,8 @@ static void *run(void *arg)
 	while (!stopping) {
 		int nev = 0;
 		usleep(2000);
+		/* the runtime's exit waits for the threads it knows: the clock ends when it shuts down */
+		if (p_shutting_down && p_shutting_down()) break;
 		pthread_mutex_lock(&lock);
 		double t = now();
 		for (dev_t_ *d = devs; d; d = d->next) {
