@@ -125,6 +125,13 @@ public class MainFormTests : IDisposable
 		Down(ButtonStore.GetFuncButtons(0).VoxGain_Button);
 		Assert.Equal(new Size(284, 42), Get<Control[]>(form, "FuncSubPopup_layout_box")[0].Size);
 
+		// MONI LEVEL のホイール: TX モニターの音量とボタンの表示も一段下がる
+		var moniLevel = ButtonStore.GetFuncButtons(0).MoniLevel_Button;
+		int moniBefore = Get<int>(form, "TxMoni_GainVolume");
+		typeof(Control).GetMethod("OnMouseWheel", Any).Invoke(moniLevel, new object[] { new MouseEventArgs(MouseButtons.None, 0, 1, 1, -120) });
+		Assert.Equal(moniBefore - 1, Get<int>(form, "TxMoni_GainVolume"));
+		Assert.Equal((moniBefore - 1).ToString(), moniLevel.ValueText);
+
 		// 選局ステップ: MAIN だけ 10 Hz を選ぶ (SUB は選ばない: 桁どおり)
 		Down(Get<ChTuningPopupWindow[]>(form, "ChTuningPopup")[0].TuningSetUpButton[2]);
 

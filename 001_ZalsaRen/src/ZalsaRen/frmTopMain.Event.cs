@@ -58,6 +58,7 @@ namespace ZalsaRen {
 
                 MoniPopup.MoniLevelSlider.Current = cur;
                 MoniPopup.MoniLevelSlider.DoDraw();
+                SetMoniLevelGainVolume(cur);
             };
             funcButtons.DnrLevel_Button.MouseDown += (so, ea) =>
             {
