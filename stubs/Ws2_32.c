@@ -224,10 +224,25 @@ int WSAAsyncSelect(SOCKET s, void *hwnd, int msg, unsigned int events)
     return 0;
 }
 
+/* as in Winsock, a new SOCKET does not take the number of one closed a moment ago (a message for the old one
+   may still be queued, and its handler closes it): each gets the next free number above the last one */
+static int next_fd = 256;
+static int renumber(int fd)
+{
+    pthread_mutex_lock(&lock);
+    int n = fcntl(fd, F_DUPFD, next_fd);
+    if (n < 0 || n >= MAX_FD) { if (n >= 0) close(n); n = fcntl(fd, F_DUPFD, next_fd = 256); }
+    if (n >= 0 && n < MAX_FD) { close(fd); fd = n; next_fd = n + 1; }
+    else if (n >= 0) close(n);
+    pthread_mutex_unlock(&lock);
+    return fd;
+}
+
 SOCKET ws_socket(int af, int type, int protocol)
 {
     int fd = (int)sys_socket(af, type, protocol);
     if (fd < 0) { set_error(errno); return -1; }
+    fd = renumber(fd);
     if (fd < MAX_FD) closed[fd] = 0;
     return fd;
 }
@@ -325,6 +340,7 @@ SOCKET ws_accept(SOCKET s, struct sockaddr *addr, int *addrlen)
     socklen_t l = addrlen ? (socklen_t)*addrlen : 0;
     int fd = (int)sys_accept((int)s, addr, addrlen ? &l : NULL);
     if (fd < 0) { set_error(errno); return -1; }
+    fd = renumber(fd);
     if (fd < MAX_FD) closed[fd] = 0;
     if (addrlen) *addrlen = (int)l;
     return fd;
