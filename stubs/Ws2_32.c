@@ -232,8 +232,7 @@ static int renumber(int fd)
     pthread_mutex_lock(&lock);
     int n = fcntl(fd, F_DUPFD, next_fd);
     if (n < 0 || n >= MAX_FD) { if (n >= 0) close(n); n = fcntl(fd, F_DUPFD, next_fd = 256); }
-    if (n >= 0 && n < MAX_FD) { close(fd); fd = n; next_fd = n + 1; }
-    else if (n >= 0) close(n);
+    if (n >= 0) { close(fd); fd = n; next_fd = n + 1; }
     pthread_mutex_unlock(&lock);
     return fd;
 }
